@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameTeachSetting : MonoBehaviour {
+
+	public GameObject[] SettingObj;
+}
