@@ -201,7 +201,7 @@ public partial class GameRunControler : MonoBehaviour
 			
 			if( isStart ){
 				this.transform.localScale = Vector3.Lerp(this.transform.localScale, CTools.getVector3(1f, 1f, 1f), 0.1f);
-				if(Mathf.Abs(this.transform.localPosition.x-1f)<=0.01f){
+				if(Mathf.Abs(this.transform.localScale.x-1f)<=0.01f){
 					isStart = false;
 					this.transform.localScale = CTools.getVector3(1f, 1f, 1f);
 				}

@@ -12,11 +12,9 @@ using Windows.System;
 
 public partial class GameRunControler : MonoBehaviour {
 	
-	public delegate void RemoveOverDelegate(GameObject gameObject);
 	public RemoveOverDelegate RemoveOverEvent;
 	public RemoveOverDelegate GoodsRemoveOverEvent;
 	
-	public delegate void GameLogicOverDelegate(GameObject gameObject);
 	public GameLogicOverDelegate GameLogicOverEvent;
 	
 	private const int BlockType_Fenli_Index = 1;
@@ -73,7 +71,6 @@ public partial class GameRunControler : MonoBehaviour {
 	public UIAnimationLockButton ChangeModeAnim;
 	
 	public UIEventListener TaskShowButton;
-	private bool ShowTaskAgain;	//再次启动游戏时，TaskShowButton点击是否有效
 	public UIAnimationButton HeadTitle;
 	private float HeadTime = 0f;				//点击显示游戏任务时，0.5秒后HeadTitle效果才执行
 	

@@ -264,13 +264,13 @@ public partial class GlobalGameDate
     /// </summary>
     public static void ReadCurryWeekFlushHandle()
     {
-        if (PlayerPrefsX.HasKey(curryWeekIsFlushState))
+        if (ObscuredPrefsX.HasKey(curryWeekIsFlushState))
         {
-            curryWeekIsFlush = PlayerPrefsX.GetInt(curryWeekIsFlushState);
+            curryWeekIsFlush = ObscuredPrefsX.GetInt(curryWeekIsFlushState);
         }
-        if (PlayerPrefsX.HasKey(lastFlushWeekNumState))
+        if (ObscuredPrefsX.HasKey(lastFlushWeekNumState))
         {
-            lastFlushWeekNum = PlayerPrefsX.GetInt(lastFlushWeekNumState);
+            lastFlushWeekNum = ObscuredPrefsX.GetInt(lastFlushWeekNumState);
         }
     }
 

@@ -108,7 +108,7 @@ public class MoveObject : MonoBehaviour
                     if (Mathf.Abs(transform.localPosition.y - Destination.localPosition.y) <= 1)
                     {
                         isMove = false;
-                        transform.localPosition = DesVector;
+                        transform.localPosition = Destination.localPosition;
                         Send();
                         if (isAutoDestroy)
                         {
@@ -182,7 +182,7 @@ public class MoveObject : MonoBehaviour
                     if (Mathf.Abs(transform.position.y - Destination.position.y) <= 1)
                     {
                         isMove = false;
-                        transform.position = DesVector;
+                        transform.position = Destination.position;
                         Send();
                         if (isAutoDestroy)
                         {

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 public class MyLoadAssetBundle
 {
     public static readonly string MyPath = "jar:file://" + Application.dataPath + "!/" + "assets/";
-    public static readonly string PathURL = "http://203.0.113.10:8080/MyTetris/Resources/";
-    public static readonly string Path_Version = "http://203.0.113.10:8080/MyTetris/version.jsp";
+    public static readonly string PathURL = GameServerSetting.Url() + "MyTetris/Resources/";
+    public static readonly string Path_Version = GameServerSetting.Url() + "MyTetris/version.jsp";
     private static MyLoadAssetBundle mInstrance = null;
     public static MyLoadAssetBundle Instance
     {

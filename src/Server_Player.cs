@@ -15,8 +15,8 @@ public class Server_Player {
 	//好友，邮件，排行榜，失败记录
 	public static  List<MyFriends> MyFriendList = new List<MyFriends>();
 	public static  List<MyFriends> recommendFriendList = new List<MyFriends>();
-	public static  string MyIPaddtress = "http://game-server.example/";
-	public static  string IPaddtress = "http://game-server.example/";
+	public static  string MyIPaddtress = GameServerSetting.Url();
+	public static  string IPaddtress = GameServerSetting.Url();
 	public static  List<MyMail> MyMailList = new List<MyMail>();
 	public static  List<NoticeList> MyNoticeList = new List<NoticeList> ();
 
@@ -91,6 +91,8 @@ public class Server_Player {
 
 
 	public static int UpdateOK;
+	//提示文字（Localization 的键）
+	public static string GoldNotEnough = "金币不足！是否购买？";
 
 	//获取我的IP
 	public static IEnumerator Get_MyIP(GameMainMenuControler Cobj){
@@ -1008,7 +1010,7 @@ public class Server_Player {
 					TempInfo.UserID = jarr[i]["UserID"].ToString();
 					TempInfo.UserName = jarr[i]["UserName"].ToString();
 					TempInfo.UserHead = int.Parse(jarr[i]["UserHead"].ToString());
-					TempInfo.UserHead = int.Parse(jarr[i]["Score"].ToString());
+					TempInfo.LevelScore = int.Parse(jarr[i]["Score"].ToString());
 					mLevelInfoList.Add(TempInfo);
 				}
 			}

@@ -1,0 +1,70 @@
+using UnityEngine;
+using System.Collections;
+
+// 主菜单场景：读取存档，打开主菜单，联网（注册或登录、好友、公告、检查更新）
+public class GameMainMenuControler : MonoBehaviour
+{
+	public static bool CanUpdateGame = false;		// 服务器有新版本
+	public static bool LinkNoticeCanShow = false;	// 有公告可显示
+
+	private static bool m_ReadDate = false;
+	private static bool m_InitServer = false;
+
+	private GameGUIControler gameGui;
+
+	void Awake()
+	{
+		if (!m_ReadDate)
+		{
+			m_ReadDate = true;
+			GlobalGameDate.ReadDate();
+		}
+	}
+
+	void Start()
+	{
+		gameGui = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
+		gameGui.ShowGameMainMeun();
+		if (!m_InitServer)
+		{
+			m_InitServer = true;
+			GameGUIControler.InitLink = 1;
+			if (Application.internetReachability == NetworkReachability.NotReachable)
+			{
+				GameGUIControler.InitLink = 0;
+			}
+			else
+			{
+				StartCoroutine(Server_Player.Get_MyIP(this));
+				StartCoroutine(LinkTimeOut());
+			}
+		}
+	}
+
+	// 取不到服务器地址时放弃联网
+	IEnumerator LinkTimeOut()
+	{
+		yield return new WaitForSeconds(Server_Player.WWW_TimeOut);
+		if (GameGUIControler.InitLink == 1)
+		{
+			GameGUIControler.InitLink = 0;
+		}
+	}
+
+	// 取得服务器地址后开始联网
+	public IEnumerator InitServer()
+	{
+		GameGUIControler.InitLink = 2;
+		if (string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
+		{
+			yield return StartCoroutine(Server_Player.Player_Regist(this));
+		}
+		else
+		{
+			yield return StartCoroutine(Server_Player.Player_Login());
+		}
+		StartCoroutine(Server_Player.GetFriends());
+		StartCoroutine(Server_Player.GetNotice());
+		StartCoroutine(Server_Player.CheckGameUpdate());
+	}
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// 锁定关卡组的显示动画：锁定时播放锁定动画，解锁后按下播放解锁动画，结束后停在解锁状态
+/// </summary>
+public class UIAnimationShowButton : MonoBehaviour
+{
+	public SkeletonAnimation skeletonAnimation;
+	public string anim_lock = "lock";
+	public string anim_normal = "normal";
+	public string anim_press = "unlock";
+	public bool isLock = true;
+	private bool isPress;
+
+	void Awake()
+	{
+		if (skeletonAnimation == null)
+		{
+			skeletonAnimation = GetComponentInChildren<SkeletonAnimation>();
+		}
+	}
+
+	void Start()
+	{
+		if (!isPress)
+		{
+			Play(isLock ? anim_lock : anim_normal, true);
+		}
+	}
+
+	public void SetIsLock(bool Lock)
+	{
+		isLock = Lock;
+		if (!isPress)
+		{
+			Play(isLock ? anim_lock : anim_normal, true);
+		}
+	}
+
+	public void setPressState()
+	{
+		isPress = true;
+		Play(anim_press, false);
+	}
+
+	void Update()
+	{
+		if (!isPress)
+		{
+			return;
+		}
+		if (skeletonAnimation != null)
+		{
+			Spine.TrackEntry entry = skeletonAnimation.state.GetCurrent(0);
+			if (entry != null && entry.Animation.Name == anim_press && !entry.IsComplete())
+			{
+				return;
+			}
+		}
+		isPress = false;
+		Play(isLock ? anim_lock : anim_normal, true);
+	}
+
+	void Play(string AnimName, bool loop)
+	{
+		if (skeletonAnimation != null && !string.IsNullOrEmpty(AnimName))
+		{
+			skeletonAnimation.skeleton.SetToSetupPose();
+			skeletonAnimation.state.SetAnimation(0, AnimName, loop);
+		}
+	}
+}
