@@ -111,7 +111,7 @@ public class GameGUIControler : MonoBehaviour
 		FindSceneObject();
 	}
 
-	// 场景中的顶部栏、背景音乐、界面相机
+	// 场景中的顶部栏、背景音乐（按名字找场景物体）、界面相机
 	void FindSceneObject()
 	{
 		if (UICamera == null)
@@ -122,21 +122,15 @@ public class GameGUIControler : MonoBehaviour
 		{
 			UICamera = Camera.main;
 		}
-		if (ShowTopData == null)
+		GameObject TopShow = GameObject.Find("GameTopShow");
+		if (TopShow != null)
 		{
-			GameObject TopShow = GameObject.Find("GameTopShow");
-			if (TopShow != null)
-			{
-				ShowTopData = TopShow.GetComponent<GameShowTopData>();
-			}
+			ShowTopData = TopShow.GetComponent<GameShowTopData>();
 		}
-		if (gameMusicContronler == null)
+		GameObject AudioBg = GameObject.Find("GameAudioBg");
+		if (AudioBg != null)
 		{
-			GameObject AudioBg = GameObject.Find("GameAudioBg");
-			if (AudioBg != null)
-			{
-				gameMusicContronler = AudioBg.GetComponent<GameMusicAudioContronler>();
-			}
+			gameMusicContronler = AudioBg.GetComponent<GameMusicAudioContronler>();
 		}
 	}
 

@@ -4,7 +4,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 // 顶部数据栏：金币、银币、精力、经验；并计算在线倒计时、精力回复等随时间变化的数据
 public class GameShowTopData : MonoBehaviour
 {
-	public GameObject[] TopData;			// 0 顶部栏，1 金币银币，2 精力
+	public GameObject[] TopData = new GameObject[0];			// 0 顶部栏，1 金币银币，2 精力
 	public UILabel GoldNum;					// 金币
 	public UILabel SliverNum;				// 银币
 	public GameObject Jingli;				// 精力图标（精力飞行的目标）
@@ -13,7 +13,7 @@ public class GameShowTopData : MonoBehaviour
 	public UILabel ExpLevel;				// 等级
 	public UILabel ExpNum;					// 经验
 	public UISlider ExpTiao;				// 经验条
-	public UIEventListener[] Button_Add;	// GoldButton / SliverButton / JingliButton
+	public UIEventListener[] Button_Add = new UIEventListener[0];	// GoldButton / SliverButton / JingliButton
 
 	private GameGUIControler gameGui;
 

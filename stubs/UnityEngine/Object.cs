@@ -123,6 +123,7 @@ namespace UnityEngine
 			}
 			if (t.IsValueType || v is string) return v;
 			if (v is Delegate || depth > 7) return Skip;
+			if (t.IsArray && t.GetArrayRank() > 1) return ((Array)v).Clone();
 			if (t.IsArray)
 			{
 				var a = (Array)v;
