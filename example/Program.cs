@@ -45,7 +45,7 @@ public static class Program
 	}
 
 	// Scene 0: the intro; scene Loading.LoadMainMeun: the main menu's objects, found by name by the game.
-	static void BuildScene(int index, string name)
+	public static void BuildScene(int index, string name)
 	{
 		if (index == 0)
 		{
@@ -131,6 +131,7 @@ public static class Program
 		foreach (GameObject root in roots)
 		{
 			Console.WriteLine("[" + root.name + "]");
+			if (root == gui) continue;
 			foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
 				if (!string.IsNullOrEmpty(label.text) && label.gameObject.activeInHierarchy)
 					Console.WriteLine("  " + Path(label.transform, root.transform) + ": " + label.text.Replace("\n", " / "));

@@ -18,6 +18,7 @@ public class GameMainMenuControler : MonoBehaviour
 		{
 			m_ReadDate = true;
 			GlobalGameDate.ReadDate();
+			GlobalGameDate.ReadNameConfig();
 		}
 	}
 

@@ -669,4 +669,22 @@ public partial class GlobalGameDate
             }
         }
     }
+
+    /// <summary>
+    /// 读取随机名字配置（Config/RandomName：姓；男名；女名，每行以逗号分隔）
+    /// </summary>
+    public static void ReadNameConfig()
+    {
+        TextAsset config = Resources.Load("Config/RandomName", typeof(TextAsset)) as TextAsset;
+        if (config == null || Name1.Count > 0)
+        {
+            return;
+        }
+        string[] lines = config.text.Replace("\r", "").Split('\n');
+        List<string>[] lists = new List<string>[] { Name1, Name2, Name3 };
+        for (int i = 0; i < lists.Length && i < lines.Length; i++)
+        {
+            lists[i].AddRange(lines[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+        }
+    }
 }

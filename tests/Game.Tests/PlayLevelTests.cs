@@ -47,4 +47,43 @@ public class PlayLevelTests
 		foreach (var e in EngineHost.LoggedExceptions) Console.Error.WriteLine(e);
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
+	static BlockTile[] Piece(GameRunControler run)
+	{
+		return run.PaintParent.GetComponentsInChildren<BlockTile>().Where(b => b.YuSheIndex == 0).ToArray();
+	}
+
+	static void Press(string name)
+	{
+		GameObject g = GameObject.Find(name);
+		UIEventListener l = g.GetComponent<UIEventListener>();
+		if (l.onPress != null) { l.onPress(g, true); EngineHost.RunFrames(1); l.onPress(g, false); }
+		else l.onClick(g);
+		EngineHost.RunFrames(2);
+	}
+
+	static string Show(GameRunControler run)
+	{
+		return string.Join(" ", Piece(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY()));
+	}
+
+	[Fact]
+	public void Explore()
+	{
+		GameRunControler run = StartLevel(5);
+		EngineHost.RunFrames(150);
+		Console.Error.WriteLine("piece " + Show(run) + " op=" + GlobalGameDate.Game_Operation);
+		Press("Button_Key");
+		Console.Error.WriteLine("op=" + GlobalGameDate.Game_Operation + " left active " + GameObject.Find("Left"));
+		foreach (string b in new[] { "Left", "Left", "Right", "RightRotate", "LeftRotate", "Down", "FastDown", "Hold1" })
+		{
+			Press(b);
+			Console.Error.WriteLine(b + ": " + Show(run) + " hold=" + GameObject.Find("Hold1").GetComponentsInChildren<BlockTile>().Length);
+		}
+		for (int k = 0; k < 4; k++) { EngineHost.RunFrames(15); Console.Error.WriteLine("wait: " + Show(run)); }
+		Press("Hold1");
+		EngineHost.RunFrames(10);
+		Console.Error.WriteLine("hold: " + Show(run) + " hold=" + GameObject.Find("Hold1").GetComponentsInChildren<BlockTile>().Length);
+		for (int k = 0; k < 4; k++) { EngineHost.RunFrames(30); Console.Error.WriteLine("wait: " + Show(run)); }
+		foreach (var e in EngineHost.LoggedExceptions) Console.Error.WriteLine(e);
+	}
 }
