@@ -9,8 +9,8 @@ public class GameGUIControler : MonoBehaviour
 		"UI_None0", "GameMap", "GameReady", "GameRun", "GameLoadGameRun", "GameWin",
 		"GameFail", "GamePause", "GameTask", "GameSetting", "GameBuyGold", "GameShop",
 		"GameGoldSliverShop", "GameFriend", "GameAddFriend", "GameMail", "GameSignIn", "GameRank",
-		"GameFirstFlush", "GameSettingHead", "GamePetsUpLevel", "GamePaySure", "UI_SureExit", "UI_None23",
-		"UI_None24", "UI_None25", "GamePaySkill", "GamePaySkillFenli", "UI_SureBuy", "GameShopBuy",
+		"GameFirstFlush", "GameSettingHead", "GamePetsUpLevel", "GamePaySure", "UI_SureExit", "GameReward",
+		"UI_None24", "GameNotice", "GamePaySkill", "GamePaySkillFenli", "UI_SureBuy", "GameShopBuy",
 		"UI_None30", "UI_None31", "GameTeach32", "GameTeach33", "UI_None34", "UI_None35",
 		"UI_None36", "UI_None37", "GameTeach38", "UI_None39", "UI_None40", "GameTeach41",
 		"UI_None42", "UI_None43", "UI_None44", "GameLevelLock", "GameGetFriendHelp", "GameGoodsLock",
@@ -56,6 +56,7 @@ public class GameGUIControler : MonoBehaviour
 	public const int GUIID_GamePaySure = 21;
 	public const int GUIID_GameSureExit = 22;
 	public const int GUIID_GameShopBuy = 29;
+	public const int GUIID_GameNotice = 25;
 	public const int GUIID_GameTile = 79;
 	public const int GUIID_GameMainMeun = 115;
 	public const int GUIID_GameFlashRank = 116;

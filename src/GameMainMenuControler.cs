@@ -42,6 +42,24 @@ public class GameMainMenuControler : MonoBehaviour
 		}
 	}
 
+	// 联网取得公告后，主菜单可以点击时显示公告
+	void Update()
+	{
+		if (!LinkNoticeCanShow || gameGui == null || gameGui.CurrentGUIID != GameGUIControler.GUIID_GameMainMeun || GameGUIControler.isShowTitle)
+		{
+			return;
+		}
+		GameObject Meun = GameObject.Find(GameGUIControler.GameGUIName[GameGUIControler.GUIID_GameMainMeun]);
+		if (Meun == null || !CTools.GetCanOnClick(Meun.GetComponent<GameMainMeun>().Button_Level))
+		{
+			return;
+		}
+		LinkNoticeCanShow = false;
+		CTools.SetButtonCanOnClick(Meun, false);
+		GameNoticeControler Notice = gameGui.CreateGUIPrefab(GameGUIControler.GUIID_GameNotice).GetComponent<GameNoticeControler>();
+		Notice.CobjControler = Meun;
+	}
+
 	// 取不到服务器地址时放弃联网
 	IEnumerator LinkTimeOut()
 	{

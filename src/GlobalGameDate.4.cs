@@ -264,10 +264,10 @@ public partial class GlobalGameDate
     public static ObscuredInt GameRunFreeMoneyGood = 0;
     public static ObscuredInt[] DayBargain = new ObscuredInt[] { 3, 5, 7 };
     public static ObscuredInt[] Game_BuyNum = new ObscuredInt[] { 3, 3, 3 };
-    public static ObscuredInt[] GamePets = new ObscuredInt[10];
+    public static ObscuredInt[] GamePets = new ObscuredInt[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 };    //新玩家有第一个宠物
     public static ObscuredInt[] GamePetsLevel = new ObscuredInt[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
     public static ObscuredBool[] GamePetsSkillEquip = new ObscuredBool[10];
-    public static ObscuredInt GameUsePet = 0;
+    public static ObscuredInt GameUsePet = 1;
     public static float GameUsePetAddExp = 0f;
     public static float GameUsePetAddMoney = 0f;
     public static float GameUsePetAddScore = 0f;

@@ -10,6 +10,8 @@ public class UIAnimationShowButton : MonoBehaviour
 	public string anim_normal = "normal";
 	public string anim_press = "unlock";
 	public bool isLock = true;
+	public string TargetName;
+	public string functionName;		// 解锁动画结束后通知目标
 	private bool isPress;
 
 	void Awake()
@@ -59,6 +61,11 @@ public class UIAnimationShowButton : MonoBehaviour
 		}
 		isPress = false;
 		Play(isLock ? anim_lock : anim_normal, true);
+		GameObject target = isLock || string.IsNullOrEmpty(functionName) ? null : GameObject.Find(TargetName);
+		if (target != null)
+		{
+			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	void Play(string AnimName, bool loop)

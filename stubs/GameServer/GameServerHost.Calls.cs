@@ -52,7 +52,8 @@ public partial class GameServerHost
 		public string UserID, UserName, Text;
 	}
 
-	int lastId = 10000, lastMail, lastDesc;
+	long lastId = 100000000000;
+	int lastMail, lastDesc;
 	readonly Random random = new Random();
 	readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 	readonly List<Mail> mails = new List<Mail>();
@@ -220,7 +221,7 @@ public partial class GameServerHost
 	{
 		Account a = User(f);
 		var list = accounts.Values.Where(b => b != a && !a.Friends.Contains(b.Id) && !a.Asks.Contains(b.Id) && !b.Asks.Contains(a.Id))
-			.OrderBy(b => Math.Abs(b.HeroLevel - a.HeroLevel)).ThenByDescending(b => int.Parse(b.Id)).Take(20);
+			.OrderBy(b => Math.Abs(b.HeroLevel - a.HeroLevel)).ThenByDescending(b => long.Parse(b.Id)).Take(20);
 		return string.Join("&", list.Select(Record));
 	}
 
@@ -360,7 +361,7 @@ public partial class GameServerHost
 
 	IEnumerable<Account> Ranked(IEnumerable<Account> list, int t)
 	{
-		return list.Where(b => b.Score[t] > 0).OrderByDescending(b => b.Score[t]).ThenBy(b => int.Parse(b.Id));
+		return list.Where(b => b.Score[t] > 0).OrderByDescending(b => b.Score[t]).ThenBy(b => long.Parse(b.Id));
 	}
 
 	// a page (Index) of 50 entries of mode Type, then { Rank, Score } of the caller

@@ -17,6 +17,5 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { EngineHost.RequestLevel(index, null); }
 		public static void LoadLevel(string name) { EngineHost.RequestLevel(-1, name); }
 		public static void Quit() { Debug.Log("Application.Quit"); }
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 	}
 }

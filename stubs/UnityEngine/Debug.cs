@@ -11,10 +11,8 @@ namespace UnityEngine
 			if (EngineHost.Echo) Console.Error.WriteLine(line);
 		}
 		public static void Log(object message) { Add(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Add("Warning: " + message); }
 		public static void LogError(object message) { Add("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception)
 		{
 			EngineHost.LoggedExceptions.Add(exception);

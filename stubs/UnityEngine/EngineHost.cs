@@ -22,9 +22,9 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Coroutine> endOfFrame = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
-		static readonly List<KeyValuePair<Animator, string>> animEvents = new List<KeyValuePair<Animator, string>>();
+		static readonly List<(Animator anim, string message, int frame)> animEvents = new List<(Animator, string, int)>();
 		static readonly List<Component> deferred = new List<Component>();
-		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static int[] pendingLevel;
 		static string pendingLevelName;
 
@@ -50,10 +50,10 @@ namespace UnityEngine
 					if (b.started && Live(b)) Call(b, "Update");
 				foreach (Coroutine c in coroutines.ToArray())
 					if (!c.done && !(c.wait is WaitForEndOfFrame) && Running(c) && Ready(c)) Step(c);
-				KeyValuePair<Animator, string>[] events = animEvents.ToArray();
-				animEvents.Clear();
+				var events = animEvents.FindAll(e => e.frame <= Time.frameCount);
+				animEvents.RemoveAll(e => e.frame <= Time.frameCount);
 				foreach (var e in events)
-					if (e.Key && e.Key.isActiveAndEnabled) e.Key.gameObject.SendMessage(e.Value, SendMessageOptions.DontRequireReceiver);
+					if (e.anim && e.anim.isActiveAndEnabled) SendAnimEvent(e.anim.gameObject, e.message);
 				foreach (MonoBehaviour b in list)
 					if (b.started && Live(b)) Call(b, "LateUpdate");
 				Coroutine[] eof = endOfFrame.ToArray();
@@ -67,13 +67,14 @@ namespace UnityEngine
 				behaviours.RemoveAll(b => b.destroyed);
 				if (pendingLevel != null) { int[] l = pendingLevel; pendingLevel = null; LoadLevel(l[0], pendingLevelName); }
 			}
-			finally { inFrame = false; }
+			finally { inFrame = false; PlayerPrefs.Flush(); }
 		}
 
+		// Scene objects are destroyed; loaded prefabs stay usable for whoever holds them (as assets do in Unity).
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToArray())
-				if (!g.destroyed && g.transform.parentT == null) DestroyNow(g);
+				if (!g.destroyed && !g.asset && g.transform.parentT == null) DestroyNow(g);
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); endOfFrame.Clear();
 			destroyQueue.Clear(); animEvents.Clear(); deferred.Clear();
 			pendingLevel = null; building = deferring = 0;
@@ -118,6 +119,7 @@ namespace UnityEngine
 			if (b == null)
 			{
 				if (!c.engineAwoken) { c.engineAwoken = true; c.OnEngineAwake(); }
+				if (c is Animator) ((Animator)c).Fire("@enable");
 				return;
 			}
 			if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
@@ -243,13 +245,24 @@ namespace UnityEngine
 			}
 		}
 
-		// ---- animation events (Animator SetBool/SetTrigger), delivered in the frame's animation step ----
-		internal static void QueueAnimEvent(Animator a, string message) { animEvents.Add(new KeyValuePair<Animator, string>(a, message)); }
+		// ---- animation events (Animator SetBool/SetTrigger/SetInteger; "@enable": the default clip, from the next frame on), delivered in the frame's animation step ----
+		internal static void QueueAnimEvent(Animator a, string message, bool nextFrame) { animEvents.Add((a, message, nextFrame ? Time.frameCount + 1 : 0)); }
+		// "Method" or "Method:string argument"; a leading '^' sends it up the parents too (a clip of an ancestor's Animator)
+		static void SendAnimEvent(GameObject g, string message)
+		{
+			bool up = message.StartsWith("^");
+			if (up) message = message.Substring(1);
+			int i = message.IndexOf(':');
+			string arg = i < 0 ? null : message.Substring(i + 1);
+			if (i >= 0) message = message.Substring(0, i);
+			for (Transform t = g.transform; t != null; t = up ? t.parentT : null)
+				t.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
 
 		// ---- reflection callbacks ----
 		static MethodInfo[] Methods(Type type, string name)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name;
+			var key = (type, name);
 			MethodInfo[] r;
 			if (methods.TryGetValue(key, out r)) return r;
 			var found = new List<MethodInfo>();

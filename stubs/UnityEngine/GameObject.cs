@@ -40,7 +40,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -97,11 +96,6 @@ namespace UnityEngine
 				foreach (Component c in comps) if (type.IsInstanceOfType(c) && !c.destroyed) add((T)(object)c);
 			foreach (Transform k in tr.kids.ToArray()) k.go.Collect(type, includeInactive, add);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = tr; t != null; t = t.parentT) { T c = t.go.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -125,8 +119,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		// Active scene objects by name, or by a path "a/b" (a leading '/' anchors it at a root).
 		public static GameObject Find(string name)
@@ -140,12 +132,6 @@ namespace UnityEngine
 				for (; i >= 0 && t != null && t.go.name == parts[i]; i--) t = t.parentT;
 				if (i < 0 && (!name.StartsWith("/") || t == null)) return g;
 			}
-			return null;
-		}
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject g in EngineHost.objects)
-				if (!g.destroyed && !g.asset && g.tag == tag && g.activeInHierarchy) return g;
 			return null;
 		}
 	}

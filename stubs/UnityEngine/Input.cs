@@ -7,11 +7,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -41,7 +38,7 @@ namespace UnityEngine
 		{
 			Vector2 from = phase == TouchPhase.Began ? pos : lastTouch;
 			lastTouch = pos;
-			pendingTouches.Add(new Touch { position = pos, deltaPosition = pos - from, phase = phase, tapCount = 1, deltaTime = Time.unscaledDeltaTime });
+			pendingTouches.Add(new Touch { position = pos, deltaPosition = pos - from, phase = phase });
 		}
 		public static void HostMouse(Vector3 pos, bool isDown) { pendingMouse = pos; pendingMouseDown = isDown; }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
 		public override int GetHashCode() { return id; }
@@ -33,7 +32,6 @@ namespace UnityEngine
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return o;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) EngineHost.QueueDestroy(obj, Time.time + t); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }

@@ -6,25 +6,23 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		// parameter name -> message sent to the GameObject when it is set (stands in for animation events)
+		// parameter name (integers: "name=value"; "@enable": the object becomes active) -> messages ("A;B:arg") sent to the GameObject when it is set (stands in for animation events)
 		internal Dictionary<string, string> events = new Dictionary<string, string>();
 		public float speed = 1f;
 		public string currentState { get; private set; }
 
-		void Fire(string name)
+		internal void Fire(string name)
 		{
 			string message;
-			if (events.TryGetValue(name, out message)) EngineHost.QueueAnimEvent(this, message);
+			if (events.TryGetValue(name, out message))
+				foreach (string m in message.Split(';')) EngineHost.QueueAnimEvent(this, m, name == "@enable");
 		}
 		T Get<T>(string name) { object v; return parameters.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
 		public void SetBool(string name, bool value) { parameters[name] = value; if (value) Fire(name); }
 		public bool GetBool(string name) { return Get<bool>(name); }
 		public void SetTrigger(string name) { parameters[name] = true; Fire(name); }
-		public void ResetTrigger(string name) { parameters[name] = false; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return Get<int>(name); }
+		public void SetInteger(string name, int value) { parameters[name] = value; Fire(name + "=" + value); }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { return Get<float>(name); }
 		public void Play(string stateName) { currentState = stateName; }
 	}
 
@@ -36,7 +34,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
+		public float volume = 1f;
 		public bool mute, loop, playOnAwake = true;
 		bool playing;
 		double started;
@@ -70,29 +68,23 @@ namespace UnityEngine
 		}
 		public void Play() { if (!playing) { playing = true; started = Time.timeD - stoppedAt; } }
 		public void Stop() { if (playing) { playing = false; stoppedAt = 0; } }
-		public void Pause() { if (playing) { stoppedAt = time; playing = false; } }
-		public void Clear() { }
 		internal override void OnEngineAwake() { if (playOnAwake) Play(); }
 	}
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
 		public bool SetPass(int pass) { return true; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material;
-		public Material sharedMaterial;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 
 	public static class GL
 	{
-		public const int LINES = 1, TRIANGLES = 4, QUADS = 7;
+		public const int QUADS = 7;
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
 		public static void LoadOrtho() { }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.PlayerPrefs: one JSON file in $GAME_PREFS_DIR (default ./prefs), written on every change.
+// Stand-in for UnityEngine.PlayerPrefs: one JSON file in $GAME_PREFS_DIR (default ./prefs), written on every change
+// (changes made inside a frame are written once at the end of that frame).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +11,7 @@ namespace UnityEngine
 	{
 		static Dictionary<string, object> data;
 		static string loadedFrom;
+		static bool dirty;
 
 		internal static string Folder
 		{
@@ -27,6 +29,7 @@ namespace UnityEngine
 			{
 				string f = FilePath;
 				if (data != null && loadedFrom == f) return data;
+				if (dirty) Write();
 				data = new Dictionary<string, object>();
 				loadedFrom = f;
 				if (File.Exists(f))
@@ -43,14 +46,19 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			Dictionary<string, object> d = Data;
-			Directory.CreateDirectory(Folder);
+			if (Data != null) Write();
+		}
+		internal static void Flush() { if (dirty) Write(); }
+		static void Write()
+		{
+			dirty = false;
+			Directory.CreateDirectory(Path.GetDirectoryName(loadedFrom));
 			using (var s = new MemoryStream())
 			{
-				using (var w = new Utf8JsonWriter(s, new JsonWriterOptions { Indented = true }))
+				using (var w = new Utf8JsonWriter(s))
 				{
 					w.WriteStartObject();
-					foreach (var kv in d)
+					foreach (var kv in data)
 					{
 						w.WriteStartObject(kv.Key);
 						if (kv.Value is int) { w.WriteString("t", "i"); w.WriteNumber("v", (int)kv.Value); }
@@ -60,13 +68,13 @@ namespace UnityEngine
 					}
 					w.WriteEndObject();
 				}
-				string tmp = FilePath + ".tmp";
-				File.WriteAllBytes(tmp, s.ToArray());
-				File.Move(tmp, FilePath, true);
+				File.WriteAllBytes(loadedFrom + ".tmp", s.ToArray());
+				File.Move(loadedFrom + ".tmp", loadedFrom, true);
 			}
 		}
 
-		static void Set(string key, object value) { Data[key] = value; Save(); }
+		static void Changed() { if (EngineHost.inFrame) dirty = true; else Write(); }
+		static void Set(string key, object value) { Data[key] = value; Changed(); }
 		static T Get<T>(string key, T defaultValue) { object v; return Data.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
@@ -79,7 +87,7 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-		public static void DeleteAll() { Data.Clear(); Save(); }
+		public static void DeleteKey(string key) { if (Data.Remove(key)) Changed(); }
+		public static void DeleteAll() { Data.Clear(); Changed(); }
 	}
 }

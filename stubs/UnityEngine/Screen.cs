@@ -11,7 +11,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 1f;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 
@@ -61,21 +60,9 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; set; }
-		public Vector3 point { get; set; }
-		public float distance { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-	}
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-	}
+	public class Collider : Component { }
 
 	public static class Physics
 	{

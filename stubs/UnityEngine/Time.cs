@@ -8,7 +8,6 @@ namespace UnityEngine
 		static float scale = 1;
 		internal static double timeD { get { return t; } }
 		public static float deltaTime { get { return Step * scale; } }
-		public static float unscaledDeltaTime { get { return Step; } }
 		public static float time { get { return (float)t; } }
 		public static float realtimeSinceStartup { get { return (float)rt; } }
 		public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }

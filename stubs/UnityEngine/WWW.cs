@@ -59,7 +59,6 @@ namespace UnityEngine
 				return published;
 			}
 		}
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? err : null; } }
 		public byte[] bytes { get { return isDone && result != null ? result : new byte[0]; } }
 		public string text

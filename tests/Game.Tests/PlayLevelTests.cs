@@ -1,89 +1,237 @@
-using System;
 using System.Linq;
+using Billing;
 using UnityEngine;
 using Xunit;
 
 public class PlayLevelTests
 {
-	// The main-menu scene objects the run screen finds, then a level opened as the ready screen's start does.
+	// The main menu's scene objects, then a level opened as the ready screen's start opens it.
 	static GameRunControler StartLevel(int level)
 	{
 		TestEnv.Fresh();
-		new GameObject("GameTopShow").AddComponent<GameShowTopData>();
-		GameMusicAudioContronler music = new GameObject("GameAudioBg").AddComponent<GameMusicAudioContronler>();
-		music.BackGroundSource = music.gameObject.AddComponent<AudioSource>();
-		music.BackGroundClip = Clips(12);
-		music.EffectSoundSource = new AudioSource[] { music.gameObject.AddComponent<AudioSource>() };
-		music.EffectSoundClip = Clips(60);
-		music.SpecialSource = Enumerable.Range(0, 3).Select(i => music.gameObject.AddComponent<AudioSource>()).ToArray();
-		music.SpecialClip = Clips(16);
-		GameGUIControler gui = new GameObject("GameGUI").AddComponent<GameGUIControler>();
+		foreach (string name in new[] { "GameAudioBg", "GameTopShow", "GameGUI" })
+			Object.Instantiate(Resources.Load("Scene/" + name)).name = name;
 		GlobalGameDate.GameUsePet = 1;
 		GlobalGameDate.TeachingForMainMenu = 125;
 		GlobalGameDate.TeachingSaveStep = 160;
-		GlobalGameDate.GameMode = 0;
 		GlobalGameDate.GameLevel = level;
+		GlobalGameDate.GameMaxLevel = level - 1;
+		for (int i = 0; i < level; i++)
+			GlobalGameDate.GameLevelLock[i] = i < level - 1 ? 8 : 2;
 		EngineHost.RunFrames(1);
 		GameLoadGameRun.LoadType = 0;
-		gui.ShowGameLoad();
-		EngineHost.RunFrames(75);
+		GameObject.Find("GameGUI").GetComponent<GameGUIControler>().ShowGameLoad();
+		EngineHost.RunFrames(70);
 		return GameObject.Find("GameRun").GetComponent<GameRunControler>();
 	}
 
-	static AudioClip[] Clips(int n)
+	// After the step or time count and the 3-2-1: playing, in button mode (the run screen's own switch).
+	static GameRunControler PlayLevel(int level)
 	{
-		return Enumerable.Range(0, n).Select(i => new AudioClip()).ToArray();
+		GameRunControler run = StartLevel(level);
+		EngineHost.RunFrames(150);
+		Click("Button_Key");
+		return run;
 	}
 
-	[Fact]
-	public void LevelStartsAfterLoading()
+	static void Click(string name)
 	{
-		GameRunControler run = StartLevel(5);
-		for (int k = 0; k < 8; k++)
-		{
-			EngineHost.RunFrames(30);
-			Console.Error.WriteLine("t=" + Time.time + " paint=" + run.PaintParent.GetComponentsInChildren<BlockTile>().Length + " objs=" + string.Join(",", EngineHost.AllObjects().Where(o => o.transform.parent == null || o.transform.parent.name == "GameGUI").Select(o => o.name)));
-		}
-		foreach (var e in EngineHost.LoggedExceptions) Console.Error.WriteLine(e);
-		Assert.Empty(EngineHost.LoggedExceptions);
-	}
-	static BlockTile[] Piece(GameRunControler run)
-	{
-		return run.PaintParent.GetComponentsInChildren<BlockTile>().Where(b => b.YuSheIndex == 0).ToArray();
+		GameObject g = GameObject.Find(name);
+		g.GetComponent<UIEventListener>().onClick(g);
+		EngineHost.RunFrames(2);
 	}
 
 	static void Press(string name)
 	{
 		GameObject g = GameObject.Find(name);
 		UIEventListener l = g.GetComponent<UIEventListener>();
-		if (l.onPress != null) { l.onPress(g, true); EngineHost.RunFrames(1); l.onPress(g, false); }
-		else l.onClick(g);
-		EngineHost.RunFrames(2);
+		l.onPress(g, true);
+		EngineHost.RunFrames(1);
+		l.onPress(g, false);
+		EngineHost.RunFrames(4);
 	}
 
-	static string Show(GameRunControler run)
+	// The falling piece (and landed blocks): the board's blocks that are not the drop preview.
+	static BlockTile[] Blocks(GameRunControler run)
 	{
-		return string.Join(" ", Piece(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY()));
+		return run.PaintParent.GetComponentsInChildren<BlockTile>().Where(b => b.YuSheIndex == 0).ToArray();
+	}
+
+	// Level 3 starts with four rows open in the right column and I pieces: stand one up there and drop it.
+	static void ClearFourRows()
+	{
+		Press("RightRotate");
+		for (int i = 0; i < 8; i++) Press("Right");
+		Press("FastDown");
 	}
 
 	[Fact]
-	public void Explore()
+	public void LevelStartsAfterLoadingAndPiecesAppear()
 	{
 		GameRunControler run = StartLevel(5);
+		Assert.Null(GameObject.Find("GameLoadGameRun"));
+		Assert.Equal(30, GameObject.Find("StartStep(Clone)").GetComponent<NumberShow>().HpNumber);
+		Assert.Empty(Blocks(run));
 		EngineHost.RunFrames(150);
-		Console.Error.WriteLine("piece " + Show(run) + " op=" + GlobalGameDate.Game_Operation);
-		Press("Button_Key");
-		Console.Error.WriteLine("op=" + GlobalGameDate.Game_Operation + " left active " + GameObject.Find("Left"));
-		foreach (string b in new[] { "Left", "Left", "Right", "RightRotate", "LeftRotate", "Down", "FastDown", "Hold1" })
+		Assert.Null(GameObject.Find("stone321(Clone)"));
+		Assert.Equal(4, Blocks(run).Length);
+		Assert.Equal(4, run.NextParent.Sum(p => p.GetComponentsInChildren<BlockTile>().Length));
+		Assert.Equal(1f, run.transform.localScale.x);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	[Fact]
+	public void ButtonsMoveRotateDropAndHoldThePiece()
+	{
+		GameRunControler run = PlayLevel(5);
+		Assert.Equal(1, GlobalGameDate.Game_Operation);
+		Assert.Equal(1, PlayerPrefsX.GetInt(GlobalGameDate.SaveOperationName));
+		int x = Blocks(run).Min(b => b.GetOffsetX()), y = Blocks(run).Min(b => b.GetOffsetY());
+		Press("Left");
+		Assert.Equal(x - 1, Blocks(run).Min(b => b.GetOffsetX()));
+		Press("Right");
+		Assert.Equal(x, Blocks(run).Min(b => b.GetOffsetX()));
+		string shape = string.Join(" ", Blocks(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY()));
+		Press("RightRotate");
+		Assert.NotEqual(shape, string.Join(" ", Blocks(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY())));
+		Press("LeftRotate");
+		Assert.Equal(shape, string.Join(" ", Blocks(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY())));
+		Press("Down");
+		Assert.Equal(y + 1, Blocks(run).Min(b => b.GetOffsetY()));
+		Press("FastDown");
+		Assert.Equal(Court.COURT_HEIGHT - 1, Blocks(run).Max(b => b.GetOffsetY()));
+		Assert.Equal(1, (int)run.gameManager.mGameStep);
+		EngineHost.RunFrames(30);
+		Assert.Equal(8, Blocks(run).Length);
+		Click("Hold1");
+		Assert.Equal(4, GameObject.Find("Hold1").GetComponentsInChildren<BlockTile>().Length);
+		Assert.Equal(8, Blocks(run).Length);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	[Fact]
+	public void FullRowsClearAndScoreAndGoalCountersChange()
+	{
+		GameRunControler run = PlayLevel(3);
+		Assert.Equal(36 + 4, Blocks(run).Length);
+		NumberShow goal = run.GameAim[1].GetComponentsInChildren<NumberShow>(true)[0];
+		Assert.Equal(4, goal.HpNumber);
+		ClearFourRows();
+		EngineHost.RunFrames(20);
+		Assert.Empty(Blocks(run).Where(b => b.GetOffsetY() >= Court.COURT_HEIGHT - 4));
+		Assert.Equal(0, goal.HpNumber);
+		Assert.Equal(4, (int)run.gameManager.mGameTile);
+		Assert.True(run.gameManager.mGameScore > 0);
+		Assert.Equal(run.gameManager.mGameScore.ToString(), run.GetScore.text);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	[Fact]
+	public void ReachingTheGoalOpensTheWinScreenWithStarsAndTheMapAppliesThem()
+	{
+		GameRunControler run = PlayLevel(3);
+		ClearFourRows();
+		for (int i = 0; i < 181 && GameObject.Find("GameWin") == null; i++)
+			EngineHost.RunFrames(1);
+		EngineHost.RunFrames(1);
+		GameWinControler win = GameObject.Find("GameWin").GetComponent<GameWinControler>();
+		Assert.Equal(2, win.StarNum);
+		Assert.Equal(5, (int)GlobalGameDate.GameLevelLock[2]);
+		int money = GameWinControler.GameWin_GetMoney;
+		Assert.True(money >= 60);
+		// the buttons wait for the opening clip and the shown stars' clips
+		Click("GameWin_Exit");
+		Assert.NotNull(GameObject.Find("GameWin"));
+		EngineHost.RunFrames(60);
+		int silver = GlobalGameDate.Game_Gold;
+		Click("GameWin_Exit");
+		EngineHost.RunFrames(150);
+		Assert.NotNull(GameObject.Find("GameMap"));
+		Assert.Equal(silver + money, (int)GlobalGameDate.Game_Gold);
+		Assert.Equal(2, (int)GlobalGameDate.GameLevelStar[2]);
+		Assert.Equal(2, (int)GlobalGameDate.GameStars);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	[Fact]
+	public void RunningOutOfTimeStepsOrRoomOpensTheFailScreen()
+	{
+		GameRunControler run = PlayLevel(4);
+		EngineHost.RunFrames(20 * 30);
+		Assert.Null(GameObject.Find("GameFail"));
+		EngineHost.RunFrames(150);
+		Assert.NotNull(GameObject.Find("GameFail"));
+		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[3]);
+
+		run = PlayLevel(6);
+		for (int i = 0; i < 6; i++)
 		{
-			Press(b);
-			Console.Error.WriteLine(b + ": " + Show(run) + " hold=" + GameObject.Find("Hold1").GetComponentsInChildren<BlockTile>().Length);
+			Press("FastDown");
+			EngineHost.RunFrames(30);
 		}
-		for (int k = 0; k < 4; k++) { EngineHost.RunFrames(15); Console.Error.WriteLine("wait: " + Show(run)); }
-		Press("Hold1");
-		EngineHost.RunFrames(10);
-		Console.Error.WriteLine("hold: " + Show(run) + " hold=" + GameObject.Find("Hold1").GetComponentsInChildren<BlockTile>().Length);
-		for (int k = 0; k < 4; k++) { EngineHost.RunFrames(30); Console.Error.WriteLine("wait: " + Show(run)); }
-		foreach (var e in EngineHost.LoggedExceptions) Console.Error.WriteLine(e);
+		EngineHost.RunFrames(150);
+		Assert.NotNull(GameObject.Find("GameFail"));
+		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[5]);
+
+		run = PlayLevel(5);
+		for (int i = 0; i < 20 && GameObject.Find("GameFail") == null; i++)
+		{
+			Press("FastDown");
+			EngineHost.RunFrames(60);
+		}
+		Assert.NotNull(GameObject.Find("GameFail"));
+		Assert.True(run.gameManager.mGameStep < 30);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	[Fact]
+	public void PauseResumeRestartAndQuit()
+	{
+		GameRunControler run = PlayLevel(5);
+		Press("FastDown");
+		Click("PauseButton");
+		Assert.NotNull(GameObject.Find("GamePause"));
+		Assert.Empty(Blocks(run).Where(b => b.gameObject.activeInHierarchy && b.GetOffsetY() < 10));
+		Click("Button_Exit");
+		EngineHost.RunFrames(5);
+		Assert.Null(GameObject.Find("GamePause"));
+		EngineHost.RunFrames(30);
+		Press("FastDown");
+		Assert.Equal(2, (int)run.gameManager.mGameStep);
+
+		Click("PauseButton");
+		Click("Button_Restart");
+		Click("Button_OK");
+		EngineHost.RunFrames(5);
+		Assert.Equal(0, (int)run.gameManager.mGameStep);
+		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[4]);
+		EngineHost.RunFrames(150);
+		Press("FastDown");
+		Assert.Equal(1, (int)run.gameManager.mGameStep);
+
+		Click("PauseButton");
+		Click("Button_Back");
+		EngineHost.RunFrames(90);
+		Assert.Null(GameObject.Find("GameRun"));
+		Assert.NotNull(GameObject.Find("GameMap"));
+		Assert.Equal(2, (int)GlobalGameDate.GameLevelFailTimes[4]);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	[Fact]
+	public void PaidSkillWithNoStockAsksBillingWhichAnswersUnpaid()
+	{
+		GameRunControler run = PlayLevel(5);
+		BillingSdk.Calls.Clear();
+		Click("Button1");
+		Click("Button_OK");
+		EngineHost.RunFrames(5);
+		Assert.Single(BillingSdk.Calls, c => c.StartsWith("Pay BP00000007"));
+		Assert.Equal(0, (int)GlobalGameDate.GameMoneyGood[0]);
+		Assert.Null(GameObject.Find("PaySkillGoods(Clone)"));
+		EngineHost.RunFrames(30);
+		Press("FastDown");
+		Assert.Equal(1, (int)run.gameManager.mGameStep);
+		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 }
