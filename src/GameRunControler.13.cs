@@ -1182,6 +1182,7 @@ public partial class GameRunControler : MonoBehaviour
 			return;
 		}
 		mIsGameOver = -100;
+		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
 		CTools.SetButtonCanOnClick(gameObject, false);
 		GameWinControler win = gameGui.ShowGameWin().GetComponent<GameWinControler>();
 		win.gameRun = this;
@@ -1237,6 +1238,7 @@ public partial class GameRunControler : MonoBehaviour
 		PayObj2 = null;
 		CTools.SetButtonCanOnClick(gameObject, false);
 		gameGui.gameMusicContronler.BGMusicPause();
+		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
 		if (GlobalGameDate.GameMode == 0)
 		{
 			int RewardID = System.Array.IndexOf(GameGUIControler.GameGUIName, "GameReward");

@@ -363,6 +363,12 @@ public partial class GlobalGameDate
         if (!ObscuredPrefsX.HasKey(SaveTaskDayName) || ObscuredPrefsX.GetInt(SaveTaskDayName) != DateTime.Today.DayOfYear)
         {
             RandomTaskList(true);
+            //新的一天：月卡有剩余天数时可再领取一次每日奖励
+            if (GameMonthCardDays > 0)
+            {
+                GameMonthCardToday = 1;
+                SaveGold();
+            }
             return;
         }
         GameTaskDay = ObscuredPrefsX.GetInt(SaveTaskDayName);
@@ -376,6 +382,35 @@ public partial class GlobalGameDate
         GameTaskRefreshTimes = ObscuredPrefsX.GetInt(SaveTaskRefreshTimesName);
     }
     #endregion
+
+    /// <summary>
+    /// 一局结束：闯关过关记录过关次数和最大关卡，达到解锁关卡的道具置为-1（待显示解锁界面）；闪电战、经典记录最高分
+    /// </summary>
+    public static void GameEnd(int Score)
+    {
+        if (GameMode == 0 && GameLevelLock[GameLevel - 1] >= 3)
+        {
+            Count_LevelWins++;
+            if (GameLevel > GameMaxLevel)
+            {
+                GameMaxLevel = GameLevel;
+                for (int i = 0; i < GameGoodLock.Length; i++)
+                {
+                    if (GameGoodLock[i] == 0 && GameLevel >= GameReadyControler.GoodsUnLockLevel[i])
+                    {
+                        GameGoodLock[i] = -1;
+                    }
+                }
+                SaveGoods();
+            }
+            SaveGold();
+        }
+        else if ((GameMode == 1 || GameMode == 2) && Score > ModeCount_Score[GameMode - 1])
+        {
+            ModeCount_Score[GameMode - 1] = Score;
+            SaveGameCountDate();
+        }
+    }
 
     #region 道具栏
     //道具在道具栏中的位置，没有装备返回-1
@@ -488,6 +523,8 @@ public partial class GlobalGameDate
     {
         if (!PlayerPrefsX.HasKey(SaveFriendStringName) || !PlayerPrefsX.HasKey(SaveFriendIntName))
         {
+            //还没有取得过好友列表：列表中先只有自己
+            SetMySelfToFriendList();
             return;
         }
         string[] Texts = PlayerPrefsX.GetChineseStringArray(SaveFriendStringName);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using Billing;
 
 // 支付：游戏一侧。手机一侧（计费 SDK）由 Billing.BillingSdk 承担
@@ -139,6 +140,14 @@ public class MiPayControler : MonoBehaviour
 		string Message = Result == "1" ? m_OkMessage : m_FailMessage;
 		m_PayResult = null;
 		m_PayTarget = null;
+		int Week = new GregorianCalendar().GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+		if (Result == "1" && GlobalGameDate.curryWeekIsFlush == 0 && GlobalGameDate.lastFlushWeekNum != Week)
+		{
+			// 本周首次充值：首充奖励可领取（GameFirstFlush）
+			GlobalGameDate.curryWeekIsFlush = 1;
+			GlobalGameDate.lastFlushWeekNum = Week;
+			GlobalGameDate.SaveCurryWeekFlushHandle(1);
+		}
 		if (Target != null && !string.IsNullOrEmpty(Message))
 		{
 			Target.SendMessage(Message, m_PayCode, SendMessageOptions.DontRequireReceiver);

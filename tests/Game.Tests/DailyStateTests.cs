@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+// State that the day and the level results set: the month card's daily reward, the passed level and its goods.
+public class DailyStateTests
+{
+	// The start as the example runs it, on the save of a player holding a month card bought before (30 days left,
+	// the reward of the day the tasks were last drawn taken).
+	static void StartWithMonthCard(int taskDay)
+	{
+		TestEnv.Fresh();
+		PlayerPrefsX.SetInt(GameCGControler.SaveCG, 1);
+		GlobalGameDate.PlayerName = "月卡玩家";
+		GlobalGameDate.SavePlayer();
+		GlobalGameDate.TeachingForMainMenu = 125;
+		GlobalGameDate.SaveTeach();
+		GlobalGameDate.GameMonthCardID = 1;
+		GlobalGameDate.GameMonthCardDays = 30;
+		GlobalGameDate.SaveGold();
+		GlobalGameDate.SaveTask();
+		ObscuredPrefsX.SetInt(GlobalGameDate.SaveTaskDayName, taskDay);
+		EngineHost.SceneBuilder = Program.BuildScene;
+		Application.LoadLevel(0);
+		EngineHost.RunFrames(45);
+	}
+
+	[Fact]
+	public void ANewDayPaysTheMonthCardRewardOnceMore()
+	{
+		StartWithMonthCard(DateTime.Today.DayOfYear == 1 ? 2 : DateTime.Today.DayOfYear - 1);
+		GameObject popup = GameObject.Find("UI_gameGoodsLockOK");
+		Assert.NotNull(popup);
+		Assert.Equal("包月每日奖励", popup.GetComponent<GameGoodsLockOKControler>().GoodsName.text);
+		Assert.Equal(12, (int)GlobalGameDate.Game_Crystal);
+		Assert.Equal(29, (int)GlobalGameDate.GameMonthCardDays);
+		Assert.Equal(0, (int)GlobalGameDate.GameMonthCardToday);
+		Assert.Equal(0, ObscuredPrefsX.GetInt(GlobalGameDate.SaveGameMonthCardToday));
+		Assert.Empty(EngineHost.LoggedExceptions);
+		// Started again the same day: nothing more.
+		StartWithMonthCard(DateTime.Today.DayOfYear);
+		Assert.Null(GameObject.Find("UI_gameGoodsLockOK"));
+		Assert.Equal(0, (int)GlobalGameDate.Game_Crystal);
+		Assert.Equal(30, (int)GlobalGameDate.GameMonthCardDays);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	static void Click(string name)
+	{
+		GameObject g = GameObject.Find(name);
+		g.GetComponent<UIEventListener>().onClick(g);
+		EngineHost.RunFrames(2);
+	}
+
+	static void Press(string name)
+	{
+		GameObject g = GameObject.Find(name);
+		UIEventListener l = g.GetComponent<UIEventListener>();
+		l.onPress(g, true);
+		EngineHost.RunFrames(1);
+		l.onPress(g, false);
+		EngineHost.RunFrames(4);
+	}
+
+	// A run opened as the ready screen's loader opens it, after the save was read as the start reads it.
+	static GameRunControler OpenRun(int mode, int level)
+	{
+		TestEnv.Fresh();
+		GlobalGameDate.ReadDate();
+		foreach (string name in new[] { "GameAudioBg", "GameTopShow", "GameGUI" })
+			UnityEngine.Object.Instantiate(Resources.Load("Scene/" + name)).name = name;
+		GlobalGameDate.TeachingForMainMenu = 125;
+		GlobalGameDate.TeachingSaveStep = 160;
+		GlobalGameDate.GameTeachFlash = 2;
+		GlobalGameDate.GameMode = mode;
+		GlobalGameDate.GameLevel = level;
+		GlobalGameDate.GameMaxLevel = level - 1;
+		for (int i = 0; i < level; i++)
+			GlobalGameDate.GameLevelLock[i] = i < level - 1 ? 8 : 2;
+		EngineHost.RunFrames(1);
+		GameLoadGameRun.LoadType = 0;
+		GameObject.Find("GameGUI").GetComponent<GameGUIControler>().ShowGameLoad();
+		EngineHost.RunFrames(220);
+		return GameObject.Find("GameRun").GetComponent<GameRunControler>();
+	}
+
+	[Fact]
+	public void PassingALevelRaisesTheMaxLevelAndUnlocksItsGoodsWhichTheFlashScreenShows()
+	{
+		OpenRun(0, 3);
+		GameReadyControler.GoodsUnLockLevel[5] = 3;	// the goods of index 5 open with level 3 here
+		Click("Button_Key");
+		// Four rows open in the right column: an I piece stood up there wins the level.
+		Press("RightRotate");
+		for (int i = 0; i < 8; i++) Press("Right");
+		Press("FastDown");
+		for (int i = 0; i < 181 && GameObject.Find("GameWin") == null; i++)
+			EngineHost.RunFrames(1);
+		Assert.NotNull(GameObject.Find("GameWin"));
+		Assert.Equal(3, (int)GlobalGameDate.GameMaxLevel);
+		Assert.Equal(1, GlobalGameDate.Count_LevelWins);
+		Assert.Equal(-1, (int)GlobalGameDate.GameGoodLock[5]);
+		Assert.Equal(0, (int)GlobalGameDate.GameGoodLock[4]);
+		Assert.Equal(3, ObscuredPrefsX.GetInt(GlobalGameDate.SaveMaxLevelName));
+		Assert.Equal(-1, (int)ObscuredPrefsX.GetIntArray(GlobalGameDate.SaveGoodLockName)[5]);
+		// The flash screen's goods view announces the new goods once and marks them open.
+		GameObject.Find("GameGUI").GetComponent<GameGUIControler>().ShowGameFlashRank(GameFlashRankControler.ViewID_Friend);
+		EngineHost.RunFrames(40);
+		GameObject popup = GameObject.Find("GameGoodsShowLock");
+		Assert.NotNull(popup);
+		Assert.Equal(5, popup.GetComponent<GameGoodsShowLockControler>().TypeId);
+		Assert.Equal(1, (int)GlobalGameDate.GameGoodLock[5]);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	// Played to its end (the time runs out), dropping pieces now and then.
+	[Fact]
+	public void AFlashGameKeepsItsBestScore()
+	{
+		GameRunControler run = OpenRun(1, 1);
+		for (int i = 0; i < 5000 && GameObject.Find("GameWin") == null; i++)
+		{
+			if (i % 20 == 0 && GameObject.Find("FastDown") != null) Press("FastDown");
+			EngineHost.RunFrames(1);
+		}
+		Assert.NotNull(GameObject.Find("GameWin"));
+		Assert.True(run.gameManager.mGameScore > 0);
+		Assert.Equal((int)run.gameManager.mGameScore, GlobalGameDate.ModeCount_Score[0]);
+		Assert.Equal(GlobalGameDate.ModeCount_Score[0], PlayerPrefsX.GetIntArray(GlobalGameDate.ModeCount_MaxScoreName)[0]);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+}
