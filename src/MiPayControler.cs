@@ -148,6 +148,10 @@ public class MiPayControler : MonoBehaviour
 			GlobalGameDate.lastFlushWeekNum = Week;
 			GlobalGameDate.SaveCurryWeekFlushHandle(1);
 		}
+		if (Result == "1")
+		{
+			GameNewYearGiftControler.ActGetGolds(m_PayCode);	// 活动期间的首次充值返利
+		}
 		if (Target != null && !string.IsNullOrEmpty(Message))
 		{
 			Target.SendMessage(Message, m_PayCode, SendMessageOptions.DontRequireReceiver);

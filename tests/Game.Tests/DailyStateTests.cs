@@ -1,8 +1,8 @@
 using System;
-using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // State that the day and the level results set: the month card's daily reward, the passed level and its goods.
 public class DailyStateTests
@@ -12,7 +12,6 @@ public class DailyStateTests
 	static void StartWithMonthCard(int taskDay)
 	{
 		TestEnv.Fresh();
-		PlayerPrefsX.SetInt(GameCGControler.SaveCG, 1);
 		GlobalGameDate.PlayerName = "月卡玩家";
 		GlobalGameDate.SavePlayer();
 		GlobalGameDate.TeachingForMainMenu = 125;
@@ -22,9 +21,7 @@ public class DailyStateTests
 		GlobalGameDate.SaveGold();
 		GlobalGameDate.SaveTask();
 		ObscuredPrefsX.SetInt(GlobalGameDate.SaveTaskDayName, taskDay);
-		EngineHost.SceneBuilder = Program.BuildScene;
-		Application.LoadLevel(0);
-		EngineHost.RunFrames(45);
+		Launch(45);
 	}
 
 	[Fact]
@@ -47,43 +44,17 @@ public class DailyStateTests
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
-	static void Click(string name)
-	{
-		GameObject g = GameObject.Find(name);
-		g.GetComponent<UIEventListener>().onClick(g);
-		EngineHost.RunFrames(2);
-	}
-
-	static void Press(string name)
-	{
-		GameObject g = GameObject.Find(name);
-		UIEventListener l = g.GetComponent<UIEventListener>();
-		l.onPress(g, true);
-		EngineHost.RunFrames(1);
-		l.onPress(g, false);
-		EngineHost.RunFrames(4);
-	}
-
 	// A run opened as the ready screen's loader opens it, after the save was read as the start reads it.
 	static GameRunControler OpenRun(int mode, int level)
 	{
 		TestEnv.Fresh();
 		GlobalGameDate.ReadDate();
-		foreach (string name in new[] { "GameAudioBg", "GameTopShow", "GameGUI" })
-			UnityEngine.Object.Instantiate(Resources.Load("Scene/" + name)).name = name;
+		Scene();
 		GlobalGameDate.TeachingForMainMenu = 125;
 		GlobalGameDate.TeachingSaveStep = 160;
 		GlobalGameDate.GameTeachFlash = 2;
 		GlobalGameDate.GameMode = mode;
-		GlobalGameDate.GameLevel = level;
-		GlobalGameDate.GameMaxLevel = level - 1;
-		for (int i = 0; i < level; i++)
-			GlobalGameDate.GameLevelLock[i] = i < level - 1 ? 8 : 2;
-		EngineHost.RunFrames(1);
-		GameLoadGameRun.LoadType = 0;
-		GameObject.Find("GameGUI").GetComponent<GameGUIControler>().ShowGameLoad();
-		EngineHost.RunFrames(220);
-		return GameObject.Find("GameRun").GetComponent<GameRunControler>();
+		return OpenLevel(level, 220);
 	}
 
 	[Fact]
@@ -91,11 +62,8 @@ public class DailyStateTests
 	{
 		OpenRun(0, 3);
 		GameReadyControler.GoodsUnLockLevel[5] = 3;	// the goods of index 5 open with level 3 here
-		Click("Button_Key");
-		// Four rows open in the right column: an I piece stood up there wins the level.
-		Press("RightRotate");
-		for (int i = 0; i < 8; i++) Press("Right");
-		Press("FastDown");
+		Click("Button_Key", 2);
+		ClearFourRows();
 		for (int i = 0; i < 181 && GameObject.Find("GameWin") == null; i++)
 			EngineHost.RunFrames(1);
 		Assert.NotNull(GameObject.Find("GameWin"));
@@ -106,7 +74,7 @@ public class DailyStateTests
 		Assert.Equal(3, ObscuredPrefsX.GetInt(GlobalGameDate.SaveMaxLevelName));
 		Assert.Equal(-1, (int)ObscuredPrefsX.GetIntArray(GlobalGameDate.SaveGoodLockName)[5]);
 		// The flash screen's goods view announces the new goods once and marks them open.
-		GameObject.Find("GameGUI").GetComponent<GameGUIControler>().ShowGameFlashRank(GameFlashRankControler.ViewID_Friend);
+		Gui().ShowGameFlashRank(GameFlashRankControler.ViewID_Friend);
 		EngineHost.RunFrames(40);
 		GameObject popup = GameObject.Find("GameGoodsShowLock");
 		Assert.NotNull(popup);

@@ -1,59 +1,15 @@
-using System;
 using System.Linq;
 using Billing;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class MetaScreensTests
 {
-	// The start as a player meets it (intro seen), the first popups (new-player reward, sign-in) closed.
-	static GameGUIControler Start()
-	{
-		TestEnv.Fresh();
-		BillingSdk.TestAnswerPaid = false;
-		PlayerPrefsX.SetInt(GameCGControler.SaveCG, 1);
-		EngineHost.SceneBuilder = Program.BuildScene;
-		Application.LoadLevel(0);
-		EngineHost.RunFrames(60);
-		for (int i = 0; i < 90; i++)
-		{
-			EngineHost.RunFrames(1);
-			if (Screen("UI_gameGoodsLockOK") != null || Screen("GameSignIn") != null) Click("Button_Exit", 1);
-		}
-		return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
-	}
-
-	// The newest active object of that name whose listener takes input, as the start's typed "click" finds it.
-	static void Click(string name, int frames = 10)
-	{
-		UIEventListener l = EngineHost.AllObjects().Where(g => g.name == name && g.activeInHierarchy)
-			.Select(g => g.GetComponent<UIEventListener>()).LastOrDefault(b => b != null && b.enabled);
-		Assert.True(l != null, "no active button " + name);
-		l.onClick(l.gameObject);
-		EngineHost.RunFrames(frames);
-	}
-
-	static GameObject Screen(string name)
-	{
-		return EngineHost.AllObjects().LastOrDefault(g => g.name == name && g.activeInHierarchy);
-	}
-
-	static string Labels(string screen)
-	{
-		return string.Join("|", Screen(screen).GetComponentsInChildren<UILabel>().Select(l => l.text));
-	}
-
-	static void Click(UIEventListener l, int frames = 10)
-	{
-		Assert.True(l.enabled && l.gameObject.activeInHierarchy, "button off: " + l.name);
-		l.onClick(l.gameObject);
-		EngineHost.RunFrames(frames);
-	}
-
 	[Fact]
 	public void SilverShopBuysWithGoldAndRefusesWhenShortAndGiftEndsUnpaid()
 	{
-		GameGUIControler gui = Start();
+		GameGUIControler gui = Boot();
 		Click("SliverButton");
 		Assert.Equal(GameGUIControler.GUIID_GameGoldSliverShop, gui.CurrentGUIID);
 		int silver = GlobalGameDate.Game_Gold;
@@ -82,7 +38,7 @@ public class MetaScreensTests
 	[Fact]
 	public void ItemShopSpendsGoldOnGoodsAndSendsAShortPlayerToTheGoldShop()
 	{
-		GameGUIControler gui = Start();
+		GameGUIControler gui = Boot();
 		gui.ShowGameShop();
 		EngineHost.RunFrames(2);
 		GlobalGameDate.Game_Crystal = 35;
@@ -102,7 +58,7 @@ public class MetaScreensTests
 	[Fact]
 	public void PetsUnlockWithGoldEquipAndLevelUpWithSilver()
 	{
-		GameGUIControler gui = Start();
+		GameGUIControler gui = Boot();
 		gui.ShowGamePets();
 		EngineHost.RunFrames(2);
 		GamePetsControler pets = Screen("GamePets").GetComponent<GamePetsControler>();
@@ -137,7 +93,7 @@ public class MetaScreensTests
 	[Fact]
 	public void SettingsSwitchSoundSaveAndRefuseAForbiddenName()
 	{
-		GameGUIControler gui = Start();
+		GameGUIControler gui = Boot();
 		GameSettingControler set = gui.ShowGameSetting().GetComponent<GameSettingControler>();
 		EngineHost.RunFrames(2);
 		Assert.True((bool)GlobalGameDate.isMusicOn);

@@ -1,92 +1,36 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The mode screens, opened as a player does from the start: map, ready, flash, weekly gem match, challenge.
-public class ModesTests : IDisposable
+public class ModesTests : WithServer
 {
-	readonly GameServerHost server = new GameServerHost(0);
-
-	public void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-	}
-
-	// The start (with the server stand-in) up to the main menu, the new player's reward and the sign-in closed, then a player who has passed levels 1-10 with two stars.
-	GameGUIControler Boot()
-	{
-		TestEnv.Fresh();
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		Server_Player.MyIPaddtress = Server_Player.IPaddtress = server.BaseUrl;
-		Server_Player.url_MyIP = server.BaseUrl + "MyTetrisCopy/MyIP.jsp";
-		PlayerPrefsX.SetInt(GameCGControler.SaveCG, 1);
-		EngineHost.SceneBuilder = Program.BuildScene;
-		Application.LoadLevel(0);
-		EngineHost.RunFrames(60);
-		Click("Button_Exit");
-		if (GameObject.Find("GameSignIn") != null)
-		{
-			Click("Button_Exit");
-		}
-		GlobalGameDate.TeachingForMainMenu = 125;
-		GlobalGameDate.TeachingSaveStep = 160;
-		GlobalGameDate.TeachingSaveStepForMainMenu = 125;
-		GlobalGameDate.CanShowGameLevelTask = false;
-		GlobalGameDate.GameMaxLevel = 10;
-		for (int i = 0; i < 10; i++)
-		{
-			GlobalGameDate.GameLevelLock[i] = 6;
-			GlobalGameDate.GameLevelStar[i] = 2;
-		}
-		GlobalGameDate.GameStars = 20;
-		GlobalGameDate.GameLevelLockIsOpen[0] = 1;
-		return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
-	}
-
-	// A tap on the newest active button of that name, as the start's `click NAME`.
-	static void Click(string name)
-	{
-		UIEventListener b = EngineHost.AllObjects().Where(g => g.name == name && g.activeInHierarchy)
-			.Select(g => g.GetComponent<UIEventListener>()).Last(l => l != null && l.enabled);
-		b.onClick(b.gameObject);
-		EngineHost.RunFrames(30);
-	}
-
 	static void Tap(string path)
 	{
-		UIEventListener b = GameObject.Find(path).GetComponent<UIEventListener>();
-		b.onClick(b.gameObject);
-		EngineHost.RunFrames(30);
-	}
-
-	static string Label(string screen, string path)
-	{
-		return GameObject.Find(screen).transform.Find(path).GetComponent<UILabel>().text;
+		Click(GameObject.Find(path).GetComponent<UIEventListener>(), 30);
 	}
 
 	[Fact]
 	public void MapOpensLevelsAndUnlocksRegionWithGold()
 	{
 		GameGUIControler gui = Boot();
-		Click("Button_Level");
+		Click("Button_Level", 30);
 		Assert.Equal(GameGUIControler.GUIID_GameMap, gui.CurrentGUIID);
 		Assert.Equal("20/27", Label("GameMap", "StarNum"));
-		Click("Level3");
+		Click("Level3", 30);
 		Assert.Equal(GameGUIControler.GUIID_GameReady, gui.CurrentGUIID);
 		Assert.Equal(3, GlobalGameDate.GameLevel);
-		Click("GameReady_Exit");
+		Click("GameReady_Exit", 30);
 		Assert.Equal(GameGUIControler.GUIID_GameMap, gui.CurrentGUIID);
 		// Too few stars: the region lock asks for 7 more; opening it now with no gold offers gold instead.
-		Click("LevelLock1");
+		Click("LevelLock1", 30);
 		Assert.Equal("还需7颗星星解锁新关卡", Label("GameLevelLock", "UILabel_LockStar"));
-		Click("Button_OpenNow");
+		Click("Button_OpenNow", 30);
 		Assert.NotNull(GameObject.Find("GameBuyGold"));
-		Click("Button_Exit");
+		Click("Button_Exit", 30);
 		GlobalGameDate.Game_Crystal = 50;
-		Click("Button_OpenNow");
+		Click("Button_OpenNow", 30);
 		EngineHost.RunFrames(30);
 		Assert.Equal(10, (int)GlobalGameDate.Game_Crystal);
 		Assert.Equal(2, (int)GlobalGameDate.GameLevelLockIsOpen[0]);
@@ -106,10 +50,10 @@ public class ModesTests : IDisposable
 		GlobalGameDate.GameLevelLock[3] = 2;
 		GlobalGameDate.GameLevelFailTimes[3] = 1;
 		GlobalGameDate.Game_Crystal = 30;
-		Click("Button_Level");
-		Click("NextLevelAnim");
+		Click("Button_Level", 30);
+		Click("NextLevelAnim", 30);
 		Assert.Equal("想立即体验5关，您还可以：", Label("GameNextLevelLock", "LockLevel"));
-		Click("Button_OpenNow");
+		Click("Button_OpenNow", 30);
 		EngineHost.RunFrames(30);
 		Assert.Equal(10, (int)GlobalGameDate.Game_Crystal);
 		Assert.Equal(2, (int)GlobalGameDate.GameLevelLock[4]);
@@ -125,8 +69,8 @@ public class ModesTests : IDisposable
 		GlobalGameDate.GameGoodBarLock[1] = 1;
 		GlobalGameDate.GameTimeGood[2] = 1;
 		GlobalGameDate.Game_Gold = 1000;
-		Click("Button_Level");
-		Click("Level5");
+		Click("Button_Level", 30);
+		Click("Level5", 30);
 		Assert.Equal("哈士奇", Label("GameReady", "PetName"));
 		// One owned item (free) and one bought on start for 3500 silver.
 		Tap("GameReady/Goods/Grid/Row/Good0_0/OnClickItem");
@@ -135,11 +79,11 @@ public class ModesTests : IDisposable
 		Assert.True(GameObject.Find("GameReady/GoodsBar/Icon2").activeSelf);
 		Assert.Equal("3500", Label("GameReady", "GoodsUseMoney"));
 		Assert.Empty(EngineHost.LoggedExceptions);
-		Click("GameReady_Start");
+		Click("GameReady_Start", 30);
 		Assert.Equal("银币不足！是否购买？", Label("UI_SureBuyGold", "Label"));
 		Assert.Equal(1000, (int)GlobalGameDate.Game_Gold);
 		// Going on without the unpaid item: the owned one is used up and the level costs 5 energy.
-		Click("Button_Cancel");
+		Click("Button_Cancel", 30);
 		EngineHost.RunFrames(60);
 		Assert.Contains(gui.CurrentGUIID, new[] { GameGUIControler.GUIID_GameLoad, GameGUIControler.GUIID_GameRun });
 		Assert.Equal(35, (int)GlobalGameDate.GameEnergy);
@@ -156,17 +100,17 @@ public class ModesTests : IDisposable
 		GlobalGameDate.GameGoodLock[4] = 1;
 		GlobalGameDate.GameGood[5] = 1;
 		GlobalGameDate.Game_Gold = 1000;
-		Click("Button_Flash");
+		Click("Button_Flash", 30);
 		Assert.Equal(GameGUIControler.GUIID_GameFlashRank, gui.CurrentGUIID);
 		// Starting with no goods carried: the game reminds once.
-		Click("StartButton");
+		Click("StartButton", 30);
 		Assert.Equal("你没有携带任何道具，道具可以帮助你争取更高分数!", Label("UI_SureBuy", "Label"));
-		Click("Button_OK");
+		Click("Button_OK", 30);
 		Tap("GameFlashRank/Goods/Grid/Row/Good0_0/OnClickItem");
 		Tap("GameFlashRank/Goods/Grid/Row/Good1_0/OnClickItem");
 		Assert.Equal("700", Label("GameFlashRank", "GoodsUseMoney"));
 		Assert.Empty(EngineHost.LoggedExceptions);
-		Click("StartButton");
+		Click("StartButton", 30);
 		EngineHost.RunFrames(60);
 		Assert.Equal(1, GlobalGameDate.GameMode);
 		Assert.Equal(38, (int)GlobalGameDate.GameEnergy);
@@ -183,23 +127,20 @@ public class ModesTests : IDisposable
 		GlobalGameDate.ModeCount_Score[0] = 20000;
 		GlobalGameDate.GameHeroLevel = 3;
 		GlobalGameDate.Game_Gold = 0;
-		Click("Button_Flash");
-		Click("GetRewardButton");
+		Click("Button_Flash", 30);
+		Click("GetRewardButton", 30);
 		Assert.Equal(GameGUIControler.GUIID_GameFlashLevelGet, gui.CurrentGUIID);
 		GameFlashLevelGetItem[] items = GameObject.Find("GameFlashLevelGet").GetComponentsInChildren<GameFlashLevelGetItem>();
 		Assert.Equal(10, items.Length);
 		// The second level is not reached yet: nothing is given.
 		UIEventListener second = items.First(i => i.TypeID == 1).getButton;
-		second.onClick(second.gameObject);
-		EngineHost.RunFrames(10);
+		Click(second);
 		Assert.Equal(0, (int)GlobalGameDate.Game_Gold);
 		UIEventListener first = items.First(i => i.TypeID == 0).getButton;
-		first.onClick(first.gameObject);
-		EngineHost.RunFrames(10);
+		Click(first);
 		Assert.NotNull(GameObject.Find("UI_gameGoodsLockOK"));
-		Click("Button_Exit");
-		first.onClick(first.gameObject);
-		EngineHost.RunFrames(10);
+		Click("Button_Exit", 30);
+		Click(first);
 		Assert.Equal(1000, (int)GlobalGameDate.Game_Gold);
 		Assert.Equal(3, (int)GlobalGameDate.GameGood[5]);
 		Assert.Equal(1, (int)GlobalGameDate.GameFlashLevel_GetReward[0]);
@@ -211,25 +152,25 @@ public class ModesTests : IDisposable
 	{
 		GameGUIControler gui = Boot();
 		GlobalGameDate.GameTeachFlash = 2;
-		string rival = Post("fastregist.jsp", "")["UserID"].ToString();
+		string rival = NewPlayer();
 		Post("updateScore.jsp", "UserID=" + rival + "&Type=0&Score=30000&Combo=1&Line=1&Speed=1");
-		Click("Button_Flash");
-		Click("addFriend");
-		Click("Button2");
+		Click("Button_Flash", 30);
+		Click("addFriend", 30);
+		Click("Button2", 30);
 		GameFlashWorldRankSelectItem item = GameObject.Find("GameFlashWorldRankSelect/WorldView/Grid").GetComponentsInChildren<GameFlashWorldRankSelectItem>().Single();
 		Assert.Equal(rival, item.mFriend.PlayerID);
-		item.Button_OnClick.onClick(item.Button_OnClick.gameObject);
+		Click(item.Button_OnClick, 0);
 		Assert.Equal("还可以选定5个目标", Label("GameFlashWorldRankSelect", "CanSelectFriendNum"));
-		Click("OKButton");
+		Click("OKButton", 30);
 		Assert.Equal(rival, GlobalGameDate.GameFlashRank_ID[0]);
 		Assert.Equal(30000, (int)GlobalGameDate.GameFlashRank_Score[0]);
 		Assert.Equal(2, GameObject.Find("GameFlashRank/Rank/Scroll/Grid").GetComponentsInChildren<GameFlashRankItem>().Length - 1);
 		// The world rank, as the friends screen opens it from the map.
-		Click("ExitButton");
-		Click("Button_Level");
-		Click("FriendsButton");
-		Click("Button_RankFriend");
-		Click("Button2");
+		Click("ExitButton", 30);
+		Click("Button_Level", 30);
+		Click("FriendsButton", 30);
+		Click("Button_RankFriend", 30);
+		Click("Button2", 30);
 		Assert.Equal(rival, GameObject.Find("GameFlashWorldRank/WorldView/Grid").GetComponentsInChildren<GameFlashWorldItem>().Single().RankName.text);
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
@@ -242,22 +183,22 @@ public class ModesTests : IDisposable
 		GlobalGameDate.Game_MatchTimes = 0;
 		GlobalGameDate.Game_Crystal = 5;
 		GlobalGameDate.Game_Gold = 0;
-		Click("Button_Level");
-		Click("TaskButton");
+		Click("Button_Level", 30);
+		Click("TaskButton", 30);
 		Assert.Equal("本周赛事：无双乱舞", Label("GameJewel", "JewelName"));
-		Click("Button_Get");
+		Click("Button_Get", 30);
 		EngineHost.RunFrames(30);
 		Assert.Equal("+250", Label("GameGoodsJewelOK", "Num3"));
-		Click("Button_Exit");
+		Click("Button_Exit", 30);
 		Assert.Equal(6, (int)GlobalGameDate.Game_Crystal);
 		Assert.Equal(250, (int)GlobalGameDate.Game_Gold);
 		Assert.Equal(1, (int)GlobalGameDate.Game_MatchGetBox[0]);
 		// No entries left and too little gold for one: the gold offer opens instead of the match.
-		Click("Button_Start");
+		Click("Button_Start", 30);
 		Assert.NotNull(GameObject.Find("GameBuyGold"));
-		Click("Button_Exit");
+		Click("Button_Exit", 30);
 		GlobalGameDate.Game_MatchTimes = 1;
-		Click("Button_Start");
+		Click("Button_Start", 30);
 		Assert.Equal(GameGUIControler.GUIID_GameReady, gui.CurrentGUIID);
 		Assert.Equal(1, GlobalGameDate.GameMatch);
 		Assert.Equal(4, GlobalGameDate.GameLevel);
@@ -269,19 +210,11 @@ public class ModesTests : IDisposable
 	public void ChallengeButtonSaysTheArenaIsNotOpenYet()
 	{
 		GameGUIControler gui = Boot();
-		Click("Button_Challenge");
+		Click("Button_Challenge", 30);
 		Assert.Equal("竞技场将在近期开启，敬请期待~~", Label("UI_SureBuy", "Label"));
-		Click("Button_OK");
+		Click("Button_OK", 30);
 		Assert.Null(GameObject.Find("UI_SureBuy"));
-		Click("Button_Level");
+		Click("Button_Level", 30);
 		Assert.Equal(GameGUIControler.GUIID_GameMap, gui.CurrentGUIID);
-	}
-
-	LitJson.JsonData Post(string call, string form)
-	{
-		using var http = new System.Net.Http.HttpClient();
-		var body = new System.Net.Http.StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded");
-		string text = http.PostAsync(server.BaseUrl + "MyTetrisCopy/" + call, body).Result.Content.ReadAsStringAsync().Result;
-		return text.StartsWith("{") ? LitJson.JsonMapper.ToObject(text) : null;
 	}
 }

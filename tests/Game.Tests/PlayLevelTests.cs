@@ -2,6 +2,7 @@ using System.Linq;
 using Billing;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class PlayLevelTests
 {
@@ -9,20 +10,11 @@ public class PlayLevelTests
 	static GameRunControler StartLevel(int level)
 	{
 		TestEnv.Fresh();
-		foreach (string name in new[] { "GameAudioBg", "GameTopShow", "GameGUI" })
-			Object.Instantiate(Resources.Load("Scene/" + name)).name = name;
+		Scene();
 		GlobalGameDate.GameUsePet = 1;
 		GlobalGameDate.TeachingForMainMenu = 125;
 		GlobalGameDate.TeachingSaveStep = 160;
-		GlobalGameDate.GameLevel = level;
-		GlobalGameDate.GameMaxLevel = level - 1;
-		for (int i = 0; i < level; i++)
-			GlobalGameDate.GameLevelLock[i] = i < level - 1 ? 8 : 2;
-		EngineHost.RunFrames(1);
-		GameLoadGameRun.LoadType = 0;
-		GameObject.Find("GameGUI").GetComponent<GameGUIControler>().ShowGameLoad();
-		EngineHost.RunFrames(70);
-		return GameObject.Find("GameRun").GetComponent<GameRunControler>();
+		return OpenLevel(level, 70);
 	}
 
 	// After the step or time count and the 3-2-1: playing, in button mode (the run screen's own switch).
@@ -30,39 +22,14 @@ public class PlayLevelTests
 	{
 		GameRunControler run = StartLevel(level);
 		EngineHost.RunFrames(150);
-		Click("Button_Key");
+		Click("Button_Key", 2);
 		return run;
-	}
-
-	static void Click(string name)
-	{
-		GameObject g = GameObject.Find(name);
-		g.GetComponent<UIEventListener>().onClick(g);
-		EngineHost.RunFrames(2);
-	}
-
-	static void Press(string name)
-	{
-		GameObject g = GameObject.Find(name);
-		UIEventListener l = g.GetComponent<UIEventListener>();
-		l.onPress(g, true);
-		EngineHost.RunFrames(1);
-		l.onPress(g, false);
-		EngineHost.RunFrames(4);
 	}
 
 	// The falling piece (and landed blocks): the board's blocks that are not the drop preview.
 	static BlockTile[] Blocks(GameRunControler run)
 	{
 		return run.PaintParent.GetComponentsInChildren<BlockTile>().Where(b => b.YuSheIndex == 0).ToArray();
-	}
-
-	// Level 3 starts with four rows open in the right column and I pieces: stand one up there and drop it.
-	static void ClearFourRows()
-	{
-		Press("RightRotate");
-		for (int i = 0; i < 8; i++) Press("Right");
-		Press("FastDown");
 	}
 
 	[Fact]
@@ -103,7 +70,7 @@ public class PlayLevelTests
 		Assert.Equal(1, (int)run.gameManager.mGameStep);
 		EngineHost.RunFrames(30);
 		Assert.Equal(8, Blocks(run).Length);
-		Click("Hold1");
+		Click("Hold1", 2);
 		Assert.Equal(4, GameObject.Find("Hold1").GetComponentsInChildren<BlockTile>().Length);
 		Assert.Equal(8, Blocks(run).Length);
 		Assert.Empty(EngineHost.LoggedExceptions);
@@ -118,7 +85,7 @@ public class PlayLevelTests
 		Assert.Equal(4, goal.HpNumber);
 		ClearFourRows();
 		EngineHost.RunFrames(20);
-		Assert.Empty(Blocks(run).Where(b => b.GetOffsetY() >= Court.COURT_HEIGHT - 4));
+		Assert.DoesNotContain(Blocks(run), b => b.GetOffsetY() >= Court.COURT_HEIGHT - 4);
 		Assert.Equal(0, goal.HpNumber);
 		Assert.Equal(4, (int)run.gameManager.mGameTile);
 		Assert.True(run.gameManager.mGameScore > 0);
@@ -140,11 +107,11 @@ public class PlayLevelTests
 		int money = GameWinControler.GameWin_GetMoney;
 		Assert.True(money >= 60);
 		// the buttons wait for the opening clip and the shown stars' clips
-		Click("GameWin_Exit");
+		Click("GameWin_Exit", 2);
 		Assert.NotNull(GameObject.Find("GameWin"));
 		EngineHost.RunFrames(60);
 		int silver = GlobalGameDate.Game_Gold;
-		Click("GameWin_Exit");
+		Click("GameWin_Exit", 2);
 		EngineHost.RunFrames(150);
 		Assert.NotNull(GameObject.Find("GameMap"));
 		Assert.Equal(silver + money, (int)GlobalGameDate.Game_Gold);
@@ -189,19 +156,19 @@ public class PlayLevelTests
 	{
 		GameRunControler run = PlayLevel(5);
 		Press("FastDown");
-		Click("PauseButton");
+		Click("PauseButton", 2);
 		Assert.NotNull(GameObject.Find("GamePause"));
-		Assert.Empty(Blocks(run).Where(b => b.gameObject.activeInHierarchy && b.GetOffsetY() < 10));
-		Click("Button_Exit");
+		Assert.DoesNotContain(Blocks(run), b => b.gameObject.activeInHierarchy && b.GetOffsetY() < 10);
+		Click("Button_Exit", 2);
 		EngineHost.RunFrames(5);
 		Assert.Null(GameObject.Find("GamePause"));
 		EngineHost.RunFrames(30);
 		Press("FastDown");
 		Assert.Equal(2, (int)run.gameManager.mGameStep);
 
-		Click("PauseButton");
-		Click("Button_Restart");
-		Click("Button_OK");
+		Click("PauseButton", 2);
+		Click("Button_Restart", 2);
+		Click("Button_OK", 2);
 		EngineHost.RunFrames(5);
 		Assert.Equal(0, (int)run.gameManager.mGameStep);
 		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[4]);
@@ -209,8 +176,8 @@ public class PlayLevelTests
 		Press("FastDown");
 		Assert.Equal(1, (int)run.gameManager.mGameStep);
 
-		Click("PauseButton");
-		Click("Button_Back");
+		Click("PauseButton", 2);
+		Click("Button_Back", 2);
 		EngineHost.RunFrames(90);
 		Assert.Null(GameObject.Find("GameRun"));
 		Assert.NotNull(GameObject.Find("GameMap"));
@@ -223,8 +190,8 @@ public class PlayLevelTests
 	{
 		GameRunControler run = PlayLevel(5);
 		BillingSdk.Calls.Clear();
-		Click("Button1");
-		Click("Button_OK");
+		Click("Button1", 2);
+		Click("Button_OK", 2);
 		EngineHost.RunFrames(5);
 		Assert.Single(BillingSdk.Calls, c => c.StartsWith("Pay BP00000007"));
 		Assert.Equal(0, (int)GlobalGameDate.GameMoneyGood[0]);

@@ -6,15 +6,6 @@ using Xunit;
 
 public class PlayerDataTests
 {
-	// A new start of the game: objects and static data as at launch, the prefs file kept (read again from disk).
-	static void Restart()
-	{
-		string dir = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
-		Environment.SetEnvironmentVariable("GAME_PREFS_DIR", dir + "-scratch");
-		TestEnv.Fresh();
-		Environment.SetEnvironmentVariable("GAME_PREFS_DIR", dir);
-	}
-
 	[Fact]
 	public void SaveDateThenReadDateBringsBackAllProgress()
 	{
@@ -35,7 +26,7 @@ public class PlayerDataTests
 		// issue 9: the week flush written with ObscuredPrefsX must be read back the same way
 		GlobalGameDate.SaveCurryWeekFlushHandle(1);
 
-		Restart();
+		TestEnv.Restart();
 		Assert.Equal(0, (int)GlobalGameDate.Game_Gold);
 		GlobalGameDate.ReadDate();
 		Assert.Equal(1234, (int)GlobalGameDate.Game_Gold);
@@ -94,7 +85,7 @@ public class PlayerDataTests
 		Assert.Equal("签名", (string)GlobalGameDate.PlayerSignature);
 		Assert.Equal("p1", (string)GlobalGameDate.PlayerID);
 		Assert.Equal(1, Application.loadedLevel);
-		Restart();
+		TestEnv.Restart();
 		GlobalGameDate.ReadDate();
 		Assert.Equal(777, (int)GlobalGameDate.Game_Gold);
 		Assert.Equal(2, (int)GlobalGameDate.GameLevelStar[3]);
@@ -147,7 +138,7 @@ public class PlayerDataTests
 		// a running task whose day ran out while away times out, and still rewards once its level is passed
 		CTools.GetTime(1, GlobalGameDate.GameLevelTask_SaveOverTime, DateTime.Now.AddSeconds(-90000));
 		GlobalGameDate.SaveGameLevelTask();
-		Restart();
+		TestEnv.Restart();
 		GlobalGameDate.ReadGameLevelTask();
 		Assert.Equal(new[] { 4, 3, 1, 0 }, Array.ConvertAll(GlobalGameDate.GameLevelTask_State[..4], s => (int)s));
 		GlobalGameDate.GameMaxLevel = 14;
@@ -178,7 +169,7 @@ public class PlayerDataTests
 		Assert.Equal(2, GlobalGameDate.GetTaskComplete(1));
 		Assert.Equal(1, GlobalGameDate.GetTaskComplete(0));
 
-		Restart();
+		TestEnv.Restart();
 		GlobalGameDate.ReadTask();
 		Assert.Equal(new[] { 3, 4, 5 }, Array.ConvertAll(GlobalGameDate.GameTaskCompleteNum, n => (int)n));
 	}

@@ -1,82 +1,11 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The reward, friend and level-tip screens, opened from the map as a player does, against the server stand-in.
-public class RewardsFriendsTests : IDisposable
+public class RewardsFriendsTests : WithServer
 {
-	readonly GameServerHost server = new GameServerHost(0);
-
-	public void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-	}
-
-	GameGUIControler Boot()
-	{
-		TestEnv.Fresh();
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		Server_Player.MyIPaddtress = Server_Player.IPaddtress = server.BaseUrl;
-		Server_Player.url_MyIP = server.BaseUrl + "MyTetrisCopy/MyIP.jsp";
-		PlayerPrefsX.SetInt(GameCGControler.SaveCG, 1);
-		EngineHost.SceneBuilder = Program.BuildScene;
-		Application.LoadLevel(0);
-		EngineHost.RunFrames(60);
-		for (int i = 0; i < 90; i++)
-		{
-			EngineHost.RunFrames(1);
-			if (Screen("UI_gameGoodsLockOK") != null || Screen("GameSignIn") != null) Click("Button_Exit", 1);
-		}
-		GlobalGameDate.TeachingForMainMenu = 125;
-		GlobalGameDate.TeachingSaveStep = 160;
-		GlobalGameDate.TeachingSaveStepForMainMenu = 125;
-		GlobalGameDate.CanShowGameLevelTask = false;
-		GlobalGameDate.GameMaxLevel = 10;
-		for (int i = 0; i < 10; i++)
-		{
-			GlobalGameDate.GameLevelLock[i] = 6;
-			GlobalGameDate.GameLevelStar[i] = 2;
-		}
-		GlobalGameDate.GameStars = 20;
-		GlobalGameDate.GameLevelLockIsOpen[0] = 1;
-		return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
-	}
-
-	static void Click(string name, int frames = 10)
-	{
-		UIEventListener l = EngineHost.AllObjects().Where(g => g.name == name && g.activeInHierarchy)
-			.Select(g => g.GetComponent<UIEventListener>()).LastOrDefault(b => b != null && b.enabled);
-		Assert.True(l != null, "no active button " + name);
-		l.onClick(l.gameObject);
-		EngineHost.RunFrames(frames);
-	}
-
-	static void Click(UIEventListener l, int frames = 10)
-	{
-		l.onClick(l.gameObject);
-		EngineHost.RunFrames(frames);
-	}
-
-	static GameObject Screen(string name)
-	{
-		return EngineHost.AllObjects().LastOrDefault(g => g.name == name && g.activeInHierarchy);
-	}
-
-	static string Labels(string screen)
-	{
-		return string.Join("|", Screen(screen).GetComponentsInChildren<UILabel>().Select(l => l.text));
-	}
-
-	string Post(string call, string form)
-	{
-		using var http = new System.Net.Http.HttpClient();
-		var body = new System.Net.Http.StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded");
-		return http.PostAsync(server.BaseUrl + "MyTetrisCopy/" + call, body).Result.Content.ReadAsStringAsync().Result.Trim();
-	}
-
 	static int After(string text)
 	{
 		return int.Parse(text.Substring(text.IndexOf('+') + 1));
@@ -144,7 +73,7 @@ public class RewardsFriendsTests : IDisposable
 	{
 		GameGUIControler gui = Boot();
 		string me = GlobalGameDate.PlayerID;
-		string other = System.Text.Json.JsonDocument.Parse(Post("fastregist.jsp", "")).RootElement.GetProperty("UserID").GetString();
+		string other = NewPlayer();
 		Click("Button_Level", 60);
 		Click("FriendsButton");
 		Assert.Equal(GameGUIControler.GUIID_GameFriend, gui.CurrentGUIID);

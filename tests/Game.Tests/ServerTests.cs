@@ -3,39 +3,24 @@ using System.Collections;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The game's server jobs against the server stand-in on a free loopback port, with the main menu scene's
 // hub and top bar; two players are played by switching GlobalGameDate.PlayerID/PlayerPassWord.
-public class ServerTests : IDisposable
+public class ServerTests : WithServer
 {
-	readonly GameServerHost server = new GameServerHost(0);
 	readonly GameGUIControler gui;
 
 	public ServerTests()
 	{
 		TestEnv.Fresh();
 		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		// Server_Player reads the address in its static initialisers; Fresh() gives back the first one
-		Server_Player.MyIPaddtress = Server_Player.IPaddtress = server.BaseUrl;
+		Point(server);
 		Server_Player.mLevelDescInfoList.Clear();
 		EngineHost.SceneBuilder = null;
-		foreach (string name in new[] { "GameAudioBg", "GameTopShow", "GameGUI" })
-		{
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scene/" + name));
-			obj.name = name;
-			UnityEngine.Object.DontDestroyOnLoad(obj);
-		}
-		gui = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
+		gui = Scene(true);
 		GlobalGameDate.ReadEnergyTime();
 		EngineHost.RunFrames(1);
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		Billing.BillingSdk.TestAnswerPaid = false;
 	}
 
 	void Run(IEnumerator call, int frames = 20)
@@ -56,12 +41,6 @@ public class ServerTests : IDisposable
 		GlobalGameDate.PlayerPassWord = player[1];
 	}
 
-	static void Click(GameObject button)
-	{
-		button.GetComponent<UIEventListener>().onClick(button);
-		EngineHost.RunFrames(20);
-	}
-
 	// the text of the newest message box
 	static string Dialog()
 	{
@@ -79,7 +58,8 @@ public class ServerTests : IDisposable
 	static string RequestFriend(GameAddFriendControler screen, string id)
 	{
 		screen.FriendId.value = id;
-		Click(screen.Button_Send.gameObject);
+		screen.Button_Send.onClick(screen.Button_Send.gameObject);	// also under an open message box
+		EngineHost.RunFrames(20);
 		return Dialog();
 	}
 
@@ -137,7 +117,7 @@ public class ServerTests : IDisposable
 		MyMail mail = Server_Player.MyMailList.Single();
 		Assert.Equal(1, mail.MailType);
 		Assert.Equal(a[0], mail.MailForm);
-		Click(GameObject.Find("Mail0"));
+		Click("Mail0", 20);
 		Run(Server_Player.GetFriends());
 		Assert.NotNull(Server_Player.GetMyFriends(a[0]));
 		As(a);
@@ -162,7 +142,7 @@ public class ServerTests : IDisposable
 		Assert.Equal(3, mail.MailType);
 		Assert.StartsWith("t\n", GameObject.Find("Mail0").GetComponentInChildren<UILabel>().text);
 		// opening a help mail sends an energy bottle back
-		Click(GameObject.Find("Mail0"));
+		Click("Mail0", 20);
 		As(a);
 		Run(Server_Player.GetMails());
 		mail = Server_Player.MyMailList.Single();
@@ -198,7 +178,7 @@ public class ServerTests : IDisposable
 		gui.ShowGameFlashRank(GameFlashRankControler.ViewID_Friend);
 		EngineHost.RunFrames(20);
 		Assert.Equal(new[] { a[0] + ":500", b[0] + ":300" }, RankItems("FriendView"));
-		Click(GameObject.Find("WorldButton"));
+		Click("WorldButton", 20);
 		Assert.Equal(new[] { a[0] + ":500", b[0] + ":300" }, RankItems("WorldView"));
 		// the friend sees the new best and the new first place
 		As(b);
@@ -227,6 +207,12 @@ public class ServerTests : IDisposable
 		// a level without tips lists none
 		Run(Server_Player.Get_LevelDesc(4, gui), 40);
 		Assert.False(Server_Player.mLevelDescInfoList.ContainsKey(4));
+		// the level's score list carries each player's score, and the head the server keeps for them
+		Run(Server_Player.Update_LevelInfo(3, 1234), 40);
+		Run(Server_Player.Get_LevelInfo(3), 40);
+		LevelInfo score = Server_Player.mLevelInfoList.Single();
+		Assert.Equal(1234, score.LevelScore);
+		Assert.Equal(1, score.UserHead);
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
@@ -236,13 +222,13 @@ public class ServerTests : IDisposable
 		Assert.True(gui.ShowGameGoldNotEnough(new GameObject("Caller")));
 		EngineHost.RunFrames(1);
 		GameBuyGoldControler screen = GameObject.Find("GameBuyGold").GetComponent<GameBuyGoldControler>();
-		GameObject buy = screen.Button_Buy[0].gameObject;
-		Click(buy);
+		UIEventListener buy = screen.Button_Buy[0];
+		Click(buy, 20);
 		Assert.Equal(0, (int)GlobalGameDate.Game_Crystal);
 		Assert.Equal(0, (int)GlobalGameDate.BuyGoldGift);
 		Assert.True(screen != null);
 		Billing.BillingSdk.TestAnswerPaid = true;
-		Click(buy);
+		Click(buy, 20);
 		Assert.Equal(800, (int)GlobalGameDate.Game_Crystal);
 		Assert.Equal(800, GlobalGameDate.Count_Gold);
 		Assert.Equal(1, (int)GlobalGameDate.BuyGoldGift);

@@ -1,7 +1,7 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The game's jobs from the start on: the intro, the main menu, the map, the ready screen, dialogs and Exit.
 public class StartTests
@@ -10,7 +10,6 @@ public class StartTests
 	static GameGUIControler Start(bool seenIntro, string name = null, bool played = false)
 	{
 		TestEnv.Fresh();
-		if (seenIntro) PlayerPrefsX.SetInt(GameCGControler.SaveCG, 1);
 		if (name != null)
 		{
 			GlobalGameDate.PlayerName = name;
@@ -24,26 +23,7 @@ public class StartTests
 			GlobalGameDate.GameLevelLock[1] = 2;
 			GlobalGameDate.SaveLevel();
 		}
-		EngineHost.SceneBuilder = Program.BuildScene;
-		Application.LoadLevel(0);
-		EngineHost.RunFrames(5);
-		GameObject gui = GameObject.Find("GameGUI");
-		return gui != null ? gui.GetComponent<GameGUIControler>() : null;
-	}
-
-	// The newest active object of that name whose listener takes input, as the start's "click" finds it.
-	static UIEventListener Button(string name)
-	{
-		return EngineHost.AllObjects().Where(g => g.name == name && g.activeInHierarchy)
-			.Select(g => g.GetComponent<UIEventListener>()).LastOrDefault(b => b != null && b.enabled);
-	}
-
-	static void Click(string name, int frames = 10)
-	{
-		UIEventListener b = Button(name);
-		Assert.True(b != null, "no active button " + name);
-		b.onClick(b.gameObject);
-		EngineHost.RunFrames(frames);
+		return Launch(5, seenIntro);
 	}
 
 	static string Screens(GameGUIControler gui)
@@ -62,7 +42,7 @@ public class StartTests
 			Click(tap);
 			Assert.Null(GameObject.Find("GameCG"));
 			Assert.Equal(1, PlayerPrefsX.GetInt(GameCGControler.SaveCG));
-			Assert.Equal(GameGUIControler.GUIID_GameMainMeun, GameObject.Find("GameGUI").GetComponent<GameGUIControler>().CurrentGUIID);
+			Assert.Equal(GameGUIControler.GUIID_GameMainMeun, Gui().CurrentGUIID);
 			Assert.NotNull(GameObject.Find("GameMainMeun"));
 		}
 		Assert.Empty(EngineHost.LoggedExceptions);

@@ -18,14 +18,8 @@ public class TutorialTests
 	public void FirstLevelTutorialAdvancesAsThePlayerTaps()
 	{
 		TestEnv.Fresh();
-		foreach (string name in new[] { "GameAudioBg", "GameTopShow", "GameGUI" })
-			Object.Instantiate(Resources.Load("Scene/" + name)).name = name;
-		GlobalGameDate.GameLevel = 1;
-		GlobalGameDate.GameLevelLock[0] = 2;
-		EngineHost.RunFrames(1);
-		GameLoadGameRun.LoadType = 0;
-		GameObject.Find("GameGUI").GetComponent<GameGUIControler>().ShowGameLoad();
-		EngineHost.RunFrames(220);
+		TestGame.Scene();
+		TestGame.OpenLevel(1, 220);
 		GameTileTeachControler teach = GameObject.Find("GameTeach96").GetComponent<GameTileTeachControler>();
 		Assert.True(GlobalGameDate.IsInTeaching);
 		Assert.Equal(5, GlobalGameDate.TeachingStep);
