@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 // 主菜单场景：读取存档，打开主菜单，联网（注册或登录、好友、公告、检查更新）
 public class GameMainMenuControler : MonoBehaviour
@@ -81,6 +82,8 @@ public class GameMainMenuControler : MonoBehaviour
 		else
 		{
 			yield return StartCoroutine(Server_Player.Player_Login());
+			// 登录后取比赛属性（注册时 Player_Regist 已取）
+			StartCoroutine(Server_Player.GetPro(new List<string>(new string[] { "MatchDemond", "MatchType", "MatchTimes", "MatchRefresh", "WeekTopThree", "MonthTopThree", "MonthFirst", "DayRefresh" })));
 		}
 		StartCoroutine(Server_Player.GetFriends());
 		StartCoroutine(Server_Player.GetNotice());

@@ -205,6 +205,23 @@ public class ModesTests : WithServer
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
+	// A later start logs in and fetches the match's properties too, so the map's gem match opens.
+	[Fact]
+	public void GemMatchOpensOnALaterStartAfterLogin()
+	{
+		Boot();
+		TestEnv.Restart();
+		Point(server);
+		Launch(60);
+		ClosePopups();
+		Passed();
+		Assert.Equal(1, Server_Player.UpdateOK);
+		Click("Button_Level", 30);
+		Click("TaskButton", 30);
+		Assert.NotNull(Screen("GameJewel"));
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
 	// The challenge match is not open in this version: its button only says so (no code opens GameChallengeMatch).
 	[Fact]
 	public void ChallengeButtonSaysTheArenaIsNotOpenYet()

@@ -1,0 +1,78 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static TestGame;
+
+// Flash mode's tutorial game for a new player, and the timed goods on the run screen.
+public class FlashTutorialTests
+{
+	static int Blocks(GameRunControler run)
+	{
+		return run.PaintParent.GetComponentsInChildren<BlockTile>().Count(b => b.YuSheIndex == 0);
+	}
+
+	// The flash tutorial level's steps: hold the start and talk until a tap, then start with the
+	// teaching pieces; once one is placed the tutorial counts as played. The time runs out as in flash mode,
+	// free of energy. (With no star the win screen's buttons never open: the way back to the flash screen is not tested.)
+	[Fact]
+	public void NewPlayersFirstFlashIsTheTutorialGameToItsEnd()
+	{
+		Boot();
+		Passed();
+		GlobalGameDate.GameEnergy = 30;
+		Click("Button_Flash", 200);
+		GameRunControler run = GameObject.Find("GameRun").GetComponent<GameRunControler>();
+		Assert.NotNull(GameObject.Find("InitLevelFlashTeach(Clone)"));
+		Assert.Equal(1, GlobalGameDate.GameMode);
+		Assert.Equal(2, GlobalGameDate.GameTeachFlash);
+		Assert.Equal(1, GameTeachData.IsTeachState);
+		Assert.Equal(0, Blocks(run));
+		// A tap anywhere (no board hit needed) ends the talk and the game starts.
+		Input.HostTouch(new Vector2(300, 400), TouchPhase.Began);
+		EngineHost.RunFrames(1);
+		Input.HostTouch(new Vector2(300, 400), TouchPhase.Ended);
+		EngineHost.RunFrames(180);
+		Assert.Equal(0, GameTeachData.IsTeachState);
+		Assert.Equal(0, GameTeachData.IsTeachSpecial);
+		Click("Button_Key", 2);
+		while (GlobalGameDate.GameTeachFlash == 2 && Time.time < 60) Press("FastDown");
+		Assert.Equal(1, GlobalGameDate.GameTeachFlash);
+		Assert.Equal(1, PlayerPrefsX.GetInt(GlobalGameDate.SaveGameTeachFlash));
+		for (int i = 0; i < 2400 && GameObject.Find("GameWin") == null; i++)
+			EngineHost.RunFrames(1);
+		Assert.True(run.gameManager.mGameTime >= 60);
+		Assert.NotNull(GameObject.Find("GameWin"));
+		Assert.Equal(30, (int)GlobalGameDate.GameEnergy);
+		Assert.Equal(0, GameTeachData.IsTeachSpecial);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	// The run screen's timed goods (meteor 25 gold, laser 50 gold): bought and used at once when the gold
+	// is there (the meteor clears the top two rows), refused with an offer to buy gold when it is not.
+	[Fact]
+	public void TimedGoodsAreBoughtWithGoldAndRefusedWithoutIt()
+	{
+		TestEnv.Fresh();
+		Scene();
+		GlobalGameDate.GameUsePet = 1;
+		GlobalGameDate.TeachingForMainMenu = 125;
+		GlobalGameDate.TeachingSaveStep = 160;
+		GameRunControler run = OpenLevel(3, 70);
+		EngineHost.RunFrames(150);
+		Click("Button_Key", 2);
+		GlobalGameDate.Game_Crystal = 30;
+		int blocks = Blocks(run);
+		Assert.Equal("25", run.GoodButtonAnim[1].GetComponentInChildren<UILabel>().text);
+		Click("Button2", 60);
+		Assert.Equal(5, (int)GlobalGameDate.Game_Crystal);
+		Assert.Equal(0, (int)GlobalGameDate.GameTimeGood[0]);
+		Assert.True(Blocks(run) <= blocks - 18, Blocks(run) + " of " + blocks);
+		Click("Button3", 10);
+		Assert.Equal("金币不足！是否购买？", Label("UI_SureBuyGold", "Label"));
+		Click("Button_Cancel", 10);
+		Assert.Null(Screen("UI_SureBuyGold"));
+		Assert.Equal(5, (int)GlobalGameDate.Game_Crystal);
+		Assert.Equal(0, GameRunControler.BlockType_Jiguang);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+}
