@@ -10,7 +10,7 @@ public class GameGUIControler : MonoBehaviour
 		"GameFail", "GamePause", "GameTask", "GameSetting", "GameBuyGold", "GameShop",
 		"GameGoldSliverShop", "GameFriend", "GameAddFriend", "GameMail", "GameSignIn", "GameRank",
 		"GameFirstFlush", "GameSettingHead", "GamePetsUpLevel", "GamePaySure", "UI_SureExit", "GameReward",
-		"UI_None24", "GameNotice", "GamePaySkill", "GamePaySkillFenli", "UI_SureBuy", "GameShopBuy",
+		"GameChallengePass", "GameNotice", "GamePaySkill", "GamePaySkillFenli", "UI_SureBuy", "GameShopBuy",
 		"UI_None30", "UI_None31", "GameTeach32", "GameTeach33", "UI_None34", "UI_None35",
 		"UI_None36", "UI_None37", "GameTeach38", "UI_None39", "UI_None40", "GameTeach41",
 		"UI_None42", "UI_None43", "UI_None44", "GameLevelLock", "GameGetFriendHelp", "GameGoodsLock",
@@ -57,6 +57,7 @@ public class GameGUIControler : MonoBehaviour
 	public const int GUIID_GameSureExit = 22;
 	public const int GUIID_GameShopBuy = 29;
 	public const int GUIID_GameNotice = 25;
+	public const int GUIID_GameChallengePass = 24;
 	public const int GUIID_GameTile = 79;
 	public const int GUIID_GameMainMeun = 115;
 	public const int GUIID_GameFlashRank = 116;

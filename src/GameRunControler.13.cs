@@ -1182,8 +1182,12 @@ public partial class GameRunControler : MonoBehaviour
 			return;
 		}
 		mIsGameOver = -100;
-		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
 		CTools.SetButtonCanOnClick(gameObject, false);
+		if (ShowChallengePass(false))
+		{
+			return;
+		}
+		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
 		GameWinControler win = gameGui.ShowGameWin().GetComponent<GameWinControler>();
 		win.gameRun = this;
 	}
@@ -1238,6 +1242,10 @@ public partial class GameRunControler : MonoBehaviour
 		PayObj2 = null;
 		CTools.SetButtonCanOnClick(gameObject, false);
 		gameGui.gameMusicContronler.BGMusicPause();
+		if (ShowChallengePass(true))
+		{
+			return;
+		}
 		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
 		if (GlobalGameDate.GameMode == 0)
 		{
@@ -1258,6 +1266,25 @@ public partial class GameRunControler : MonoBehaviour
 		{
 			SetWinStars(win);
 		}
+	}
+
+	/// <summary>
+	/// 闪电战、经典、超速（不含宝石周赛）结束：记录成绩，显示挑战结算界面 isWin 达成目标
+	/// </summary>
+	private bool ShowChallengePass(bool isWin)
+	{
+		int mode = GlobalGameDate.GameMode;
+		if (mode < 1 || mode > 3 || GlobalGameDate.GameMatch > 0)
+		{
+			return false;
+		}
+		GameChallengePass.ChallengeWin = isWin;
+		GameChallengePass.GameHighest = mode < 3 && (int)gameManager.mGameScore > GlobalGameDate.ModeCount_Score[mode - 1];
+		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
+		GameChallengePass pass = gameGui.CreateGUIPrefab(GameGUIControler.GUIID_GameChallengePass).GetComponent<GameChallengePass>();
+		pass.gameRun = this;
+		pass.ScriptType = mode;
+		return true;
 	}
 
 	/// <summary>

@@ -88,12 +88,14 @@ public class DailyStateTests
 	public void AFlashGameKeepsItsBestScore()
 	{
 		GameRunControler run = OpenRun(1, 1);
-		for (int i = 0; i < 5000 && GameObject.Find("GameWin") == null; i++)
+		for (int i = 0; i < 5000 && GameObject.Find("GameChallengePass") == null; i++)
 		{
 			if (i % 20 == 0 && GameObject.Find("FastDown") != null) Press("FastDown");
 			EngineHost.RunFrames(1);
 		}
-		Assert.NotNull(GameObject.Find("GameWin"));
+		EngineHost.RunFrames(2);
+		// a new best: the result screen plays its best-score animation
+		Assert.True(GameObject.Find("GameChallengePass").GetComponent<GameChallengePass>().GameAnim_highest.gameObject.activeSelf);
 		Assert.True(run.gameManager.mGameScore > 0);
 		Assert.Equal((int)run.gameManager.mGameScore, GlobalGameDate.ModeCount_Score[0]);
 		Assert.Equal(GlobalGameDate.ModeCount_Score[0], PlayerPrefsX.GetIntArray(GlobalGameDate.ModeCount_MaxScoreName)[0]);

@@ -13,7 +13,7 @@ public class FlashTutorialTests
 
 	// The flash tutorial level's steps: hold the start and talk until a tap, then start with the
 	// teaching pieces; once one is placed the tutorial counts as played. The time runs out as in flash mode,
-	// free of energy. (With no star the win screen's buttons never open: the way back to the flash screen is not tested.)
+	// free of energy. The challenge result screen shows the score; its exit goes back to the flash screen.
 	[Fact]
 	public void NewPlayersFirstFlashIsTheTutorialGameToItsEnd()
 	{
@@ -38,12 +38,21 @@ public class FlashTutorialTests
 		while (GlobalGameDate.GameTeachFlash == 2 && Time.time < 60) Press("FastDown");
 		Assert.Equal(1, GlobalGameDate.GameTeachFlash);
 		Assert.Equal(1, PlayerPrefsX.GetInt(GlobalGameDate.SaveGameTeachFlash));
-		for (int i = 0; i < 2400 && GameObject.Find("GameWin") == null; i++)
+		for (int i = 0; i < 2400 && Screen("GameChallengePass") == null; i++)
 			EngineHost.RunFrames(1);
 		Assert.True(run.gameManager.mGameTime >= 60);
-		Assert.NotNull(GameObject.Find("GameWin"));
+		Assert.Null(Screen("GameWin"));
 		Assert.Equal(30, (int)GlobalGameDate.GameEnergy);
 		Assert.Equal(0, GameTeachData.IsTeachSpecial);
+		EngineHost.RunFrames(60);
+		GameChallengePass pass = Screen("GameChallengePass").GetComponent<GameChallengePass>();
+		Assert.True(run.gameManager.mGameScore > 0);
+		Assert.Equal((int)run.gameManager.mGameScore, pass.NumberShow_Score[0].GetNum());
+		Assert.Equal(GameFlashRankControler.scoreLevelName1[0], pass.CurLevelBg1.spriteName);
+		Click("GameChallengePass", "GameWin_Exit", 60);
+		Assert.Equal(GameGUIControler.GUIID_GameFlashRank, Gui().CurrentGUIID);
+		Assert.NotNull(Screen("GameFlashRank"));
+		Assert.Null(Screen("GameChallengePass"));
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
