@@ -1190,6 +1190,7 @@ public partial class GameRunControler : MonoBehaviour
 		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
 		GameWinControler win = gameGui.ShowGameWin().GetComponent<GameWinControler>();
 		win.gameRun = this;
+		SetMatchWin(win);
 	}
 
 	/// <summary>
@@ -1266,6 +1267,25 @@ public partial class GameRunControler : MonoBehaviour
 		{
 			SetWinStars(win);
 		}
+		SetMatchWin(win);
+	}
+
+	/// <summary>
+	/// 宝石周赛结束：本局得到的宝石计入（宝箱进度），胜利界面显示为宝石周赛，按得分给星（至少一颗，星级动画播完按钮才可用）
+	/// </summary>
+	private void SetMatchWin(GameWinControler win)
+	{
+		if (GlobalGameDate.GameMatch == 0)
+		{
+			return;
+		}
+		GlobalGameDate.Game_Diamond += LevelBaoshiCount;
+		GlobalGameDate.Count_Diamond += LevelBaoshiCount;
+		GlobalGameDate.SaveDiamond();
+		GlobalGameDate.SaveGameCountDate();
+		win.TypeId = 1;
+		SetWinStars(win);
+		win.StarNum = Mathf.Max(1, win.StarNum);
 	}
 
 	/// <summary>

@@ -205,6 +205,36 @@ public class ModesTests : WithServer
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
+	// Played to its end (the time runs out): the gems of the match are kept, 15 open the first box.
+	[Fact]
+	public void JewelMatchPlayedToItsEndShowsItsWinScreenAndKeepsTheGems()
+	{
+		GameGUIControler gui = Boot();
+		GlobalGameDate.Game_Diamond = 13;
+		GlobalGameDate.Game_MatchTimes = 1;
+		Click("Button_Level", 30);
+		Click("TaskButton", 30);
+		Assert.Null(Button("Button_Get"));
+		Click("Button_Start", 30);
+		Click("GameReady_Start", 60);
+		for (int i = 0; i < 8000 && Screen("GameWin") == null; i++)
+		{
+			if (i % 20 == 0 && Screen("FastDown") != null) Press("FastDown");
+			EngineHost.RunFrames(1);
+		}
+		EngineHost.RunFrames(60);
+		Assert.Equal("宝石周赛", Label("GameWin", "Level"));
+		Assert.True(GlobalGameDate.Game_Diamond >= 16);
+		Assert.Equal(GlobalGameDate.Game_Diamond - 13, GlobalGameDate.Count_Diamond);
+		Assert.Equal((int)GlobalGameDate.Game_Diamond, ObscuredPrefsX.GetInt(GlobalGameDate.SaveDiamondName));
+		Click("GameWin_Exit", 90);
+		Assert.Null(Screen("GameWin"));
+		Assert.Equal(GameGUIControler.GUIID_GameMap, gui.CurrentGUIID);
+		Click("TaskButton", 30);
+		Assert.NotNull(Button("Button_Get"));
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
 	// A later start logs in and fetches the match's properties too, so the map's gem match opens.
 	[Fact]
 	public void GemMatchOpensOnALaterStartAfterLogin()
