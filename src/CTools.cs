@@ -205,6 +205,16 @@ public class CTools
     {
         return Button != null && Button.enabled;
     }
+    //Spine动画按钮：AnimName 是否还在第0轨播放（未播完）
+    public static bool IsAnimPlaying(SkeletonAnimation Anim, string AnimName)
+    {
+        if (Anim == null)
+        {
+            return false;
+        }
+        Spine.TrackEntry entry = Anim.state.GetCurrent(0);
+        return entry != null && entry.Animation.Name == AnimName && !entry.IsComplete();
+    }
     public static void SetSkeletonAnimation(GameObject Cobj)
     {
         SkeletonAnimation[] Anims = Cobj.GetComponentsInChildren<SkeletonAnimation>();

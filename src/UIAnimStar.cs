@@ -81,13 +81,9 @@ public class UIAnimStar : MonoBehaviour
 		{
 			return;
 		}
-		if (skeletonAnimation != null)
+		if (CTools.IsAnimPlaying(skeletonAnimation, curAnimName))
 		{
-			Spine.TrackEntry entry = skeletonAnimation.state.GetCurrent(0);
-			if (entry != null && entry.Animation.Name == curAnimName && !entry.IsComplete())
-			{
-				return;
-			}
+			return;
 		}
 		setNormalState(0);
 	}

@@ -140,13 +140,9 @@ public class UIAnimationButton : MonoBehaviour
 		{
 			return;
 		}
-		if (skeletonAnimation != null && !string.IsNullOrEmpty(curAnimName))
+		if (CTools.IsAnimPlaying(skeletonAnimation, curAnimName))
 		{
-			Spine.TrackEntry entry = skeletonAnimation.state.GetCurrent(0);
-			if (entry != null && entry.Animation.Name == curAnimName && !entry.IsComplete())
-			{
-				return;
-			}
+			return;
 		}
 		Play(backAnimName, true, STATE_NORMAL, null);
 		Send();

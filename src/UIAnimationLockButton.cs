@@ -90,13 +90,9 @@ public class UIAnimationLockButton : MonoBehaviour
 		{
 			return;
 		}
-		if (skeletonAnimation != null && !string.IsNullOrEmpty(curAnimName))
+		if (CTools.IsAnimPlaying(skeletonAnimation, curAnimName))
 		{
-			Spine.TrackEntry entry = skeletonAnimation.state.GetCurrent(0);
-			if (entry != null && entry.Animation.Name == curAnimName && !entry.IsComplete())
-			{
-				return;
-			}
+			return;
 		}
 		Play(backAnimName, true, STATE_NORMAL, null);
 		if (!string.IsNullOrEmpty(functionName))

@@ -51,13 +51,9 @@ public class UIAnimationShowButton : MonoBehaviour
 		{
 			return;
 		}
-		if (skeletonAnimation != null)
+		if (CTools.IsAnimPlaying(skeletonAnimation, anim_press))
 		{
-			Spine.TrackEntry entry = skeletonAnimation.state.GetCurrent(0);
-			if (entry != null && entry.Animation.Name == anim_press && !entry.IsComplete())
-			{
-				return;
-			}
+			return;
 		}
 		isPress = false;
 		Play(isLock ? anim_lock : anim_normal, true);
