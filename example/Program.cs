@@ -24,9 +24,8 @@ public static class Program
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
 		}
 		Console.WriteLine("server: " + Environment.GetEnvironmentVariable("GAME_SERVER_URL"));
-		// Unity loads the game's scripts before the first scene: the views name their classes
-		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GameGUIControler).TypeHandle);
-		EngineHost.SceneBuilder = BuildScene; EngineHost.Echo = Environment.GetEnvironmentVariable("GAME_ECHO") == "1";
+		EngineHost.SceneBuilder = BuildScene;
+		EngineHost.Echo = Environment.GetEnvironmentVariable("GAME_ECHO") == "1";
 		Application.LoadLevel(0);
 		Frames(1);
 		bool typed = false;

@@ -712,8 +712,12 @@ public partial class GlobalGameDate
     /// </summary>
     public static void ReadNameConfig()
     {
+        if (Name1.Count > 0)
+        {
+            return;
+        }
         TextAsset config = Resources.Load("Config/RandomName", typeof(TextAsset)) as TextAsset;
-        if (config == null || Name1.Count > 0)
+        if (config == null)
         {
             return;
         }
