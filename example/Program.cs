@@ -1,6 +1,6 @@
 // The start: Unity's part and no more. It builds the scenes the game loads, points the game at the server
 // (GAME_SERVER_URL, else the server stand-in started here on a free loopback port), runs the player loop
-// and reads typed device input: click NAME, press NAME, release NAME, key KEYCODE, wait N, show, quit.
+// and reads typed device input: click NAME, press NAME, release NAME, key KEYCODE, tap [X Y], wait N, show, quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,6 +86,14 @@ public static class Program
 				Input.HostKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				Frames(1);
 				break;
+			case "tap":
+				string[] xy = (arg.Length > 0 ? arg : "300 400").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Vector2 at = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+				Input.HostTouch(at, TouchPhase.Began);
+				Frames(1);
+				Input.HostTouch(at, TouchPhase.Ended);
+				Frames(1);
+				break;
 			case "wait":
 				Frames(int.Parse(arg));
 				break;
@@ -95,7 +103,7 @@ public static class Program
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("commands: click NAME, press NAME, release NAME, key KEYCODE, wait N, show, quit");
+				Console.WriteLine("commands: click NAME, press NAME, release NAME, key KEYCODE, tap [X Y], wait N, show, quit");
 				break;
 		}
 		return true;

@@ -1614,7 +1614,7 @@ public partial class GameRunControler : MonoBehaviour
 							}
 							if(GameCreatScoreIndex == 0)
 							{
-								SetGameLevelLock();
+								if(GlobalGameDate.GameMode == 0) SetGameLevelLock();
 								
 								mCourt.MoveClearCourt();
 								CreatAssistEffect(myResourcesManager.GetObj(LoadObjName[LoadObjName_AssistEffect_ShowTimeOver]));

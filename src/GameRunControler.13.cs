@@ -1301,6 +1301,7 @@ public partial class GameRunControler : MonoBehaviour
 		GameChallengePass.ChallengeWin = isWin;
 		GameChallengePass.GameHighest = mode < 3 && (int)gameManager.mGameScore > GlobalGameDate.ModeCount_Score[mode - 1];
 		GlobalGameDate.GameEnd((int)gameManager.mGameScore);
+		StartCoroutine(Server_Player.UpdateGameScoreDate(mode - 1, (int)gameManager.mGameScore, (int)MaxComboFontIndex, (int)gameManager.mGameTile, (int)mSpeed));
 		GameChallengePass pass = gameGui.CreateGUIPrefab(GameGUIControler.GUIID_GameChallengePass).GetComponent<GameChallengePass>();
 		pass.gameRun = this;
 		pass.ScriptType = mode;

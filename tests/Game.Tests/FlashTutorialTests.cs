@@ -4,7 +4,7 @@ using Xunit;
 using static TestGame;
 
 // Flash mode's tutorial game for a new player, and the timed goods on the run screen.
-public class FlashTutorialTests
+public class FlashTutorialTests : WithServer
 {
 	static int Blocks(GameRunControler run)
 	{
@@ -13,7 +13,8 @@ public class FlashTutorialTests
 
 	// The flash tutorial level's steps: hold the start and talk until a tap, then start with the
 	// teaching pieces; once one is placed the tutorial counts as played. The time runs out as in flash mode,
-	// free of energy. The challenge result screen shows the score; its exit goes back to the flash screen.
+	// free of energy, also past 1000 points (no level's stars to record). The challenge result screen shows
+	// the score, which goes to the server as the flash best; its exit goes back to the flash screen.
 	[Fact]
 	public void NewPlayersFirstFlashIsTheTutorialGameToItsEnd()
 	{
@@ -38,6 +39,7 @@ public class FlashTutorialTests
 		while (GlobalGameDate.GameTeachFlash == 2 && Time.time < 60) Press("FastDown");
 		Assert.Equal(1, GlobalGameDate.GameTeachFlash);
 		Assert.Equal(1, PlayerPrefsX.GetInt(GlobalGameDate.SaveGameTeachFlash));
+		run.gameManager.mGameScore += 1000;
 		for (int i = 0; i < 2400 && Screen("GameChallengePass") == null; i++)
 			EngineHost.RunFrames(1);
 		Assert.True(run.gameManager.mGameTime >= 60);
@@ -48,6 +50,7 @@ public class FlashTutorialTests
 		GameChallengePass pass = Screen("GameChallengePass").GetComponent<GameChallengePass>();
 		Assert.True(run.gameManager.mGameScore > 0);
 		Assert.Equal((int)run.gameManager.mGameScore, pass.NumberShow_Score[0].GetNum());
+		Assert.Equal((int)run.gameManager.mGameScore, (int)GlobalGameDate.PlayerScore_Flash);
 		Assert.Equal(GameFlashRankControler.scoreLevelName1[0], pass.CurLevelBg1.spriteName);
 		Click("GameChallengePass", "GameWin_Exit", 60);
 		Assert.Equal(GameGUIControler.GUIID_GameFlashRank, Gui().CurrentGUIID);
