@@ -14,7 +14,8 @@ public class FlashTutorialTests : WithServer
 	// The flash tutorial level's steps: hold the start and talk until a tap, then start with the
 	// teaching pieces; once one is placed the tutorial counts as played. The time runs out as in flash mode,
 	// free of energy, also past 1000 points (no level's stars to record). The challenge result screen shows
-	// the score, which goes to the server as the flash best; its exit goes back to the flash screen.
+	// the score, which goes to the server as the flash best; past the next rank's 10,000 with the player's
+	// level still short it says what is missing; its exit goes back to the flash screen.
 	[Fact]
 	public void NewPlayersFirstFlashIsTheTutorialGameToItsEnd()
 	{
@@ -39,7 +40,7 @@ public class FlashTutorialTests : WithServer
 		while (GlobalGameDate.GameTeachFlash == 2 && Time.time < 60) Press("FastDown");
 		Assert.Equal(1, GlobalGameDate.GameTeachFlash);
 		Assert.Equal(1, PlayerPrefsX.GetInt(GlobalGameDate.SaveGameTeachFlash));
-		run.gameManager.mGameScore += 1000;
+		run.gameManager.mGameScore += 10000;
 		for (int i = 0; i < 2400 && Screen("GameChallengePass") == null; i++)
 			EngineHost.RunFrames(1);
 		Assert.True(run.gameManager.mGameTime >= 60);
@@ -52,6 +53,10 @@ public class FlashTutorialTests : WithServer
 		Assert.Equal((int)run.gameManager.mGameScore, pass.NumberShow_Score[0].GetNum());
 		Assert.Equal((int)run.gameManager.mGameScore, (int)GlobalGameDate.PlayerScore_Flash);
 		Assert.Equal(GameFlashRankControler.scoreLevelName1[0], pass.CurLevelBg1.spriteName);
+		Assert.Equal("最高分达到1万分|(已达成)|角色等级达到3级|(还差2级)", Labels("GameFlashRankReward"));
+		Click("GameFlashRankReward", "ExitButton", 5);
+		Assert.Null(Screen("GameFlashRankReward"));
+		Assert.Equal(1, (int)GlobalGameDate.GameFlashRank_GetRewardIndex);
 		Click("GameChallengePass", "GameWin_Exit", 60);
 		Assert.Equal(GameGUIControler.GUIID_GameFlashRank, Gui().CurrentGUIID);
 		Assert.NotNull(Screen("GameFlashRank"));
