@@ -154,9 +154,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		// as in Unity, a new seed each run; the host's reset (tests) gives a fixed one
 		const int Seed = 20240601;
-		static System.Random rng = new System.Random();
+		static System.Random rng = new System.Random(Seed);
 		internal static void Reset() { rng = new System.Random(Seed); }
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
