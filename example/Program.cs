@@ -19,7 +19,7 @@ public static class Program
 		GameServerHost server = null;
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
 		{
-			server = new GameServerHost(FreePort());
+			server = new GameServerHost(FreePort(), System.IO.Path.Combine(Application.persistentDataPath, "server.json"));	// kept in the prefs folder
 			server.Start();
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
 		}

@@ -3,8 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 
 public partial class GameServerHost
@@ -29,7 +31,7 @@ public partial class GameServerHost
 	{
 		public string Id, Pass, Name, Sign = "";
 		public int Head = 1, MaxLevel = 1, HeroLevel = 1, Stars, Honors, LoginDays, SignDays;
-		public DateTime LastDay;
+		public DateTime LastDay, SignDay;
 		public int[] Score = new int[3], Combo = new int[3], Line = new int[3], Speed = new int[3];
 		public List<string> Friends = new List<string>(), Asks = new List<string>();
 	}
@@ -55,13 +57,51 @@ public partial class GameServerHost
 	long lastId = 100000000000;
 	int lastMail, lastDesc;
 	readonly Random random = new Random();
-	readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
-	readonly List<Mail> mails = new List<Mail>();
-	readonly List<Notice> notices = new List<Notice>();
-	readonly List<Desc> descs = new List<Desc>();
-	readonly Dictionary<int, Dictionary<string, int>> levelScores = new Dictionary<int, Dictionary<string, int>>();
-	readonly Dictionary<string, byte[]> saves = new Dictionary<string, byte[]>();
-	readonly Dictionary<string, Dictionary<string, string>> tables = new Dictionary<string, Dictionary<string, string>>();
+	Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+	List<Mail> mails = new List<Mail>();
+	List<Notice> notices = new List<Notice>();
+	List<Desc> descs = new List<Desc>();
+	Dictionary<int, Dictionary<string, int>> levelScores = new Dictionary<int, Dictionary<string, int>>();
+	Dictionary<string, byte[]> saves = new Dictionary<string, byte[]>();
+	Dictionary<string, Dictionary<string, string>> tables = new Dictionary<string, Dictionary<string, string>>();
+
+	// what the data file keeps: the players' data above
+	class Store
+	{
+		public long LastId;
+		public int LastMail, LastDesc;
+		public Dictionary<string, Account> Accounts;
+		public List<Mail> Mails;
+		public List<Notice> Notices;
+		public List<Desc> Descs;
+		public Dictionary<int, Dictionary<string, int>> LevelScores;
+		public Dictionary<string, byte[]> Saves;
+		public Dictionary<string, Dictionary<string, string>> Tables;
+	}
+
+	void Load(string text)
+	{
+		Store s = JsonSerializer.Deserialize<Store>(text, jsonOptions);
+		lastId = s.LastId;
+		lastMail = s.LastMail;
+		lastDesc = s.LastDesc;
+		accounts = s.Accounts;
+		mails = s.Mails;
+		notices = s.Notices;
+		descs = s.Descs;
+		levelScores = s.LevelScores;
+		saves = s.Saves;
+		tables = s.Tables;
+	}
+
+	// written whole to a new file, then put in the old one's place
+	void Keep()
+	{
+		var s = new Store { LastId = lastId, LastMail = lastMail, LastDesc = lastDesc, Accounts = accounts, Mails = mails, Notices = notices, Descs = descs, LevelScores = levelScores, Saves = saves, Tables = tables };
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(dataFile)));
+		File.WriteAllText(dataFile + ".new", Json(s));
+		File.Move(dataFile + ".new", dataFile, true);
+	}
 
 	object Call(string path, NameValueCollection f, byte[] body)
 	{
@@ -71,6 +111,7 @@ public partial class GameServerHost
 			case "MyTetrisCopy/fastregist.jsp": return Regist();
 			case "MyTetrisCopy/login.jsp": return Login(f);
 			case "MyTetrisCopy/UpdateUserDate.jsp": return UpdateUser(f);
+			case "MyTetrisCopy/sign.jsp": return SignIn(f);
 			case "MyTetrisCopy/updateScore.jsp": return UpdateScore(f);
 			case "MyTetrisCopy/friendList.jsp": return string.Join("&", User(f).Friends.Select(id => Record(accounts[id])));
 			case "MyTetrisCopy/recommend1Friend.jsp": return Recommend(f);
@@ -125,16 +166,31 @@ public partial class GameServerHost
 		return t;
 	}
 
-	// counts the first call of each day: days in a row and days in all; 1 when the day's sign-in is still open
-	static int NewDay(Account a)
+	// counts the first login of each day: the days in a row
+	static void NewDay(Account a)
 	{
 		DateTime today = DateTime.Today;
 		if (a.LastDay == today)
-			return 0;
+			return;
 		a.LoginDays = a.LastDay == today.AddDays(-1) ? a.LoginDays + 1 : 1;
-		a.SignDays++;
 		a.LastDay = today;
-		return 1;
+	}
+
+	// 1 while the day's sign-in is still open
+	static int NeedSign(Account a)
+	{
+		return a.SignDay == DateTime.Today ? 0 : 1;
+	}
+
+	// the day's sign-in: 1 recorded, 0 already signed today
+	string SignIn(NameValueCollection f)
+	{
+		Account a = Auth(f);
+		if (NeedSign(a) == 0)
+			return "0";
+		a.SignDays++;
+		a.SignDay = DateTime.Today;
+		return "1";
 	}
 
 	static int Week()
@@ -147,8 +203,8 @@ public partial class GameServerHost
 		var a = new Account { Id = (++lastId).ToString(), Pass = random.Next(100000, 1000000).ToString() };
 		a.Name = a.Id;
 		accounts[a.Id] = a;
-		int sign = NewDay(a);
-		return Json(new { UserID = a.Id, UserPassWord = a.Pass, LoginDays = a.LoginDays, NeedSign = sign, ClearTime = a.SignDays, Signature = a.Sign, weekTime = Week(), monthTime = DateTime.Now.Month });
+		NewDay(a);
+		return Json(new { UserID = a.Id, UserPassWord = a.Pass, LoginDays = a.LoginDays, NeedSign = NeedSign(a), ClearTime = a.SignDays, Signature = a.Sign, weekTime = Week(), monthTime = DateTime.Now.Month });
 	}
 
 	Account Auth(NameValueCollection f)
@@ -161,9 +217,9 @@ public partial class GameServerHost
 	string Login(NameValueCollection f)
 	{
 		Account a = Auth(f);
-		int sign = NewDay(a);
+		NewDay(a);
 		DateTime now = DateTime.Now;
-		return Json(new { LoginDays = a.LoginDays, NeedSign = sign, ClearTime = a.SignDays, Signature = a.Sign, weekTime = Week(), monthTime = now.Month, Year = now.Year, Month = now.Month - 1, Day = now.Day, Hour = now.Hour, Minute = now.Minute });
+		return Json(new { LoginDays = a.LoginDays, NeedSign = NeedSign(a), ClearTime = a.SignDays, Signature = a.Sign, weekTime = Week(), monthTime = now.Month, Year = now.Year, Month = now.Month - 1, Day = now.Day, Hour = now.Hour, Minute = now.Minute });
 	}
 
 	string UpdateUser(NameValueCollection f)
@@ -285,10 +341,11 @@ public partial class GameServerHost
 		return "1";
 	}
 
+	// the mails sent to UserID (none before the player is registered)
 	string MailList(NameValueCollection f)
 	{
-		Account a = User(f);
-		return Json(mails.Where(m => m.To == a.Id).Select(m =>
+		string id = Get(f, "UserID");
+		return Json(mails.Where(m => m.To == id).Select(m =>
 		{
 			accounts.TryGetValue(m.From, out Account from);
 			return new { Id = m.Id, type = m.Type, title = m.Title, content = m.Content, state = 0, itemId = m.ItemId, itemCount = m.ItemCount, from = m.From, NickName = from == null ? "" : from.Name, UserHead = from == null ? 0 : from.Head, other = m.Other };

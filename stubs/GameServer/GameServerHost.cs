@@ -1,4 +1,5 @@
-// Stand-in for the game's server: HttpListener on 127.0.0.1 answering MyTetrisCopy/... from what it was sent, in memory.
+// Stand-in for the game's server: HttpListener on 127.0.0.1 answering MyTetrisCopy/... from what it was sent, kept in
+// memory and, when given a data file, in that file (read at start, written after each call).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -21,13 +22,17 @@ public partial class GameServerHost
 
 	readonly HttpListener listener = new HttpListener();
 	readonly object gate = new object();
-	static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+	static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, IncludeFields = true };
 	public int Port { get; }
 	public string BaseUrl { get { return "http://127.0.0.1:" + Port + "/"; } }
+	readonly string dataFile;
 
-	// port 0: a free port is chosen
-	public GameServerHost(int port)
+	// port 0: a free port is chosen; dataFile: where the players' data is kept across runs (null: in memory only)
+	public GameServerHost(int port, string dataFile = null)
 	{
+		this.dataFile = dataFile;
+		if (dataFile != null && File.Exists(dataFile))
+			Load(File.ReadAllText(dataFile));
 		if (port == 0)
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -76,7 +81,11 @@ public partial class GameServerHost
 				ReadForm(c.Request.ContentType, body.ToArray(), f);
 			object r;
 			lock (gate)
+			{
 				r = Call(path, f, body.ToArray());
+				if (dataFile != null)
+					Keep();
+			}
 			reply = r as byte[] ?? Encoding.UTF8.GetBytes((string)r);
 			c.Response.ContentType = r is byte[] ? "application/octet-stream" : "text/plain; charset=utf-8";
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -80,6 +81,54 @@ public class ServerTests : WithServer
 		Run(Server_Player.Player_Login());
 		Assert.Equal(2, Server_Player.Player_LoginOK);
 		Assert.Equal(DateTime.Now.Year, GlobalGameDate.ReadGameEnergyInterNetTime[0]);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	// Two starts of one prefs folder, each with its own server on the folder's data file, as the example starts them.
+	[Fact]
+	public void ALaterStartOfTheSameFolderLogsInAndFindsItsMail()
+	{
+		string file = Path.Combine(Application.persistentDataPath, "server.json");
+		File.Delete(file);
+		GameServerHost first = new GameServerHost(0, file);
+		TestGame.Boot(first);
+		Assert.Equal(1, Server_Player.Player_LoginOK);
+		string me = GlobalGameDate.PlayerID;
+		Gui().StartCoroutine(Server_Player.SendMail("t", "c", me, " ", "-1", "0", "3"));
+		EngineHost.RunFrames(20);
+		first.Stop();
+		TestEnv.Restart();
+		GameServerHost second = new GameServerHost(0, file);
+		second.Start();
+		Point(second);
+		Launch(60);
+		second.Stop();
+		File.Delete(file);
+		Assert.Equal(2, Server_Player.Player_LoginOK);
+		Assert.Equal(me, (string)GlobalGameDate.PlayerID);
+		Assert.Equal("t", Server_Player.MyMailList.Single().MailTitle);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	// A new player's sign-in through the sign-in screen: day 1's reward, the day recorded on the server.
+	[Fact]
+	public void SignInIsRecordedAndTheLoginCountsIt()
+	{
+		string[] me = Register();
+		Assert.Equal(0, (int)GlobalGameDate.PlayerSignInDays);
+		Assert.True((bool)GlobalGameDate.PlayerNeedSignIn);
+		GameSignInControler sign = gui.ShowGameSignIn().GetComponent<GameSignInControler>();
+		EngineHost.RunFrames(2);
+		Assert.Equal("已签到0天", sign.SignDaysShow.text);
+		int silver = GlobalGameDate.Game_Gold;
+		Click(sign.Button_SignIn, 20);
+		Assert.Equal(silver + sign.RewardNum[0], (int)GlobalGameDate.Game_Gold);
+		// the login reads the day back: counted, nothing left to sign today
+		GlobalGameDate.PlayerSignInDays = 0;
+		Run(Server_Player.Player_Login());
+		Assert.Equal(1, (int)GlobalGameDate.PlayerSignInDays);
+		Assert.False((bool)GlobalGameDate.PlayerNeedSignIn);
+		Assert.Equal("0", Post("sign.jsp", "UserID=" + me[0] + "&UserPassWord=" + me[1]));
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
