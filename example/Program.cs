@@ -126,8 +126,8 @@ public static class Program
 		}
 	}
 
-	// The active screens and the texts of their labels.
-	static void Show()
+	// The active screens and the texts of their labels; while a level runs, the board (see BoardShow.cs).
+	public static void Show()
 	{
 		GameObject gui = GameObject.Find("GameGUI");
 		GameGUIControler hub = gui != null ? gui.GetComponent<GameGUIControler>() : null;
@@ -143,6 +143,8 @@ public static class Program
 			foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
 				if (!string.IsNullOrEmpty(label.text) && label.gameObject.activeInHierarchy)
 					Console.WriteLine("  " + Path(label.transform, root.transform) + ": " + label.text.Replace("\n", " / "));
+			GameRunControler run = root.GetComponent<GameRunControler>();
+			if (run != null) BoardShow.Print(run);
 		}
 	}
 

@@ -74,6 +74,43 @@ public class StartTests
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
+	// The start's `show` while level 1 runs: its board with the step count, the falling piece, its drop preview, and
+	// once dropped the piece's blocks settled on the bottom.
+	[Fact]
+	public void ShowPrintsTheBoardWhileALevelRuns()
+	{
+		Start(true);
+		EngineHost.RunFrames(35);
+		Click("Button_Exit");
+		Click("Button_Level", 240);
+		Click("Button_Key", 2);
+		string[] rows = Shown(out string board);
+		Assert.Contains("board: level 1, score 0/1000, steps left 40", board);
+		Assert.Equal(20, rows.Length);
+		Assert.Equal(4, rows.Sum(r => r.Count(c => c == '@')));
+		Assert.Equal(4, rows.Sum(r => r.Count(c => c == '+')));
+		Assert.Contains('+', rows[19]);
+		Press("FastDown");
+		rows = Shown(out board);
+		Assert.Contains("steps left 39", board);
+		Assert.Equal(4, rows.Sum(r => r.Count(c => "IOLJTSZ".Contains(c))));
+		Assert.NotEqual("|..........|", rows[19]);
+		Assert.Equal(4, rows.Sum(r => r.Count(c => c == '@')));
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	// What the start's `show` prints; its board's court rows.
+	static string[] Shown(out string text)
+	{
+		System.IO.StringWriter shown = new System.IO.StringWriter();
+		System.IO.TextWriter console = System.Console.Out;
+		System.Console.SetOut(shown);
+		try { Program.Show(); }
+		finally { System.Console.SetOut(console); }
+		text = shown.ToString();
+		return text.Split('\n').Where(l => l.StartsWith("  |")).Select(l => l.Trim()).ToArray();
+	}
+
 	[Fact]
 	public void LevelOpensMapOnceFirstLevelWasPlayedAndItsLevelButtonOpensReadyScreen()
 	{
