@@ -291,7 +291,6 @@ public class GameGUIControler : MonoBehaviour
 		{
 			SetGUIID(m_ReadyFromID);
 		}
-		SetTopDataVisible(2, false);
 	}
 
 	public GameObject ShowGameWin()

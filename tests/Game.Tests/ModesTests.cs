@@ -92,6 +92,25 @@ public class ModesTests : WithServer
 		Assert.Equal(5, GlobalGameDate.GameLevel);
 	}
 
+	// A level started from the ready screen and left again: the energy stays on the map's top bar, and the
+	// energy flash and the clouds of the start and the way back end with their animations.
+	[Fact]
+	public void ALevelStartedAndLeftKeepsTheEnergyShownAndLeavesNoEffects()
+	{
+		GameGUIControler gui = Boot();
+		Click("Button_Level", 30);
+		Click("Level5", 30);
+		Click("GameReady_Start", 320);
+		Assert.Equal(GameGUIControler.GUIID_GameRun, gui.CurrentGUIID);
+		Click("PauseButton", 2);
+		Click("Button_Back", 90);
+		Assert.Equal(GameGUIControler.GUIID_GameMap, gui.CurrentGUIID);
+		Assert.True(gui.ShowTopData.TopData[2].activeInHierarchy);
+		Assert.Null(GameObject.Find("JingliFlash(Clone)"));
+		Assert.Null(GameObject.Find("CloudShow(Clone)"));
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
 	[Fact]
 	public void FlashStartsWithGoodsBoughtAndEnergy()
 	{

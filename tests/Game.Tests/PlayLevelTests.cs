@@ -117,6 +117,7 @@ public class PlayLevelTests
 		Assert.Equal(silver + money, (int)GlobalGameDate.Game_Gold);
 		Assert.Equal(2, (int)GlobalGameDate.GameLevelStar[2]);
 		Assert.Equal(2, (int)GlobalGameDate.GameStars);
+		Assert.Null(GameObject.Find("AllClear_Remove(Clone)"));
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
@@ -129,6 +130,7 @@ public class PlayLevelTests
 		EngineHost.RunFrames(150);
 		Assert.NotNull(GameObject.Find("GameFail"));
 		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[3]);
+		Assert.Null(GameObject.Find("Animation_Die(Clone)"));
 
 		run = PlayLevel(6);
 		for (int i = 0; i < 6; i++)
@@ -148,6 +150,11 @@ public class PlayLevelTests
 		}
 		Assert.NotNull(GameObject.Find("GameFail"));
 		Assert.True(run.gameManager.mGameStep < 30);
+		// its exit's cloud ends too
+		EngineHost.RunFrames(60);
+		Click("GameWin_Exit", 90);
+		Assert.NotNull(GameObject.Find("GameMap"));
+		Assert.Null(GameObject.Find("CloudShow(Clone)"));
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
