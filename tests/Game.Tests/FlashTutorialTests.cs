@@ -15,7 +15,7 @@ public class FlashTutorialTests : WithServer
 	// teaching pieces; once one is placed the tutorial counts as played. The time runs out as in flash mode,
 	// free of energy, also past 1000 points (no level's stars to record). The challenge result screen shows
 	// the score, which goes to the server as the flash best; past the next rank's 10,000 with the player's
-	// level still short it says what is missing; its exit goes back to the flash screen.
+	// level still short it says what is missing; its exit goes back to the flash screen, which gives no energy.
 	[Fact]
 	public void NewPlayersFirstFlashIsTheTutorialGameToItsEnd()
 	{
@@ -38,8 +38,8 @@ public class FlashTutorialTests : WithServer
 		Assert.Equal(0, GameTeachData.IsTeachSpecial);
 		Click("Button_Key", 2);
 		while (GlobalGameDate.GameTeachFlash == 2 && Time.time < 60) Press("FastDown");
-		Assert.Equal(1, GlobalGameDate.GameTeachFlash);
-		Assert.Equal(1, PlayerPrefsX.GetInt(GlobalGameDate.SaveGameTeachFlash));
+		Assert.Equal(3, GlobalGameDate.GameTeachFlash);
+		Assert.Equal(3, PlayerPrefsX.GetInt(GlobalGameDate.SaveGameTeachFlash));
 		run.gameManager.mGameScore += 10000;
 		for (int i = 0; i < 2400 && Screen("GameChallengePass") == null; i++)
 			EngineHost.RunFrames(1);
@@ -61,6 +61,8 @@ public class FlashTutorialTests : WithServer
 		Assert.Equal(GameGUIControler.GUIID_GameFlashRank, Gui().CurrentGUIID);
 		Assert.NotNull(Screen("GameFlashRank"));
 		Assert.Null(Screen("GameChallengePass"));
+		// the tutorial done, opening the flash screen gives no energy
+		Assert.Equal(30, (int)GlobalGameDate.GameEnergy);
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 

@@ -174,7 +174,7 @@ public class ServerTests : WithServer
 		Assert.Equal(3, GlobalGameDate.ModeCount_Combo[0]);
 		// the flash rank screen (its teaching done): the friends by flash score, then the world list
 		Run(Server_Player.GetFriends());
-		GlobalGameDate.GameTeachFlash = 1;
+		GlobalGameDate.GameTeachFlash = 3;
 		gui.ShowGameFlashRank(GameFlashRankControler.ViewID_Friend);
 		EngineHost.RunFrames(20);
 		Assert.Equal(new[] { a[0] + ":500", b[0] + ":300" }, RankItems("FriendView"));
