@@ -67,10 +67,12 @@ public class GameSignInControler : MonoBehaviour
 		if (RewardType[day] == 13)
 		{
 			GlobalGameDate.Game_Crystal += RewardNum[day];
+			GlobalGameDate.Count_Gold += RewardNum[day];
 		}
 		else
 		{
 			GlobalGameDate.Game_Gold += RewardNum[day];
+			GlobalGameDate.Count_Silver += RewardNum[day];
 		}
 		GlobalGameDate.SaveGold();
 		GameTalkingData.getInstance().OnEvent("SignIn", "SignDays", (int)GlobalGameDate.PlayerSignInDays);
