@@ -426,6 +426,11 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	private void CheckYuSheItem(bool isFlicker)
 	{
+		if (!IsYuSheMode())
+		{
+			CheckYuShe1();
+			return;
+		}
 		int shape = mCurrentTile.getShape();
 		int y0 = mCurrentTile.getOffsetY();
 		int r = (mRotateIndex - 1) % 4;

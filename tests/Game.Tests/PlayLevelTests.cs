@@ -61,6 +61,8 @@ public class PlayLevelTests
 		string shape = string.Join(" ", Blocks(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY()));
 		Press("RightRotate");
 		Assert.NotEqual(shape, string.Join(" ", Blocks(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY())));
+		// button mode keeps its one drop preview (not touch mode's four drop spots)
+		Assert.Equal(4, run.PaintParent.GetComponentsInChildren<BlockTile>().Count(b => b.YuSheIndex > 0));
 		Press("LeftRotate");
 		Assert.Equal(shape, string.Join(" ", Blocks(run).Select(b => b.GetOffsetX() + "," + b.GetOffsetY())));
 		Press("Down");
@@ -97,13 +99,15 @@ public class PlayLevelTests
 	public void ReachingTheGoalOpensTheWinScreenWithStarsAndTheMapAppliesThem()
 	{
 		GameRunControler run = PlayLevel(3);
+		// a combo's text still showing: the win waits for it to end
+		run.CreatComboScore(2);
 		ClearFourRows();
 		for (int i = 0; i < 181 && GameObject.Find("GameWin") == null; i++)
 			EngineHost.RunFrames(1);
 		EngineHost.RunFrames(1);
 		GameWinControler win = GameObject.Find("GameWin").GetComponent<GameWinControler>();
-		Assert.Equal(2, win.StarNum);
-		Assert.Equal(5, (int)GlobalGameDate.GameLevelLock[2]);
+		Assert.Equal(3, win.StarNum);
+		Assert.Equal(7, (int)GlobalGameDate.GameLevelLock[2]);
 		int money = GameWinControler.GameWin_GetMoney;
 		Assert.True(money >= 60);
 		// the buttons wait for the opening clip and the shown stars' clips
@@ -115,9 +119,57 @@ public class PlayLevelTests
 		EngineHost.RunFrames(150);
 		Assert.NotNull(GameObject.Find("GameMap"));
 		Assert.Equal(silver + money, (int)GlobalGameDate.Game_Gold);
-		Assert.Equal(2, (int)GlobalGameDate.GameLevelStar[2]);
-		Assert.Equal(2, (int)GlobalGameDate.GameStars);
+		Assert.Equal(3, (int)GlobalGameDate.GameLevelStar[2]);
+		Assert.Equal(3, (int)GlobalGameDate.GameStars);
 		Assert.Null(GameObject.Find("AllClear_Remove(Clone)"));
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	// Each move: right turns, then steps left (-) or right (+) from where the piece appears, then a fast drop.
+	static void Drops(params int[][] moves)
+	{
+		foreach (int[] move in moves)
+		{
+			for (int r = 0; r < move[0]; r++) Press("RightRotate");
+			for (int k = 0; k < System.Math.Abs(move[1]); k++) Press(move[1] < 0 ? "Left" : "Right");
+			Press("FastDown");
+			EngineHost.RunFrames(40);
+		}
+	}
+
+	[Fact]
+	public void TwoRowsClearedAtOnceCountTowardLevelElevensGoal()
+	{
+		GameRunControler run = PlayLevel(11);
+		NumberShow goal = run.GameAim[1].GetComponentsInChildren<NumberShow>(true)[0];
+		Assert.Equal(2, goal.HpNumber);
+		Drops(new[] { 0, -3 }, new[] { 2, -3 }, new[] { 0, 4 }, new[] { 0, 1 }, new[] { 0, 1 }, new[] { 0, 3 }, new[] { 0, -4 }, new[] { 0, 0 });
+		Assert.Equal(0, (int)run.gameManager.mGameScore);
+		Drops(new[] { 1, -2 });
+		EngineHost.RunFrames(30);
+		Assert.Equal(612, (int)run.gameManager.mGameScore);
+		Assert.Equal(1, (int)run.gameManager.mGameTile);
+		Assert.Equal(1, goal.HpNumber);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
+
+	[Fact]
+	public void LevelSevenIsPlayedFromItsViewToTheWinScreen()
+	{
+		// its goal (clear the three starting rows, ice among them) on the ready screen's task line, then five drops
+		TestEnv.Fresh();
+		Scene();
+		GlobalGameDate.GameLevel = 7;
+		GameReadyControler ready = Gui().UI_GameReady().GetComponent<GameReadyControler>();
+		EngineHost.RunFrames(2);
+		Assert.Equal("任务目标：消除所有布局方块", ready.TaskLabel.text);
+		GameRunControler run = PlayLevel(7);
+		Assert.Contains(Blocks(run), b => b.mColor == BlockTile.COLOR_ICE);
+		Drops(new[] { 1, 0 }, new[] { 3, -1 }, new[] { 0, -4 }, new[] { 1, 4 }, new[] { 0, 2 });
+		for (int i = 0; i < 300 && GameObject.Find("GameWin") == null; i++)
+			EngineHost.RunFrames(1);
+		Assert.NotNull(GameObject.Find("GameWin"));
+		Assert.Equal(7, (int)GlobalGameDate.GameMaxLevel);
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
@@ -132,15 +184,18 @@ public class PlayLevelTests
 		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[3]);
 		Assert.Null(GameObject.Find("Animation_Die(Clone)"));
 
-		run = PlayLevel(6);
-		for (int i = 0; i < 6; i++)
+		// level 7: its three starting rows cleared within 15 steps; pieces laid at the sides clear none
+		run = PlayLevel(7);
+		for (int i = 0; i < 15; i++)
 		{
+			for (int k = 0; k < 5; k++) Press(i % 2 == 0 ? "Left" : "Right");
 			Press("FastDown");
 			EngineHost.RunFrames(30);
 		}
 		EngineHost.RunFrames(150);
 		Assert.NotNull(GameObject.Find("GameFail"));
-		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[5]);
+		Assert.Equal(15, (int)run.gameManager.mGameStep);
+		Assert.Equal(1, (int)GlobalGameDate.GameLevelFailTimes[6]);
 
 		run = PlayLevel(5);
 		for (int i = 0; i < 20 && GameObject.Find("GameFail") == null; i++)
