@@ -405,7 +405,7 @@ public partial class GlobalGameDate
             }
             SaveGold();
         }
-        else if ((GameMode == 1 || GameMode == 2) && Score > ModeCount_Score[GameMode - 1])
+        else if ((GameMode == 1 || GameMode == 2) && GameMatch == 0 && Score > ModeCount_Score[GameMode - 1])
         {
             ModeCount_Score[GameMode - 1] = Score;
             SaveGameCountDate();

@@ -246,6 +246,8 @@ public class ModesTests : WithServer
 		Assert.True(GlobalGameDate.Game_Diamond >= 16);
 		Assert.Equal(GlobalGameDate.Game_Diamond - 13, GlobalGameDate.Count_Diamond);
 		Assert.Equal((int)GlobalGameDate.Game_Diamond, ObscuredPrefsX.GetInt(GlobalGameDate.SaveDiamondName));
+		// a gem match's score is not a flash best
+		Assert.Equal(0, (int)GlobalGameDate.ModeCount_Score[0]);
 		Click("GameWin_Exit", 90);
 		Assert.Null(Screen("GameWin"));
 		Assert.Equal(GameGUIControler.GUIID_GameMap, gui.CurrentGUIID);
