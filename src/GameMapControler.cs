@@ -1624,7 +1624,7 @@ public class GameMapControler : MonoBehaviour {
 				MyHead.SetPosition(Level[GameLevel].transform);
 				MapMove = LevelIndex;
 				ReadyAutoShow = LevelIndex;
-				MapMovePos = MoveMapObject.transform.localPosition.y - (Level[GameLevel].transform.position.y - Level[GameLevel - 1].transform.position.y);
+				MapMovePos = MoveMapObject.transform.localPosition.y - (Level[GameLevel].transform.position.y - Level[GameLevel > 0 ? GameLevel - 1 : GameLevel].transform.position.y);
 			}
 		}
 	}

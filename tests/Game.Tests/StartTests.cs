@@ -72,6 +72,15 @@ public class StartTests
 		Assert.Equal(GameGUIControler.GUIID_GameRun, gui.CurrentGUIID);
 		Assert.NotNull(GameObject.Find("GameRun"));
 		Assert.Empty(EngineHost.LoggedExceptions);
+		// a later start: Level opens the map, which opens level 1's ready screen by itself (no spot before level 1)
+		TestEnv.Restart();
+		gui = Launch(60);
+		ClosePopups();
+		Click("Button_Level", 60);
+		Click("ExitButton", 30);
+		Assert.Equal(GameGUIControler.GUIID_GameReady, gui.CurrentGUIID);
+		Assert.Equal(1, GlobalGameDate.GameLevel);
+		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 
 	// The start's `show` while level 1 runs: its board with the step count, the falling piece, its drop preview, and
