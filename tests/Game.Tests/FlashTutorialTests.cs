@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Flash mode's tutorial game for a new player, and the timed goods on the run screen.
+// Flash mode's tutorial game for a new player.
 public class FlashTutorialTests : WithServer
 {
 	static int Blocks(GameRunControler run)
@@ -63,35 +63,6 @@ public class FlashTutorialTests : WithServer
 		Assert.Null(Screen("GameChallengePass"));
 		// the tutorial done, opening the flash screen gives no energy
 		Assert.Equal(30, (int)GlobalGameDate.GameEnergy);
-		Assert.Empty(EngineHost.LoggedExceptions);
-	}
-
-	// The run screen's timed goods (meteor 25 gold, laser 50 gold): bought and used at once when the gold
-	// is there (the meteor clears the top two rows), refused with an offer to buy gold when it is not.
-	[Fact]
-	public void TimedGoodsAreBoughtWithGoldAndRefusedWithoutIt()
-	{
-		TestEnv.Fresh();
-		Scene();
-		GlobalGameDate.GameUsePet = 1;
-		GlobalGameDate.TeachingForMainMenu = 125;
-		GlobalGameDate.TeachingSaveStep = 160;
-		GameRunControler run = OpenLevel(3, 70);
-		EngineHost.RunFrames(150);
-		Click("Button_Key", 2);
-		GlobalGameDate.Game_Crystal = 30;
-		int blocks = Blocks(run);
-		Assert.Equal("25", run.GoodButtonAnim[1].GetComponentInChildren<UILabel>().text);
-		Click("Button2", 60);
-		Assert.Equal(5, (int)GlobalGameDate.Game_Crystal);
-		Assert.Equal(0, (int)GlobalGameDate.GameTimeGood[0]);
-		Assert.True(Blocks(run) <= blocks - 18, Blocks(run) + " of " + blocks);
-		Click("Button3", 10);
-		Assert.Equal("金币不足！是否购买？", Label("UI_SureBuyGold", "Label"));
-		Click("Button_Cancel", 10);
-		Assert.Null(Screen("UI_SureBuyGold"));
-		Assert.Equal(5, (int)GlobalGameDate.Game_Crystal);
-		Assert.Equal(0, GameRunControler.BlockType_Jiguang);
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
 }

@@ -263,4 +263,26 @@ public class PlayLevelTests
 		Assert.Equal(1, (int)run.gameManager.mGameStep);
 		Assert.Empty(EngineHost.LoggedExceptions);
 	}
+
+	// The run screen's timed goods (meteor 25 gold, laser 50 gold): bought and used at once when the gold
+	// is there (the meteor clears the top two rows), refused with an offer to buy gold when it is not.
+	[Fact]
+	public void TimedGoodsAreBoughtWithGoldAndRefusedWithoutIt()
+	{
+		GameRunControler run = PlayLevel(3);
+		GlobalGameDate.Game_Crystal = 30;
+		int blocks = Blocks(run).Length;
+		Assert.Equal("25", run.GoodButtonAnim[1].GetComponentInChildren<UILabel>().text);
+		Click("Button2", 60);
+		Assert.Equal(5, (int)GlobalGameDate.Game_Crystal);
+		Assert.Equal(0, (int)GlobalGameDate.GameTimeGood[0]);
+		Assert.True(Blocks(run).Length <= blocks - 18, Blocks(run).Length + " of " + blocks);
+		Click("Button3", 10);
+		Assert.Equal("金币不足！是否购买？", Label("UI_SureBuyGold", "Label"));
+		Click("Button_Cancel", 10);
+		Assert.Null(Screen("UI_SureBuyGold"));
+		Assert.Equal(5, (int)GlobalGameDate.Game_Crystal);
+		Assert.Equal(0, GameRunControler.BlockType_Jiguang);
+		Assert.Empty(EngineHost.LoggedExceptions);
+	}
 }
