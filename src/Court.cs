@@ -400,7 +400,12 @@ public class Court
 				}
 				BlockTile block = t.mBlock;
 				ClearTile(x, y);
-				if (y - num < 0)
+				int ty = y - num;
+				while (ty >= 0 && mMatrix[x, ty].mCourt > 0)
+				{
+					ty--;
+				}
+				if (ty < 0)
 				{
 					mOverflow = true;
 					if (block != null)
@@ -409,10 +414,10 @@ public class Court
 					}
 					continue;
 				}
-				SetTile(x, y - num, block);
+				SetTile(x, ty, block);
 				if (block != null)
 				{
-					block.SetOffset(x, y - num);
+					block.SetOffset(x, ty);
 				}
 			}
 		}
