@@ -421,6 +421,11 @@ public class GameAddFriendControler : MonoBehaviour
                         break;
                     }
                 }
+                if (AllTypeTime <= 0)
+                {
+                    AllType = -1;
+                    AllTypeTime = 0;
+                }
             }
         }
     }
