@@ -175,8 +175,14 @@ public class GameChallengeMatchControler : MonoBehaviour {
         form.AddField("UserID", GlobalGameDate.PlayerID);
         form.AddField("Type", RankTypeID.ToString());
         form.AddField("Score", TempScore.ToString());
-        myWWW = new WWW(Server_Player.IPaddtress + Server_Player.url_RandChallenge, form);
-        yield return myWWW;
+        WWW requestWWW = new WWW(Server_Player.IPaddtress + Server_Player.url_RandChallenge, form);
+        myWWW = requestWWW;
+        yield return requestWWW;
+        if (myWWW == null)
+        {
+            requestWWW.Dispose();
+            yield break;
+        }
         if (myWWW.error != null)
         {
             GetRandomChallengeError();
