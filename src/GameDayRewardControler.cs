@@ -65,7 +65,7 @@ public class GameDayRewardControler : MonoBehaviour
 		{
 			if(Cobj.name=="Button_Get"+(i+1))
 			{
-				if (GlobalGameDate.Online_GameTime - GetRewardTime[i] <= 0)
+				if (GlobalGameDate.Online_GameTime - GetRewardTime[i] <= 0 && GlobalGameDate.randGoodGetState[i] != 1)
 			{
 				GlobalGameDate.randGoodGetState[i] = 1;
 			

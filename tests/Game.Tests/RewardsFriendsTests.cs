@@ -24,6 +24,7 @@ public class RewardsFriendsTests : WithServer
 		Click("Button_Get1");
 		Click("Button_Get2");
 		Click("Button_Get3");
+		Click("Button_Get1");	// claimed: pays nothing again
 		Assert.Equal(silver + After(day.goodsInfo[0].text), (int)GlobalGameDate.Game_Gold);
 		Assert.Equal(energy + After(day.goodsInfo[1].text), (int)GlobalGameDate.GameEnergyGood[0]);
 		Assert.Equal(goods, (int)GlobalGameDate.GameGood[4]);
