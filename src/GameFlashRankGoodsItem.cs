@@ -26,6 +26,7 @@ public class GameFlashRankGoodsItem : MonoBehaviour
 	{
 		gameGui = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 		UIEventListener.Get(OnClickItem.gameObject).onClick = OnClickItemButton;
+		UIEventListener.Get(HelpButton.gameObject).onClick = OnClickHelpButton;
 	}
 	
 	void UI_SureDialog_ResultOK ()

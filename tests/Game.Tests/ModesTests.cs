@@ -128,6 +128,9 @@ public class ModesTests : WithServer
 		Tap("GameFlashRank/Goods/Grid/Row/Good0_0/OnClickItem");
 		Tap("GameFlashRank/Goods/Grid/Row/Good1_0/OnClickItem");
 		Assert.Equal("700", Label("GameFlashRank", "GoodsUseMoney"));
+		Tap("GameFlashRank/Goods/Grid/Row/Good0_0/HelpButton");
+		Assert.NotNull(Screen("GameGoodsLock"));
+		Click("GameGoodsLock", "Button_Exit", 30);
 		Assert.Empty(EngineHost.LoggedExceptions);
 		Click("StartButton", 30);
 		EngineHost.RunFrames(60);
