@@ -182,10 +182,5 @@ public class GameInitNameControler : MonoBehaviour
                 anim.SetBool("Close", true);
             }
         }
-
-        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
-        {
-            Close(null);
-        }
     }
 }
