@@ -343,6 +343,10 @@ public class GameJewelControler : MonoBehaviour {
 	
 	private void GetOnClick(GameObject button)
 	{
+		if(isFly)
+		{
+			return;
+		}
 		for(int i = 0;i < GlobalGameDate.Game_MatchGetBox.Length;i++)
 		{
 			if(GlobalGameDate.Game_MatchGetBox[i] == 0 && GlobalGameDate.Game_Diamond >= GameMapControler.DiamondGetBox[i])

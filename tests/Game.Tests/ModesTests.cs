@@ -208,13 +208,15 @@ public class ModesTests : WithServer
 		Click("Button_Level", 30);
 		Click("TaskButton", 30);
 		Assert.Equal("本周赛事：无双乱舞", Label("GameJewel", "JewelName"));
-		Click("Button_Get", 30);
+		Click("Button_Get", 1);
+		Click("Button_Get", 30);	// again while the box flies: nothing more
 		EngineHost.RunFrames(30);
 		Assert.Equal("+250", Label("GameGoodsJewelOK", "Num3"));
 		Click("Button_Exit", 30);
 		Assert.Equal(6, (int)GlobalGameDate.Game_Crystal);
 		Assert.Equal(250, (int)GlobalGameDate.Game_Gold);
 		Assert.Equal(1, (int)GlobalGameDate.Game_MatchGetBox[0]);
+		Assert.Null(GameObject.Find("GameGoodsJewelOK"));
 		// No entries left and too little gold for one: the gold offer opens instead of the match.
 		Click("Button_Start", 30);
 		Assert.NotNull(GameObject.Find("GameBuyGold"));
