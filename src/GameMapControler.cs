@@ -922,6 +922,12 @@ public class GameMapControler : MonoBehaviour {
 			{
 				obj = CreatObj(FlyJingliObj, Level[GlobalGameDate.GameLevel-1].transform.position.x, Level[GlobalGameDate.GameLevel-1].transform.position.y, Level[GlobalGameDate.GameLevel-1].transform.position.z, gameGui.GUIParent);
 			}
+			if (obj == null)
+			{
+				GameMap_Jingli = false;
+				UpdateJingli(PreJingli, CurJingli);
+				return;
+			}
 			MoveObject controler = obj.GetComponent<MoveObject>();
 			controler.isMove = true;
 			controler.MoveType = 5;
