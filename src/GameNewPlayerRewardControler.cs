@@ -325,6 +325,7 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
 
 
 
+		GlobalGameDate.GameGetReward += 1;
 		if(GetRewardTime.Length > GlobalGameDate.GameGetReward)
 		{
 			
