@@ -125,11 +125,18 @@ public partial class GameRunControler : MonoBehaviour
         else if (VideoType == 2)
         {
             VideoStep++;
-            mNextTile1 = new TileShow(NextParent[0], Block, gameManager, VideoList[VideoStep].mShape,
-                VideoList[VideoStep].mColor,
-                VideoList[VideoStep].mTileType,
-                VideoList[VideoStep].mInitIndex,
-                VideoList[VideoStep].mFuwenIndex);
+            if (VideoStep < VideoList.Count)
+            {
+                mNextTile1 = new TileShow(NextParent[0], Block, gameManager, VideoList[VideoStep].mShape,
+                    VideoList[VideoStep].mColor,
+                    VideoList[VideoStep].mTileType,
+                    VideoList[VideoStep].mInitIndex,
+                    VideoList[VideoStep].mFuwenIndex);
+            }
+            else
+            {
+                mNextTile1 = new TileShow(NextParent[0], Block, gameManager);
+            }
             mNextTile1.VideoStep = VideoStep;
         }
         else
