@@ -264,7 +264,7 @@ public class GameSettingControler : MonoBehaviour {
             case "Button_Set":
                 if (GlobalGameDate.Game_Operation == 0)
                 {
-                    GlobalGameDate.Game_Operation = 0;
+                    GlobalGameDate.Game_Operation = 1;
                     if (m_objTitle != null) {
                         GameObject.Destroy(m_objTitle);
                         m_objTitle = null;
@@ -310,9 +310,17 @@ public class GameSettingControler : MonoBehaviour {
         if ((Input.GetKeyDown(KeyCode.Escape))
             || (Input.GetKeyDown(KeyCode.Home))) {
             GlobalGameDate.PlayerName = PlayerName.value;
-            if (MapControler != null)
+            if (MapControler != null && (!SavePlayerName.Equals((string)GlobalGameDate.PlayerName) || SavePlayerHead != (int)GlobalGameDate.PlayerHead))
             {
                 MapControler.StartCoroutine(Server_Player.UpdatePlayerDate());
+            }
+            if (CobjControler != null)
+            {
+                CTools.SetButtonCanOnClick(CobjControler, true);
+            }
+            if (CobjControler1 != null)
+            {
+                CTools.SetButtonCanOnClick(CobjControler1, true);
             }
             Destroy(gameObject);
             if (MapControler != null)

@@ -102,6 +102,7 @@ public class MetaScreensTests
 		Click("Button_Set");
 		Assert.False((bool)GlobalGameDate.isMusicOn);
 		Assert.False((bool)GlobalGameDate.isEffectOn);
+		Assert.Equal(1, GlobalGameDate.Game_Operation);	// touch -> buttons
 		Assert.Equal(0, PlayerPrefsX.GetInt(GlobalGameDate.SaveMusicOnName));
 		Assert.Equal(0, PlayerPrefsX.GetInt(GlobalGameDate.SaveEffectOnName));
 		set.PlayerName.value = "小明";
