@@ -203,7 +203,7 @@ public class GameTeachLogic : MonoBehaviour
                         TempBool = true;
                         break;
                     }
-                    else if (TouchGoToIndex > 0)
+                    else if (TouchGoToIndex > 0 && i == TempHita.Length - 1)
                     {
                         UIPanel TempPanel = TouchObj.GetComponent<UIPanel>();
                         if (TempPanel != null)
@@ -259,7 +259,7 @@ public class GameTeachLogic : MonoBehaviour
                         TempBool = true;
                         return;
                     }
-                    else if (TouchGoToIndex > 0)
+                    else if (TouchGoToIndex > 0 && i == TempHita.Length - 1)
                     {
                         RunIndex = TouchGoToIndex;
                         TouchYuSheIndex = 0;
