@@ -29,6 +29,8 @@ public class MyFriends
         PlayerID = id;
         PlayerName = playerName;
         PlayerHead = HeadId;
+        PlayerMaxLevel = MaxLevel;
+        PlayerMaxStar = Stars;
         PlayerSignature = Signature;
     }
     public static int CompareByLevelDesOrder(MyFriends Iitem1, MyFriends Iitem2)
