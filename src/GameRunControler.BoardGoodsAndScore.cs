@@ -689,7 +689,7 @@ public partial class GameRunControler : MonoBehaviour
 				}
 				else
 				{
-					CreatRomoveAnim(eliminated[2] - LoadObjName_Mubiao_Fuwen3);
+					CreatRomoveAnim(eliminated[2] - 46);
 				}
 				lines++;
 			}
@@ -793,7 +793,7 @@ public partial class GameRunControler : MonoBehaviour
 		PaySkillIndex = skill.SkillId;
 		mCurrentTile.SetTileVisible(false);
 		ClearYushe();
-		gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+		gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 		if (skill.SkillId == 4)
 		{
 			PayObj1 = CreatObj(myResourcesManager.GetObj(LoadObjName[gameManager.GameOverType == 2 ? LoadObjName_PaySkill_Add25Step : LoadObjName_PaySkill_Add25Time]), 0, 50, 1100, gameGui.GUIParent);
@@ -830,7 +830,7 @@ public partial class GameRunControler : MonoBehaviour
 		for (int i = 0; i < mCurrentTile.CurBlock.Length && i < RomoveParticleObj.Length; i++)
 		{
 			BlockTile block = mCurrentTile.CurBlock[i];
-			int color = block.mColor >= TileShow.ShapeGoodsStart ? block.mColor - LoadObjName_XuyuanAnim : block.mColor;
+			int color = block.mColor >= TileShow.ShapeGoodsStart ? block.mColor - 24 : block.mColor;
 			if (color >= 1 && color <= RomoveParticle.Length)
 			{
 				CreatRomoveParticle(block.transform, 0, 0, block.mColor);
@@ -1323,9 +1323,9 @@ public partial class GameRunControler : MonoBehaviour
 		OverIsOK = false;
 		if (gameManager.CheckGameOver(mCourt) == -1)
 		{
-			AddTimeOrStepNoShow(LoadObjName_XuyuanBaoAnim);
+			AddTimeOrStepNoShow(25);
 		}
-		for (int i = 0; i < Court.COURT_HEIGHT - LoadObjName_GameOverDieObj + 10; i++)
+		for (int i = 0; i < Court.COURT_HEIGHT - 20 + 10; i++)
 		{
 			mCourt.eliminateRowsOver(i, 1, this);
 		}

@@ -94,23 +94,23 @@ public partial class GameRunControler : MonoBehaviour
                     TeachObj.PetAnim.setPressState1();
                     TeachObj.SetAnimPressClose();
 
-                    GlobalGameDate.TeachingStep = LoadObjName_Beizeng;
+                    GlobalGameDate.TeachingStep = 11;
                     TeachObj.SetMoveUISprite(1500f, CTools.getVector3(0, 800, 0f), CTools.getVector3(0, -700, 0f), 1500f);
                 }
 
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time)
+            else if (GlobalGameDate.TeachingStep == 30)
             {
                 TeachObj.TextShow.gameObject.SetActive(false);
                 TeachObj.AnimBg.setPressState1();
                 TeachObj.PetAnim.setPressState1();
                 TeachObj.SetAnimPressClose();
 
-                GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Step;
+                GlobalGameDate.TeachingStep = 31;
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_HangNum)
+            else if (GlobalGameDate.TeachingStep == 60)
             {
                 if (PressLeft == 0)
                 {
@@ -121,7 +121,7 @@ public partial class GameRunControler : MonoBehaviour
                     TeachObj.SetAnimPressClose();
 
                     TeachObj.SetMoveUISprite(1500f, CTools.getVector3(0, 800, 0f), CTools.getVector3(0, -700, 0f), 1500f);
-                    GlobalGameDate.TeachingStep = LoadObjName_ComboJiangli1;
+                    GlobalGameDate.TeachingStep = 61;
                 }
 
                 return;
@@ -146,18 +146,18 @@ public partial class GameRunControler : MonoBehaviour
             {
                 TeachObj.AnimBg.setPressState1();
                 TeachObj.SetAnimPressClose();
-                GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+                GlobalGameDate.TeachingStep = 15;
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2)
+            else if (GlobalGameDate.TeachingStep == 45)
             {
                 TeachObj.AnimBg.setPressState1();
                 TeachObj.SetAnimPressClose();
-                GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+                GlobalGameDate.TeachingStep = 50;
                 return;
             }
         }
-        else if (GlobalGameDate.GameLevel == LoadObjName_StartStep && GlobalGameDate.TeachingSaveStep == 1)
+        else if (GlobalGameDate.GameLevel == 17 && GlobalGameDate.TeachingSaveStep == 1)
         {
             if (GlobalGameDate.TeachingStep == 5)
             {
@@ -185,7 +185,7 @@ public partial class GameRunControler : MonoBehaviour
             }
         }
         else if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu ==
-                 LoadObjName_InitLevelClasses)
+                 35)
         {
             if (GlobalGameDate.TeachingStep == 10)
             {
@@ -200,7 +200,7 @@ public partial class GameRunControler : MonoBehaviour
                     TeachObj.PetAnim.setPressState();
 
                     TeachObj.Anim.gameObject.SetActive(true);
-                    GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+                    GlobalGameDate.TeachingStep = 20;
 
                     if (GlobalGameDate.Game_Operation == 0)
                     {
@@ -244,9 +244,9 @@ public partial class GameRunControler : MonoBehaviour
 
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_Block_RomoveAnim)
+            else if (GlobalGameDate.TeachingStep == 21)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+                GlobalGameDate.TeachingStep = 25;
                 TeachObj.TextShow.gameObject.SetActive(false);
 
                 TeachObj.PetAnim.gameObject.SetActive(true);
@@ -282,37 +282,37 @@ public partial class GameRunControler : MonoBehaviour
                 return;
             }
         }
-        else if ((GlobalGameDate.GameLevel == LoadObjName_Beizeng
+        else if ((GlobalGameDate.GameLevel == 11
                   && GlobalGameDate.TeachingSaveStep == 85) ||
-                 (GlobalGameDate.GameLevel == LoadObjName_Start123 &&
+                 (GlobalGameDate.GameLevel == 14 &&
                   GlobalGameDate.TeachingSaveStep == 100) ||
-                 (GlobalGameDate.GameLevel == LoadObjName_OverTime &&
+                 (GlobalGameDate.GameLevel == 18 &&
                   GlobalGameDate.TeachingSaveStep == 110) ||
-                 (GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim &&
+                 (GlobalGameDate.GameLevel == 24 &&
                   GlobalGameDate.TeachingSaveStep == 130) ||
-                 (GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 &&
+                 (GlobalGameDate.GameLevel == 28 &&
                   GlobalGameDate.TeachingSaveStep == 140) ||
-                 (GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow &&
+                 (GlobalGameDate.GameLevel == 33 &&
                   GlobalGameDate.TeachingSaveStep == 150))
         {
             if (GlobalGameDate.TeachingStep == 10)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+                GlobalGameDate.TeachingStep = 15;
                 TeachObj.AnimPress.gameObject.SetActive(false);
                 TeachObj.AnimBg.setPressState1();
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2)
+            else if (GlobalGameDate.TeachingStep == 45)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+                GlobalGameDate.TeachingStep = 50;
                 TeachObj.AnimPress.gameObject.SetActive(false);
                 TeachObj.AnimBg.setPressState1();
                 return;
             }
         }
-        else if ((GlobalGameDate.GameLevel == LoadObjName_TimeOut &&
+        else if ((GlobalGameDate.GameLevel == 13 &&
                   GlobalGameDate.TeachingSaveStep == 95) ||
-                 (GlobalGameDate.GameLevel == LoadObjName_Fuhuo &&
+                 (GlobalGameDate.GameLevel == 12 &&
                   GlobalGameDate.TeachingSaveStep == 105) ||
                  (GlobalGameDate.GameLevel == 8 &&
                   GlobalGameDate.TeachingSaveStep == 120) ||
@@ -331,7 +331,7 @@ public partial class GameRunControler : MonoBehaviour
                 }
                 else if (PressLeft == 1)
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+                    GlobalGameDate.TeachingStep = 15;
                     TeachObj.TextShow.gameObject.SetActive(false);
                     TeachObj.AnimBg.setPressState1();
                     TeachObj.SetAnimPressClose();
@@ -339,7 +339,7 @@ public partial class GameRunControler : MonoBehaviour
 
                 return;
             }
-            else if(GlobalGameDate.TeachingStep == LoadObjName_HangNum)
+            else if(GlobalGameDate.TeachingStep == 60)
             {
                 if (PressLeft == 0)
                 {
@@ -377,16 +377,16 @@ public partial class GameRunControler : MonoBehaviour
 
                     TeachObj.SetMoveUISprite(1500f, CTools.getVector3(0, 500, 0f), CTools.getVector3(0, -315, 0f), 1500f);
                     PressLeft = 0;
-                    GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+                    GlobalGameDate.TeachingStep = 15;
                 }
 
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_ShowTime)
+            else if (GlobalGameDate.TeachingStep == 15)
             {
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+            else if (GlobalGameDate.TeachingStep == 25)
             {
                 SetYuSheTeach(1);
                 TeachObj.TextShow.text = "[520f0f]点击[-][ff0000]白色线框区域[-][520f0f]，\n以实现[-][ff0000]“三行消”[-][520f0f]。[-]";
@@ -397,11 +397,11 @@ public partial class GameRunControler : MonoBehaviour
                 HeadTitle.gameObject.SetActive(true);
                 HeadTitle.transform.localPosition = CTools.getVector3(mYuSheTile1.CurBlock[3].transform.localPosition.x + 84f, mYuSheTile1.CurBlock[3].transform.localPosition.y - 158f, 0f);
 
-                GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+                GlobalGameDate.TeachingStep = 30;
                 GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "24");
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2)
+            else if (GlobalGameDate.TeachingStep == 45)
             {
                 return;
             }
@@ -431,38 +431,38 @@ public partial class GameRunControler : MonoBehaviour
                 return;
             }
         }
-        else if (GlobalGameDate.GameLevel == LoadObjName_JiguangAnim && GlobalGameDate.TeachingSaveStep == 125)
+        else if (GlobalGameDate.GameLevel == 23 && GlobalGameDate.TeachingSaveStep == 125)
         {
             if (GlobalGameDate.TeachingStep == 10)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+                GlobalGameDate.TeachingStep = 20;
                 TeachObj.SetTeachDisAppear();
                 return;
             }
         }
-        else if (GlobalGameDate.GameLevel == LoadObjName_PaySkill_Add25Step && GlobalGameDate.TeachingSaveStep == 145)
+        else if (GlobalGameDate.GameLevel == 31 && GlobalGameDate.TeachingSaveStep == 145)
         {
             if (GlobalGameDate.TeachingStep == 10)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_StartTime;
+                GlobalGameDate.TeachingStep = 16;
 
                 TeachObj.TextShow.text = "[520f0f]这里的方块非常不稳固，会[-][ff0000]自动移动[-][520f0f]！[-]";
 
                 TeachObj.SetAnimBgCloseOpen(1);
                 return;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_StartTime)
+            else if (GlobalGameDate.TeachingStep == 16)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+                GlobalGameDate.TeachingStep = 20;
                 TeachObj.SetTeachDisAppear();
                 return;
             }
         }
-        else if (GlobalGameDate.GameLevel == LoadObjName_AssistEffect_Xuyuan && GlobalGameDate.TeachingSaveStep == 155)
+        else if (GlobalGameDate.GameLevel == 38 && GlobalGameDate.TeachingSaveStep == 155)
         {
             if (GlobalGameDate.TeachingStep == 10)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+                GlobalGameDate.TeachingStep = 20;
                 TeachObj.SetTeachDisAppear();
                 return;
             }
@@ -522,7 +522,7 @@ public partial class GameRunControler : MonoBehaviour
         {
             BlockTile mBlockTile = hitInfo.collider.gameObject.GetComponent<BlockTile>();
             if (GlobalGameDate.TeachingSaveStep == 0
-                && GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj
+                && GlobalGameDate.TeachingStep == 20
                 && mBlockTile.YuSheIndex == 1)
             {
                 fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path2);
@@ -534,10 +534,10 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.GameLevel == 2
                      && GlobalGameDate.TeachingSaveStep == 5
-                     && GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj
+                     && GlobalGameDate.TeachingStep == 20
                      && mBlockTile.YuSheIndex == 1)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+                GlobalGameDate.TeachingStep = 25;
                 isTeachPause = false;
                 GlobalGameDate.IsInTeaching = false;
 
@@ -548,7 +548,7 @@ public partial class GameRunControler : MonoBehaviour
             else if (GlobalGameDate.GameLevel == 3
                      && GlobalGameDate.TeachingSaveStep == 6
                      && gameManager.IsTeaching
-                     && GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove
+                     && GlobalGameDate.TeachingStep == 40
                      && mBlockTile.YuSheIndex == 1)
             {
                 isTeachPause = false;
@@ -560,7 +560,7 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.GameLevel == 4 &&
                      GlobalGameDate.TeachingSaveStep == 8 &&
-                     GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time &&
+                     GlobalGameDate.TeachingStep == 30 &&
                      mBlockTile.YuSheIndex == 1)
             {
                 fastDrop();
@@ -569,30 +569,30 @@ public partial class GameRunControler : MonoBehaviour
                 TeachObj.Anim.gameObject.SetActive(false);
 
                 isTeachPause = false;
-                GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+                GlobalGameDate.TeachingStep = 35;
                 return;
             }
-            else if ((GlobalGameDate.GameLevel == LoadObjName_Beizeng
+            else if ((GlobalGameDate.GameLevel == 11
                       && GlobalGameDate.TeachingSaveStep == 85) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_Start123 &&
+                     (GlobalGameDate.GameLevel == 14 &&
                       GlobalGameDate.TeachingSaveStep == 100)  ||
-                     (GlobalGameDate.GameLevel == LoadObjName_OverTime &&
+                     (GlobalGameDate.GameLevel == 18 &&
                       GlobalGameDate.TeachingSaveStep == 110) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim &&
+                     (GlobalGameDate.GameLevel == 24 &&
                       GlobalGameDate.TeachingSaveStep == 130) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 &&
+                     (GlobalGameDate.GameLevel == 28 &&
                       GlobalGameDate.TeachingSaveStep == 140) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow &&
+                     (GlobalGameDate.GameLevel == 33 &&
                       GlobalGameDate.TeachingSaveStep == 150))
             {
-                if (GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+                if (GlobalGameDate.TeachingStep == 25)
                 {
                     fastDrop();
                     PressDown = 0;
                     gameGui.MiPay.SetVibrate(50);
                     isTeachPause = false;
                     TeachObj.Anim.gameObject.SetActive(false);
-                    GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+                    GlobalGameDate.TeachingStep = 30;
                     return;
                 }
                 else
@@ -617,21 +617,21 @@ public partial class GameRunControler : MonoBehaviour
 
                     return;
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj)
+                else if (GlobalGameDate.TeachingStep == 20)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
-                        GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+                        GlobalGameDate.TeachingStep = 25;
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
 
                     return;
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+                else if (GlobalGameDate.TeachingStep == 50)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
-                        GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+                        GlobalGameDate.TeachingStep = 55;
                         TeachObj.Anim.gameObject.SetActive(false);
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
@@ -675,26 +675,26 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.GameLevel == 4 && GlobalGameDate.TeachingSaveStep == 8)
             {
-                if (GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time)
+                if (GlobalGameDate.TeachingStep == 30)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
                         isTeachPause = false;
                         TeachObj.Anim.gameObject.SetActive(false);
-                        GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+                        GlobalGameDate.TeachingStep = 35;
 
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
 
                     return;
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+                else if (GlobalGameDate.TeachingStep == 50)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
                         isTeachPause = false;
                         TeachObj.Anim.gameObject.SetActive(false);
-                        GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+                        GlobalGameDate.TeachingStep = 55;
 
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
@@ -703,41 +703,41 @@ public partial class GameRunControler : MonoBehaviour
                 }
             }
             else if (GlobalGameDate.GameMode == 1
-                && GlobalGameDate.TeachingSaveStepForMainMenu == LoadObjName_InitLevelClasses)
+                && GlobalGameDate.TeachingSaveStepForMainMenu == 35)
             {
-                if (GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+                if (GlobalGameDate.TeachingStep == 35)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
                         isTeachPause = false;
                         HeadTitle.gameObject.SetActive(false);
-                        GlobalGameDate.TeachingStep = LoadObjName_HangNum;
+                        GlobalGameDate.TeachingStep = 60;
 
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
 
                     return;
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2)
+                else if (GlobalGameDate.TeachingStep == 45)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
                         isTeachPause = false;
                         HeadTitle.gameObject.SetActive(false);
-                        GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+                        GlobalGameDate.TeachingStep = 50;
 
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
 
                     return;
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_ClearHeightTishi3)
+                else if (GlobalGameDate.TeachingStep == 55)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
                         isTeachPause = false;
                         HeadTitle.gameObject.SetActive(false);
-                        GlobalGameDate.TeachingStep = LoadObjName_HangNum;
+                        GlobalGameDate.TeachingStep = 60;
 
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
@@ -745,26 +745,26 @@ public partial class GameRunControler : MonoBehaviour
                     return;
                 }
             }
-            else if ((GlobalGameDate.GameLevel == LoadObjName_Beizeng
+            else if ((GlobalGameDate.GameLevel == 11
                       && GlobalGameDate.TeachingSaveStep == 85) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_Start123 &&
+                     (GlobalGameDate.GameLevel == 14 &&
                       GlobalGameDate.TeachingSaveStep == 100)  ||
-                     (GlobalGameDate.GameLevel == LoadObjName_OverTime &&
+                     (GlobalGameDate.GameLevel == 18 &&
                       GlobalGameDate.TeachingSaveStep == 110) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim &&
+                     (GlobalGameDate.GameLevel == 24 &&
                       GlobalGameDate.TeachingSaveStep == 130) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 &&
+                     (GlobalGameDate.GameLevel == 28 &&
                       GlobalGameDate.TeachingSaveStep == 140) ||
-                     (GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow &&
+                     (GlobalGameDate.GameLevel == 33 &&
                       GlobalGameDate.TeachingSaveStep == 150))
             {
-                if (GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+                if (GlobalGameDate.TeachingStep == 25)
                 {
                     if (mBlockTile.YuSheIndex == 1)
                     {
                         isTeachPause = false;
                         TeachObj.Anim.gameObject.SetActive(false);
-                        GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+                        GlobalGameDate.TeachingStep = 30;
 
                         fastDrop(tempCheckItem[mBlockTile.YuSheIndex - 1], Path3);
                     }
@@ -781,10 +781,10 @@ public partial class GameRunControler : MonoBehaviour
             {
                 if (GlobalGameDate.GameLevel == 3 &&
                       GlobalGameDate.TeachingSaveStep == 6
-                      && GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove
+                      && GlobalGameDate.TeachingStep == 40
                       && mBlockTile.YuSheIndex == 1)
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+                    GlobalGameDate.TeachingStep = 45;
                 }
 
                 if (GlobalGameDate.Game_Operation == 0)

@@ -72,23 +72,23 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		else if (GlobalGameDate.GameLevel == 2 && GlobalGameDate.TeachingSaveStep == 5) {
 			if (GlobalGameDate.TeachingStep == 10 && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+				GlobalGameDate.TeachingStep = 20;
 				TeachObj.SetTeachDisAppear ();
 				TeachObj.Anim.gameObject.SetActive (false);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_ShowTime && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+			} else if (GlobalGameDate.TeachingStep == 15 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 20;
 				TeachObj.Anim.gameObject.SetActive (true);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+			} else if (GlobalGameDate.TeachingStep == 35 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.SetAnimShowText (2);
 				TeachObj.AnimBg.gameObject.SetActive (true);
 				TeachObj.AnimBg.setPressState ();
 				GameTalkingData.getInstance ().OnEvent ("GameTeachStep", "TeachStep", "13");
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2 && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+			} else if (GlobalGameDate.TeachingStep == 45 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 50;
 				TeachObj.SetTeachDisAppear ();
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+			} else if (GlobalGameDate.TeachingStep == 50 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 55;
 				Destroy (TeachObj.gameObject);
 				isTeachPause = false;
 				GlobalGameDate.IsInTeaching = false;
@@ -98,9 +98,9 @@ public partial class GameRunControler : MonoBehaviour
 		}
         else if (GlobalGameDate.GameLevel == 1 && GlobalGameDate.TeachingSaveStep == 0)
         {
-            if (GlobalGameDate.TeachingStep == LoadObjName_ShowTime && TeachObj.AnimBg.isNormal())
+            if (GlobalGameDate.TeachingStep == 15 && TeachObj.AnimBg.isNormal())
             {
-                GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+                GlobalGameDate.TeachingStep = 20;
                 TeachObj.SetAnimPetClose();
                 TeachObj.SetAnimPressClose();
                 TeachObj.bg.gameObject.SetActive(false);
@@ -109,20 +109,20 @@ public partial class GameRunControler : MonoBehaviour
                 HeadTitle.gameObject.SetActive(true);
                 HeadTitle.transform.localPosition = CTools.getVector3(mYuSheTile1.CurBlock[3].transform.localPosition.x + 84, mYuSheTile1.CurBlock[3].transform.localPosition.y - 158, 0);
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove && TeachObj.GetTeachType() == 0)
+            else if (GlobalGameDate.TeachingStep == 40 && TeachObj.GetTeachType() == 0)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_Spin_Remove;
+                GlobalGameDate.TeachingStep = 41;
                 TeachObj.SetAnimShowText(3);
                 TeachObj.AnimBg.gameObject.SetActive(true);
                 TeachObj.AnimBg.setPressState();
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen1 && TeachObj.AnimBg.isNormal())
+            else if (GlobalGameDate.TeachingStep == 44 && TeachObj.AnimBg.isNormal())
             {
-                GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+                GlobalGameDate.TeachingStep = 45;
             }
-            else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear && TeachObj.AnimBg.isNormal())
+            else if (GlobalGameDate.TeachingStep == 50 && TeachObj.AnimBg.isNormal())
             {
-                GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+                GlobalGameDate.TeachingStep = 55;
                 Destroy(TeachObj.gameObject);
                 isTeachPause = false;
                 GlobalGameDate.IsInTeaching = false;
@@ -135,9 +135,9 @@ public partial class GameRunControler : MonoBehaviour
                 GlobalGameDate.SaveTeach();
             }
         }
-        else if (GlobalGameDate.GameLevel == LoadObjName_StartStep && GlobalGameDate.TeachingSaveStep == 1) {
+        else if (GlobalGameDate.GameLevel == 17 && GlobalGameDate.TeachingSaveStep == 1) {
 			if (GlobalGameDate.TeachingStep == 10 && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+				GlobalGameDate.TeachingStep = 15;
 				Destroy (TeachObj.gameObject);
 				isTeachPause = false;
 				GlobalGameDate.IsInTeaching = false;
@@ -146,15 +146,15 @@ public partial class GameRunControler : MonoBehaviour
 			}
 		}
 		else if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && gameManager.IsTeaching) {
-			if (GlobalGameDate.TeachingStep == LoadObjName_Beizeng) {
+			if (GlobalGameDate.TeachingStep == 11) {
 				if (TeachObj.PetAnim.isNormal ()) {
 					TeachObj.PetAnim.gameObject.SetActive (false);
 				}
 				if (TeachObj.AnimBg.isNormal () && !TeachObj.PetAnim.gameObject.activeSelf) {
-					GlobalGameDate.TeachingStep = LoadObjName_Fuhuo;
+					GlobalGameDate.TeachingStep = 12;
 					Destroy (TeachObj.gameObject);
 					TeachObj = null;
-					GameObject go = gameGui.CreateGUIPrefabNoInList (LoadObjName_AssistEffect_Xuyuan);
+					GameObject go = gameGui.CreateGUIPrefabNoInList (38);
 					TeachObj = go.GetComponent<GameTileTeachControler> ();
 					TeachObj.TextShow.text = "[520f0f]小提示：点击这里可以看到本任务的[-][ff0000]技巧说明！[-]";
 					TeachObj.TextShow.gameObject.SetActive (false);
@@ -163,22 +163,22 @@ public partial class GameRunControler : MonoBehaviour
 				}
 				return;
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_Fuhuo && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+			else if (GlobalGameDate.TeachingStep == 12 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 15;
 				TeachObj.TextShow.gameObject.SetActive (true);
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_StartTime && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_StartStep;
+			else if (GlobalGameDate.TeachingStep == 16 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 17;
 				Destroy (TeachObj.gameObject);
 				TeachObj = null;
 				Button_TaskShow (null);
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Step) {
+			else if (GlobalGameDate.TeachingStep == 31) {
 				if (TeachObj.PetAnim.isNormal ()) {
 					TeachObj.PetAnim.gameObject.SetActive (false);
 				}
 				if (TeachObj.AnimBg.isNormal () && !TeachObj.PetAnim.gameObject.activeSelf) {
-					GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+					GlobalGameDate.TeachingStep = 35;
 					TeachObj.Anim.gameObject.SetActive (false);
 					if (!mCurrentTile.CheckTileVisible ())
 						InitCurrentTile ();
@@ -189,7 +189,7 @@ public partial class GameRunControler : MonoBehaviour
 					Destroy (TeachObj.gameObject);
 				}
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_ComboJiangli1) {
+			else if (GlobalGameDate.TeachingStep == 61) {
 				if (TeachObj.PetAnim.isNormal ()) {
 					TeachObj.PetAnim.gameObject.SetActive (false);
 				}
@@ -204,7 +204,7 @@ public partial class GameRunControler : MonoBehaviour
 						InitCurrentTile ();
 					CheckYuShe ();
 					GlobalGameDate.SaveTeach ();
-					GameObject paySkill = gameGui.CreateGUIPrefab (LoadObjName_PaySkill);
+					GameObject paySkill = gameGui.CreateGUIPrefab (26);
                     GameTileControler script = paySkill.GetComponent<GameTileControler>();
                     script.isAutoInVisible = true;
                     paySkill.transform.localPosition = CTools.getVector3(ShowBeiji.transform.position.x, ShowBeiji.transform.position.y, 1100);
@@ -237,7 +237,7 @@ public partial class GameRunControler : MonoBehaviour
 				return;
 			}
 		}
-		else if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == LoadObjName_InitLevelClasses) {
+		else if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == 35) {
 			if (GlobalGameDate.TeachingStep == 6 && !TeachObj.GetMove ()) {
 				GlobalGameDate.TeachingStep = 7;
 				TeachObj.AnimBg.gameObject.SetActive (true);
@@ -245,21 +245,21 @@ public partial class GameRunControler : MonoBehaviour
 			} else if (GlobalGameDate.TeachingStep == 7 && TeachObj.AnimBg.isNormal ()) {
 				GlobalGameDate.TeachingStep = 10;
 				TeachObj.TextShow.gameObject.SetActive (true);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_Block_RomoveAnim;
+			} else if (GlobalGameDate.TeachingStep == 20 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 21;
 				TeachObj.PetAnim.gameObject.SetActive (true);
 				TeachObj.PetAnim.setPressState ();
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+			} else if (GlobalGameDate.TeachingStep == 25 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 30;
 				TeachObj.AnimBg.gameObject.SetActive (false);
 				TeachObj.PetAnim.setPressState1 ();
 				TeachObj.SetMoveUISprite (1500, CTools.getVector3 (0, 800, 0), CTools.getVector3 (0, -700, 0), 1500);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time) {
+			} else if (GlobalGameDate.TeachingStep == 30) {
 				if (TeachObj.PetAnim.isNormal ()) {
 					TeachObj.PetAnim.gameObject.SetActive (false);
 				}
 				if (!TeachObj.GetMove () && !TeachObj.PetAnim.gameObject.activeSelf) {
-					GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+					GlobalGameDate.TeachingStep = 35;
 					HeadTitle.gameObject.SetActive (true);
 					HeadTitle.transform.localPosition = CTools.getVector3 (mYuSheTile1.CurBlock [3].transform.localPosition.x + 84, mYuSheTile1.CurBlock [3].transform.localPosition.y - 158, 0);
 				}
@@ -304,36 +304,36 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.SaveTeach ();
 			}
 		}
-		else if ((GlobalGameDate.GameLevel == LoadObjName_Beizeng && GlobalGameDate.TeachingSaveStep == 85) || (GlobalGameDate.GameLevel == LoadObjName_Start123 && GlobalGameDate.TeachingSaveStep == 100) || (GlobalGameDate.GameLevel == LoadObjName_OverTime && GlobalGameDate.TeachingSaveStep == 110) || (GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim && GlobalGameDate.TeachingSaveStep == 130) || (GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 && GlobalGameDate.TeachingSaveStep == 140) || (GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow && GlobalGameDate.TeachingSaveStep == 150)) {
+		else if ((GlobalGameDate.GameLevel == 11 && GlobalGameDate.TeachingSaveStep == 85) || (GlobalGameDate.GameLevel == 14 && GlobalGameDate.TeachingSaveStep == 100) || (GlobalGameDate.GameLevel == 18 && GlobalGameDate.TeachingSaveStep == 110) || (GlobalGameDate.GameLevel == 24 && GlobalGameDate.TeachingSaveStep == 130) || (GlobalGameDate.GameLevel == 28 && GlobalGameDate.TeachingSaveStep == 140) || (GlobalGameDate.GameLevel == 33 && GlobalGameDate.TeachingSaveStep == 150)) {
 			if (GlobalGameDate.TeachingStep == 5 && !TeachObj.GetMove ()) {
 				GlobalGameDate.TeachingStep = 10;
 				TeachObj.SetAnimShowText (0);
 				TeachObj.AnimPress.gameObject.SetActive (true);
 				TeachObj.AnimBg.gameObject.SetActive (true);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_ShowTime && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+			} else if (GlobalGameDate.TeachingStep == 15 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 20;
 				TeachObj.SetTeachDisAppear ();
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+			} else if (GlobalGameDate.TeachingStep == 20 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 25;
 				HeadTime = 6f;
 				HeadTitle.gameObject.SetActive (true);
 				HeadTitle.transform.localPosition = CTools.getVector3 (mYuSheTile1.CurBlock [3].transform.localPosition.x + 84, mYuSheTile1.CurBlock [3].transform.localPosition.y - 158, 0);
 				SetYuSheTeach (1);
 			}
-            else if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove && !TeachObj.GetMove())
+            else if (GlobalGameDate.TeachingStep == 40 && !TeachObj.GetMove())
             {
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+				GlobalGameDate.TeachingStep = 45;
                 TeachObj.SetAnimShowText(1);
                 TeachObj.AnimPress.gameObject.SetActive(true);
                 TeachObj.AnimBg.gameObject.SetActive(true);
                 TeachObj.PetAnim.gameObject.SetActive(true);
                 TeachObj.PetAnim.setPressState();
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+			else if (GlobalGameDate.TeachingStep == 50 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 55;
 				TeachObj.SetTeachDisAppear ();
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_ClearHeightTishi3 && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_HangNum;
+			} else if (GlobalGameDate.TeachingStep == 55 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 60;
 				Destroy (TeachObj.gameObject);
 				TeachObj = null;
 				isTeachPause = false;
@@ -356,7 +356,7 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.SaveTeach ();
 			}
 		}
-		else if ((GlobalGameDate.GameLevel == LoadObjName_TimeOut && GlobalGameDate.TeachingSaveStep == 95) || (GlobalGameDate.GameLevel == LoadObjName_Fuhuo && GlobalGameDate.TeachingSaveStep == 105) || (GlobalGameDate.GameLevel == 8 && GlobalGameDate.TeachingSaveStep == 120) || (GlobalGameDate.GameLevel == 6 && GlobalGameDate.TeachingSaveStep == 135)) {
+		else if ((GlobalGameDate.GameLevel == 13 && GlobalGameDate.TeachingSaveStep == 95) || (GlobalGameDate.GameLevel == 12 && GlobalGameDate.TeachingSaveStep == 105) || (GlobalGameDate.GameLevel == 8 && GlobalGameDate.TeachingSaveStep == 120) || (GlobalGameDate.GameLevel == 6 && GlobalGameDate.TeachingSaveStep == 135)) {
 			if (GlobalGameDate.TeachingStep == 5 && !TeachObj.GetMove ()) {
 				GlobalGameDate.TeachingStep = 6;
 				TeachObj.AnimBg.gameObject.SetActive (true);
@@ -364,28 +364,28 @@ public partial class GameRunControler : MonoBehaviour
 			} else if (GlobalGameDate.TeachingStep == 6 && TeachObj.AnimBg.isNormal ()) {
 				GlobalGameDate.TeachingStep = 10;
 				TeachObj.TextShow.gameObject.SetActive (true);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_ShowTime && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_StartTime;
+			} else if (GlobalGameDate.TeachingStep == 15 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 16;
 				TeachObj.AnimBg.gameObject.SetActive (false);
 				TeachObj.PetAnim.setPressState1 ();
 				TeachObj.SetMoveUISprite (1500, CTools.getVector3 (0, 800, 0), CTools.getVector3 (0, -700, 0), 1500);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_StartTime) {
+			} else if (GlobalGameDate.TeachingStep == 16) {
 				if (TeachObj.PetAnim.isNormal ()) {
 					TeachObj.PetAnim.gameObject.SetActive (false);
 				}
 				if (!TeachObj.GetMove () && !TeachObj.PetAnim.gameObject.activeSelf) {
-					GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+					GlobalGameDate.TeachingStep = 20;
 					TeachObj.gameObject.SetActive (false);
 					CTools.SetButtonCanOnClick (this.gameObject, false);
-					GameObject go = gameGui.CreateGUIPrefab (LoadObjName_Mubiao_Block);
+					GameObject go = gameGui.CreateGUIPrefab (51);
 					GameGoodsLockOKControler tmp = go.GetComponent<GameGoodsLockOKControler> ();
-					if (GlobalGameDate.GameLevel == LoadObjName_TimeOut && GlobalGameDate.TeachingSaveStep == 95) {
+					if (GlobalGameDate.GameLevel == 13 && GlobalGameDate.TeachingSaveStep == 95) {
 						tmp.Init (this.gameObject, 1, false, new int[]{ 6 }, new int[]{ 1 });
 						if (GlobalGameDate.GameRunFreeMoneyGood == 0) {
 							GlobalGameDate.GameRunFreeMoneyGood ++;
 							GlobalGameDate.SaveFreeMoneyGood ();
 						}
-					} else if (GlobalGameDate.GameLevel == LoadObjName_Fuhuo && GlobalGameDate.TeachingSaveStep == 105) {
+					} else if (GlobalGameDate.GameLevel == 12 && GlobalGameDate.TeachingSaveStep == 105) {
 						tmp.Init (this.gameObject, 1, false, new int[]{ 7 }, new int[]{ 1 });
 						if (GlobalGameDate.GameRunFreeMoneyGood == 1) {
 							GlobalGameDate.GameRunFreeMoneyGood ++;
@@ -406,28 +406,28 @@ public partial class GameRunControler : MonoBehaviour
 					}
 				}
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time && !TeachObj.GetMove ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Step;
+			else if (GlobalGameDate.TeachingStep == 30 && !TeachObj.GetMove ()) {
+				GlobalGameDate.TeachingStep = 31;
 				TeachObj.AnimBg.gameObject.SetActive (true);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Step && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+			} else if (GlobalGameDate.TeachingStep == 31 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 35;
 				TeachObj.TextShow.gameObject.SetActive (true);
 				TeachObj.Anim.gameObject.SetActive (true);
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_Spin_Remove;
+			else if (GlobalGameDate.TeachingStep == 40 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 41;
 				TeachObj.AnimBg.gameObject.SetActive (false);
 				TeachObj.PetAnim.setPressState1 ();
 				TeachObj.SetMoveUISprite (1500, CTools.getVector3 (0, 800, 0), CTools.getVector3 (0, -700, 0), 1500);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_Spin_Remove) {
+			} else if (GlobalGameDate.TeachingStep == 41) {
 				if (TeachObj.PetAnim.isNormal ()) {
 					TeachObj.PetAnim.gameObject.SetActive (false);
 				}
 				if (!TeachObj.GetMove () && !TeachObj.PetAnim.gameObject.activeSelf) {
-					GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+					GlobalGameDate.TeachingStep = 45;
 					TeachObj.gameObject.SetActive (false);
 					isTeachPause = false;
-					if (GlobalGameDate.GameLevel == LoadObjName_TimeOut && GlobalGameDate.TeachingSaveStep == 95) {
+					if (GlobalGameDate.GameLevel == 13 && GlobalGameDate.TeachingSaveStep == 95) {
                         if (GlobalGameDate.GameMoneyGood[0] > 0) {
                             GlobalGameDate.GameMoneyGood[0]--;
                             if (GlobalGameDate.Game_Crystal <= 1000 * (GlobalGameDate.BuyGoldTimes + 1) || GlobalGameDate.Game_Gold <= 250000 * (GlobalGameDate.BuyGoldTimes + 1))
@@ -441,12 +441,12 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods ();
 							GoodMoneyNum [0].HpNumber = GlobalGameDate.GameMoneyGood [0];
 							GoodMoneyNum [0].Init ();
-							gameGui.gameMusicContronler.PlayEffectSound (LoadObjName_JiguangAnim);
+							gameGui.gameMusicContronler.PlayEffectSound (GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 							mCurrentTile.SetTileVisible (false);
 							ClearYushe ();
 						}
 					}
-					else if (GlobalGameDate.GameLevel == LoadObjName_Fuhuo && GlobalGameDate.TeachingSaveStep == 105) {
+					else if (GlobalGameDate.GameLevel == 12 && GlobalGameDate.TeachingSaveStep == 105) {
 						if (GlobalGameDate.GameMoneyGood [1] > 0) {
 							GlobalGameDate.GameMoneyGood [1]--;
 							if (GlobalGameDate.Game_Crystal <= 1000 * (GlobalGameDate.BuyGoldTimes + 1) || GlobalGameDate.Game_Gold <= 250000 * (GlobalGameDate.BuyGoldTimes + 1))
@@ -460,7 +460,7 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods ();
 							GoodMoneyNum [1].HpNumber = GlobalGameDate.GameMoneyGood [1];
 							GoodMoneyNum [1].Init ();
-							gameGui.gameMusicContronler.PlayEffectSound (LoadObjName_JiguangAnim);
+							gameGui.gameMusicContronler.PlayEffectSound (GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 							mCurrentTile.SetTileVisible (false);
 							ClearYushe ();
 						}
@@ -479,7 +479,7 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods ();
 							GoodMoneyNum [2].HpNumber = GlobalGameDate.GameMoneyGood [2];
 							GoodMoneyNum [2].Init ();
-							gameGui.gameMusicContronler.PlayEffectSound (LoadObjName_JiguangAnim);
+							gameGui.gameMusicContronler.PlayEffectSound (GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 							mCurrentTile.SetTileVisible (false);
 							ClearYushe ();
 						}
@@ -500,19 +500,19 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods ();
 							GoodMoneyNum [3].HpNumber = GlobalGameDate.GameMoneyGood [3];
 							GoodMoneyNum [3].Init ();
-							gameGui.gameMusicContronler.PlayEffectSound (LoadObjName_JiguangAnim);
+							gameGui.gameMusicContronler.PlayEffectSound (GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 							mCurrentTile.SetTileVisible (false);
 							ClearYushe ();
 						}
 					}
 				}
 			}
-			else if (GlobalGameDate.TeachingStep == LoadObjName_Mubiao_ClearHeightTishi3 && !TeachObj.GetMove ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_Anim_TimeWarn;
+			else if (GlobalGameDate.TeachingStep == 55 && !TeachObj.GetMove ()) {
+				GlobalGameDate.TeachingStep = 56;
 				TeachObj.AnimBg.gameObject.SetActive (true);
 				TeachObj.AnimPress.gameObject.SetActive (true);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_Anim_TimeWarn && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_HangNum;
+			} else if (GlobalGameDate.TeachingStep == 56 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 60;
 				PressLeft = 0;
 				TeachObj.PetAnim.gameObject.SetActive (true);
 				TeachObj.PetAnim.setPressState ();
@@ -541,14 +541,14 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.TeachingStep = 6;
 				TeachObj.AnimBg.gameObject.SetActive (true);
 			} else if (GlobalGameDate.TeachingStep == 6 && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+				GlobalGameDate.TeachingStep = 15;
 				TeachObj.Anim.gameObject.SetActive (true);
 				TeachObj.Anim.transform.localPosition = CTools.getVector3 (0, 0, 0);
 				TeachObj.Anim.transform.localRotation = Quaternion.Euler (CTools.getVector3 (0, 180, 0));
 				TeachObj.setAnimMove (CTools.getVector3 (250, 160, 0), 350);
 				TeachObj.TextShow.gameObject.SetActive (true);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj && TeachObj.AnimBg.isNormal ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+			} else if (GlobalGameDate.TeachingStep == 20 && TeachObj.AnimBg.isNormal ()) {
+				GlobalGameDate.TeachingStep = 25;
 			} else if (GlobalGameDate.TeachingStep == 75 && TeachObj.AnimBg.isNormal ()) {
 				GlobalGameDate.TeachingStep = 76;
 				TeachObj.AnimBg.gameObject.SetActive (false);
@@ -604,17 +604,17 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.SaveTeach ();
 			}
 		}
-		else if (GlobalGameDate.GameLevel == LoadObjName_JiguangAnim && GlobalGameDate.TeachingSaveStep == 125) {
+		else if (GlobalGameDate.GameLevel == 23 && GlobalGameDate.TeachingSaveStep == 125) {
 			if (GlobalGameDate.TeachingStep == 5 && !TeachObj.GetMove ()) {
 				GlobalGameDate.TeachingStep = 6;
 				TeachObj.SetTeachAppear ();
 			} else if (GlobalGameDate.TeachingStep == 6 && TeachObj.GetTeachType () == 0) {
 				GlobalGameDate.TeachingStep = 10;
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_Block_RomoveAnim;
+			} else if (GlobalGameDate.TeachingStep == 20 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 21;
 				TeachObj.SetMoveUISprite (3000, CTools.getVector3 (0, 800, 0), CTools.getVector3 (0, -700, 0), 3000);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_Block_RomoveAnim && !TeachObj.GetMove ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+			} else if (GlobalGameDate.TeachingStep == 21 && !TeachObj.GetMove ()) {
+				GlobalGameDate.TeachingStep = 25;
 				TeachObj.gameObject.SetActive (false);
 				Destroy (TeachObj.gameObject);
 				TeachObj = null;
@@ -624,17 +624,17 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.SaveTeach ();
 			}
 		}
-		else if (GlobalGameDate.GameLevel == LoadObjName_PaySkill_Add25Step && GlobalGameDate.TeachingSaveStep == 145) {
+		else if (GlobalGameDate.GameLevel == 31 && GlobalGameDate.TeachingSaveStep == 145) {
 			if (GlobalGameDate.TeachingStep == 5 && !TeachObj.GetMove ()) {
 				GlobalGameDate.TeachingStep = 6;
 				TeachObj.SetTeachAppear ();
 			} else if (GlobalGameDate.TeachingStep == 6 && TeachObj.GetTeachType () == 0) {
 				GlobalGameDate.TeachingStep = 10;
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_Block_RomoveAnim;
+			} else if (GlobalGameDate.TeachingStep == 20 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 21;
 				TeachObj.SetMoveUISprite (3000, CTools.getVector3 (0, 800, 0), CTools.getVector3 (0, -700, 0), 3000);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_Block_RomoveAnim && !TeachObj.GetMove ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+			} else if (GlobalGameDate.TeachingStep == 21 && !TeachObj.GetMove ()) {
+				GlobalGameDate.TeachingStep = 25;
 				TeachObj.gameObject.SetActive (false);
 				Destroy (TeachObj.gameObject);
 				TeachObj = null;
@@ -644,17 +644,17 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.SaveTeach ();
 			}
 		}
-		else if (GlobalGameDate.GameLevel == LoadObjName_AssistEffect_Xuyuan && GlobalGameDate.TeachingSaveStep == 155) {
+		else if (GlobalGameDate.GameLevel == 38 && GlobalGameDate.TeachingSaveStep == 155) {
 			if (GlobalGameDate.TeachingStep == 5 && !TeachObj.GetMove ()) {
 				GlobalGameDate.TeachingStep = 6;
 				TeachObj.SetTeachAppear ();
 			} else if (GlobalGameDate.TeachingStep == 6 && TeachObj.GetTeachType () == 0) {
 				GlobalGameDate.TeachingStep = 10;
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj && TeachObj.GetTeachType () == 0) {
-				GlobalGameDate.TeachingStep = LoadObjName_Block_RomoveAnim;
+			} else if (GlobalGameDate.TeachingStep == 20 && TeachObj.GetTeachType () == 0) {
+				GlobalGameDate.TeachingStep = 21;
 				TeachObj.SetMoveUISprite (3000, CTools.getVector3 (0, 800, 0), CTools.getVector3 (0, -700, 0), 3000);
-			} else if (GlobalGameDate.TeachingStep == LoadObjName_Block_RomoveAnim && !TeachObj.GetMove ()) {
-				GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+			} else if (GlobalGameDate.TeachingStep == 21 && !TeachObj.GetMove ()) {
+				GlobalGameDate.TeachingStep = 25;
 				TeachObj.gameObject.SetActive (false);
 				Destroy (TeachObj.gameObject);
 				TeachObj = null;

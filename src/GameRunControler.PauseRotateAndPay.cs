@@ -86,7 +86,7 @@ public partial class GameRunControler : MonoBehaviour
         {
             if (GlobalGameDate.GameLevel == 1 && GlobalGameDate.TeachingSaveStep == 0)
             {
-                if (GlobalGameDate.TeachingStep >= LoadObjName_GameOverDieObj && GlobalGameDate.TeachingStep <= LoadObjName_NClear_RomoveAnim && button.name == "Left")
+                if (GlobalGameDate.TeachingStep >= 20 && GlobalGameDate.TeachingStep <= 22 && button.name == "Left")
                 {
                     GlobalGameDate.TeachingStep++;
                     moveLeft();
@@ -94,41 +94,41 @@ public partial class GameRunControler : MonoBehaviour
                     gameGui.MiPay.SetVibrate(50);
                     TeachObj.ClearAnimMove();
                     TeachObj.Anim.transform.localPosition = CTools.getVector3(-187f, -654f, 0f);
-                    if (GlobalGameDate.TeachingStep == LoadObjName_JiguangAnim)
+                    if (GlobalGameDate.TeachingStep == 23)
                     {
                         TeachObj.Anim.transform.localPosition = CTools.getVector3(180f, -654f, 0f);
                     }
 
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_JiguangAnim && (button.name == "RightRotate" || button.name == "TouchRightRotate"))
+                else if (GlobalGameDate.TeachingStep == 23 && (button.name == "RightRotate" || button.name == "TouchRightRotate"))
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_XuyuanAnim;
+                    GlobalGameDate.TeachingStep = 24;
                     rotate_right();
                     PressDown = 0;
                     gameGui.MiPay.SetVibrate(50);
                     TeachObj.Anim.transform.localPosition = CTools.getVector3(-187f, -654f, 0f);
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_XuyuanAnim && button.name == "Left")
+                else if (GlobalGameDate.TeachingStep == 24 && button.name == "Left")
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+                    GlobalGameDate.TeachingStep = 25;
                     moveLeft();
                     PressDown = 0;
                     gameGui.MiPay.SetVibrate(50);
                     TeachObj.Anim.transform.localPosition = CTools.getVector3(355f, -475f, 0f);
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim && button.name == "FastDown")
+                else if (GlobalGameDate.TeachingStep == 25 && button.name == "FastDown")
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+                    GlobalGameDate.TeachingStep = 30;
                     fastDrop();
                     PressDown = 0;
                     gameGui.MiPay.SetVibrate(50);
                     TeachObj.Anim.gameObject.SetActive(false);
                     isTeachPause = false;
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_Spin_Remove)
+                else if (GlobalGameDate.TeachingStep == 41)
                 {
                     rotate_right();
-                    GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_Spin_RemoveLine;
+                    GlobalGameDate.TeachingStep = 42;
                     TeachObj.Anim.gameObject.SetActive(false);
                     TeachObj.AnimBg.setPressState1();
                     TeachObj.SetAnimPressClose();
@@ -143,15 +143,15 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.GameLevel == 2 && GlobalGameDate.TeachingSaveStep == 5)
             {
-                if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+                if (GlobalGameDate.TeachingStep == 40)
                 {
                     rotate_right();
-                    GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+                    GlobalGameDate.TeachingStep = 45;
                     TeachObj.Anim.gameObject.SetActive(false);
                     TeachObj.AnimBg.setPressState1();
                     TeachObj.SetAnimPressClose();
                 }
-                else if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj && button.name == "FastDown")
+                else if (GlobalGameDate.TeachingStep == 20 && button.name == "FastDown")
                 {
                 }
                 else
@@ -164,20 +164,20 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6)
             {
-                if (GlobalGameDate.TeachingStep >= LoadObjName_AssistEffect_AllClear_Remove && GlobalGameDate.TeachingStep <= LoadObjName_AssistEffect_Spin_Remove && button.name == "Left")
+                if (GlobalGameDate.TeachingStep >= 40 && GlobalGameDate.TeachingStep <= 41 && button.name == "Left")
                 {
                     GlobalGameDate.TeachingStep++;
                     moveLeft();
                     PressDown = 0;
                     gameGui.MiPay.SetVibrate(50);
-                    if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_Spin_RemoveLine)
+                    if (GlobalGameDate.TeachingStep == 42)
                     {
                         TeachObj.Anim.transform.localPosition = CTools.getVector3(350f, -470f, 0f);
                     }
                 }
-                if (GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_Spin_RemoveLine && button.name == "FastDown")
+                if (GlobalGameDate.TeachingStep == 42 && button.name == "FastDown")
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+                    GlobalGameDate.TeachingStep = 45;
                     fastDrop();
                     PressDown = 0;
                     gameGui.MiPay.SetVibrate(50);
@@ -197,14 +197,14 @@ public partial class GameRunControler : MonoBehaviour
             {
                 if (GlobalGameDate.GameLevel == 4 && GlobalGameDate.TeachingSaveStep == 8)
                 {
-                    if (GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time && button.name == "FastDown")
+                    if (GlobalGameDate.TeachingStep == 30 && button.name == "FastDown")
                     {
                         fastDrop();
                         PressDown = 0;
                         gameGui.MiPay.SetVibrate(50);
                         TeachObj.Anim.gameObject.SetActive(false);
                         isTeachPause = false;
-                        GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+                        GlobalGameDate.TeachingStep = 35;
                         return;
                     }
                     else if (GlobalGameDate.TeachingStep == 80)
@@ -222,15 +222,15 @@ public partial class GameRunControler : MonoBehaviour
                         }
                     }
                 }
-                if ((GlobalGameDate.GameLevel == LoadObjName_Beizeng && GlobalGameDate.TeachingSaveStep == 85) ||
-                    (GlobalGameDate.GameLevel == LoadObjName_Start123 && GlobalGameDate.TeachingSaveStep == 100) ||
-                    (GlobalGameDate.GameLevel == LoadObjName_OverTime && GlobalGameDate.TeachingSaveStep == 110) ||
-                    (GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim && GlobalGameDate.TeachingSaveStep == 130) ||
-                    (GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 && GlobalGameDate.TeachingSaveStep == 140) ||
-                    (GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow && GlobalGameDate.TeachingSaveStep == 150))
+                if ((GlobalGameDate.GameLevel == 11 && GlobalGameDate.TeachingSaveStep == 85) ||
+                    (GlobalGameDate.GameLevel == 14 && GlobalGameDate.TeachingSaveStep == 100) ||
+                    (GlobalGameDate.GameLevel == 18 && GlobalGameDate.TeachingSaveStep == 110) ||
+                    (GlobalGameDate.GameLevel == 24 && GlobalGameDate.TeachingSaveStep == 130) ||
+                    (GlobalGameDate.GameLevel == 28 && GlobalGameDate.TeachingSaveStep == 140) ||
+                    (GlobalGameDate.GameLevel == 33 && GlobalGameDate.TeachingSaveStep == 150))
                 {
 
-                    if (GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim && button.name == "FastDown")
+                    if (GlobalGameDate.TeachingStep == 25 && button.name == "FastDown")
                     {
 
                         fastDrop();
@@ -238,7 +238,7 @@ public partial class GameRunControler : MonoBehaviour
                         gameGui.MiPay.SetVibrate(50);
                         isTeachPause = false;
                         TeachObj.Anim.gameObject.SetActive(false);
-                        GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+                        GlobalGameDate.TeachingStep = 30;
                         return;
                     }
                     else
@@ -250,8 +250,8 @@ public partial class GameRunControler : MonoBehaviour
                     }
                 }
                 if (GlobalGameDate.GameLevel == -1 && (
-                    GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses ||
-                    GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove ||
+                    GlobalGameDate.TeachingStep == 35 ||
+                    GlobalGameDate.TeachingStep == 40 ||
                     GlobalGameDate.TeachingStep == 91 ||
                     GlobalGameDate.TeachingStep == 92 ||
                     GlobalGameDate.TeachingStep == 135 ||
@@ -494,14 +494,14 @@ public partial class GameRunControler : MonoBehaviour
 
         if (MoveNum == 0)
         {
-            if ((GlobalGameDate.GameLevel == LoadObjName_TimeOut && GlobalGameDate.TeachingSaveStep == 95) ||
-                (GlobalGameDate.GameLevel == LoadObjName_Fuhuo && GlobalGameDate.TeachingSaveStep == 105) ||
+            if ((GlobalGameDate.GameLevel == 13 && GlobalGameDate.TeachingSaveStep == 95) ||
+                (GlobalGameDate.GameLevel == 12 && GlobalGameDate.TeachingSaveStep == 105) ||
                 (GlobalGameDate.GameLevel == 8 && GlobalGameDate.TeachingSaveStep == 120) ||
                 (GlobalGameDate.GameLevel == 6 && GlobalGameDate.TeachingSaveStep == 135))
             {
-                if (GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj)
+                if (GlobalGameDate.TeachingStep == 20)
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+                    GlobalGameDate.TeachingStep = 25;
                 }
             }
         }
@@ -633,7 +633,7 @@ public partial class GameRunControler : MonoBehaviour
                     GlobalGameDate.SaveGoods();
                     GoodMoneyNum[0].HpNumber = (int)GlobalGameDate.GameMoneyGood[0];
                     GoodMoneyNum[0].Init();
-                    gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                    gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                     mCurrentTile.SetTileVisible(false);
                     ClearYushe();
 
@@ -675,7 +675,7 @@ public partial class GameRunControler : MonoBehaviour
                     GlobalGameDate.SaveGoods();
                     GoodMoneyNum[1].HpNumber = (int)GlobalGameDate.GameMoneyGood[1];
                     GoodMoneyNum[1].Init();
-                    gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                    gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                     mCurrentTile.SetTileVisible(false);
                     ClearYushe();
 
@@ -716,7 +716,7 @@ public partial class GameRunControler : MonoBehaviour
                     GlobalGameDate.SaveGoods();
                     GoodMoneyNum[2].HpNumber = (int)GlobalGameDate.GameMoneyGood[2];
                     GoodMoneyNum[2].Init();
-                    gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                    gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                     mCurrentTile.SetTileVisible(false);
                     ClearYushe();
 
@@ -787,7 +787,7 @@ public partial class GameRunControler : MonoBehaviour
                     GlobalGameDate.SaveGoods();
                     GoodMoneyNum[3].HpNumber = (int)GlobalGameDate.GameMoneyGood[3];
                     GoodMoneyNum[3].Init();
-                    gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                    gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                 }
                 break;
         }

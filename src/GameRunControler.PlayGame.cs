@@ -38,55 +38,55 @@ public partial class GameRunControler : MonoBehaviour
 			{
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_ShowTime)
+			else if(GlobalGameDate.TeachingStep == 15)
 			{
 				SetYuSheTeach(1);
-				GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+				GlobalGameDate.TeachingStep = 20;
 				TeachObj.Anim.transform.localPosition = CTools.getVector3(240, -300, 0);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj)
+			else if(GlobalGameDate.TeachingStep == 20)
 			{
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time)
+			else if(GlobalGameDate.TeachingStep == 30)
 			{
 				SetYuSheTeach(0);
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Step;
+				GlobalGameDate.TeachingStep = 31;
 				TeachObj.Anim.transform.localPosition = CTools.getVector3(0, 0, 0);
 				TeachObj.Anim.gameObject.SetActive(false);
 				TeachObj.SetAnimBgCloseOpen(2);
 				TeachObj.SetMoveUISprite(1500f, CTools.getVector3(0, 445), CTools.getVector3(0, -500), 1500f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Step && TeachObj.AnimBg.isNormal())
+			else if(GlobalGameDate.TeachingStep == 31 && TeachObj.AnimBg.isNormal())
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+				GlobalGameDate.TeachingStep = 35;
 				TeachObj.Anim.gameObject.SetActive(true);
 				TeachObj.Anim.transform.localRotation = Quaternion.Euler(CTools.getVector3(0, 180, 0));
 				TeachObj.setAnimMove(CTools.getVector3(222,-530,0), 350);
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses || GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+			else if(GlobalGameDate.TeachingStep == 35 || GlobalGameDate.TeachingStep == 40)
 			{
 				SetYuSheTeach(0);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2)
+			else if(GlobalGameDate.TeachingStep == 45)
 			{
 				SetYuSheTeach(1);
 				isTeachPause = false;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+				GlobalGameDate.TeachingStep = 50;
 				TeachObj.Anim.transform.localPosition = CTools.getVector3(-87, -270, 0);
 				TeachObj.Anim.transform.localRotation = Quaternion.Euler(CTools.getVector3(0, 0, 0));
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+			else if(GlobalGameDate.TeachingStep == 50)
 			{
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_HangNum)
+			else if(GlobalGameDate.TeachingStep == 60)
 			{
 				GlobalGameDate.TeachingStep = 65;
 				TeachObj.Anim.gameObject.SetActive(false);
@@ -213,11 +213,11 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "12");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time)
+			else if(GlobalGameDate.TeachingStep == 30)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+				GlobalGameDate.TeachingStep = 35;
 				TeachObj.Anim.gameObject.SetActive(true);
 				TeachObj.Anim.transform.localPosition = CTools.getVector3(350, -480 , 0);
 				TeachObj.AnimPress.gameObject.SetActive(false);
@@ -244,11 +244,11 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "7");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.bg.SetActive(true);
 				TeachObj.Anim.gameObject.SetActive(true);
 				TeachObj.Anim.transform.localPosition = CTools.getVector3(350, -480 , 0);
@@ -259,11 +259,11 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "10");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_Spin_RemoveLine)
+			else if(GlobalGameDate.TeachingStep == 42)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen1;
+				GlobalGameDate.TeachingStep = 44;
 				TeachObj.bg.gameObject.SetActive(true);
 				TeachObj.PetAnim.gameObject.SetActive(true);
 				TeachObj.PetAnim.setPressState();
@@ -274,7 +274,7 @@ public partial class GameRunControler : MonoBehaviour
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_StartStep && GlobalGameDate.TeachingSaveStep == 1)
+		else if(GlobalGameDate.GameLevel == 17 && GlobalGameDate.TeachingSaveStep == 1)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -315,18 +315,18 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.TextShow.gameObject.SetActive(true);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == 10 || GlobalGameDate.TeachingStep == LoadObjName_ShowTime)
+			else if(GlobalGameDate.TeachingStep == 10 || GlobalGameDate.TeachingStep == 15)
 			{
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+			else if(GlobalGameDate.TeachingStep == 25)
 			{
 				if(TeachObj != null)
 				{
 					Destroy(TeachObj.gameObject);
 					TeachObj = null;
 				}
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill;
+				GlobalGameDate.TeachingStep = 26;
 				GameObject teachObj = gameGui.CreateGUIPrefabNoInList(82);
 				TeachObj = teachObj.GetComponent<GameTileTeachControler>();
 				TeachObj.TextShow.text = "[520f0f]试试看~[-]\n[ff0000]用I快消除四行[-][520f0f]，获得[-][ff0000]更多能量[-][520f0f]![-]";
@@ -338,26 +338,26 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "18");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_PaySkill && TeachObj.AnimBg.isNormal())
+			else if(GlobalGameDate.TeachingStep == 26 && TeachObj.AnimBg.isNormal())
 			{
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+				GlobalGameDate.TeachingStep = 30;
 				TeachObj.AnimPress.gameObject.SetActive(true);
 				TeachObj.TextShow.gameObject.SetActive(true);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time)
+			else if(GlobalGameDate.TeachingStep == 30)
 			{
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+			else if(GlobalGameDate.TeachingStep == 50)
 			{
 				PressLeft = 0;
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Anim_TimeWarn;
+				GlobalGameDate.TeachingStep = 56;
 				GameObject teachObj = gameGui.CreateGUIPrefabNoInList(82);
 				TeachObj = teachObj.GetComponent<GameTileTeachControler>();
 				TeachObj.TextShow.text = "[520f0f]干的漂亮！！！！。[-]";
@@ -369,9 +369,9 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "19");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Anim_TimeWarn && TeachObj.AnimBg.isNormal())
+			else if(GlobalGameDate.TeachingStep == 56 && TeachObj.AnimBg.isNormal())
 			{
-				GlobalGameDate.TeachingStep = LoadObjName_HangNum;
+				GlobalGameDate.TeachingStep = 60;
 				TeachObj.AnimPress.gameObject.SetActive(true);
 				TeachObj.TextShow.gameObject.SetActive(true);
 				return;
@@ -408,7 +408,7 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.AnimPress.gameObject.SetActive(true);
 			}
 		}
-		else if(GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == LoadObjName_InitLevelClasses)
+		else if(GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == 35)
 		{
 			if(GlobalGameDate.TeachingStep == 5 && mPlayType == 0)
 			{
@@ -430,23 +430,23 @@ public partial class GameRunControler : MonoBehaviour
 			{
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_Spin_Remove)
+			else if(GlobalGameDate.TeachingStep == 41)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+				GlobalGameDate.TeachingStep = 45;
 				HeadTitle.gameObject.SetActive(true);
 				HeadTitle.transform.localPosition = CTools.getVector3(mYuSheTile1.CurBlock[3].transform.localPosition.x + 84f, mYuSheTile1.CurBlock[3].transform.localPosition.y - 158);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Block)
+			else if(GlobalGameDate.TeachingStep == 51)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+				GlobalGameDate.TeachingStep = 55;
 				HeadTitle.gameObject.SetActive(true);
 				HeadTitle.transform.localPosition = CTools.getVector3(mYuSheTile1.CurBlock[3].transform.localPosition.x + 84f, mYuSheTile1.CurBlock[3].transform.localPosition.y - 158);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_ComboJiangli1)
+			else if(GlobalGameDate.TeachingStep == 61)
 			{
 				isTeachPause = true;
 				GlobalGameDate.TeachingStep = 65;
@@ -477,7 +477,7 @@ public partial class GameRunControler : MonoBehaviour
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_TimeOut && GlobalGameDate.TeachingSaveStep == 95)
+		else if(GlobalGameDate.GameLevel == 13 && GlobalGameDate.TeachingSaveStep == 95)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -495,11 +495,11 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "49");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+			else if(GlobalGameDate.TeachingStep == 25)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+				GlobalGameDate.TeachingStep = 30;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
 				TeachObj.PetAnim.gameObject.SetActive(false);
@@ -511,11 +511,11 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 110), CTools.getVector3(0, -40), 3000f);
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "51");
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+			else if(GlobalGameDate.TeachingStep == 50)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+				GlobalGameDate.TeachingStep = 55;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]哇塞！你真是太厉害了[-]";
 				TeachObj.TextShow.gameObject.SetActive(false);
@@ -526,7 +526,7 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "52");
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_Fuhuo && GlobalGameDate.TeachingSaveStep == 105)
+		else if(GlobalGameDate.GameLevel == 12 && GlobalGameDate.TeachingSaveStep == 105)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -543,11 +543,11 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 450), CTools.getVector3(0, 10), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+			else if(GlobalGameDate.TeachingStep == 25)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+				GlobalGameDate.TeachingStep = 30;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
 				TeachObj.PetAnim.gameObject.SetActive(false);
@@ -558,11 +558,11 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.setAnimMove(CTools.getVector3(-236, -226, 0), 350);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, -26), CTools.getVector3(0, -165), 3000f);
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+			else if(GlobalGameDate.TeachingStep == 50)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+				GlobalGameDate.TeachingStep = 55;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]哇塞！你真是太厉害了[-]";
 				TeachObj.TextShow.gameObject.SetActive(false);
@@ -589,11 +589,11 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 450), CTools.getVector3(0, 10), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+			else if(GlobalGameDate.TeachingStep == 25)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+				GlobalGameDate.TeachingStep = 30;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
 				TeachObj.PetAnim.gameObject.SetActive(false);
@@ -604,11 +604,11 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.setAnimMove(CTools.getVector3(-236, -355, 0), 350);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, -152), CTools.getVector3(0, -288), 3000f);
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+			else if(GlobalGameDate.TeachingStep == 50)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+				GlobalGameDate.TeachingStep = 55;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]哇塞！你真是太厉害了[-]";
 				TeachObj.TextShow.gameObject.SetActive(false);
@@ -635,11 +635,11 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 450), CTools.getVector3(0, 10), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+			else if(GlobalGameDate.TeachingStep == 25)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+				GlobalGameDate.TeachingStep = 30;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
 				TeachObj.PetAnim.gameObject.SetActive(false);
@@ -650,11 +650,11 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.setAnimMove(CTools.getVector3(-236, -495, 0), 350);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, -288), CTools.getVector3(0, -424), 3000f);
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+			else if(GlobalGameDate.TeachingStep == 50)
 			{
 				isTeachPause = true;
 				GlobalGameDate.IsInTeaching = true;
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_ClearHeightTishi3;
+				GlobalGameDate.TeachingStep = 55;
 				TeachObj.gameObject.SetActive(true);
 				TeachObj.TextShow.text = "[520f0f]哇塞！你真是太厉害了[-]";
 				TeachObj.TextShow.gameObject.SetActive(false);
@@ -681,9 +681,9 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "22");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+			else if(GlobalGameDate.TeachingStep == 40)
 			{
-				GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+				GlobalGameDate.TeachingStep = 45;
 				isTeachPause = true;
 				TeachObj.TextShow.text = "[520f0f]下面的[-][ff0000]缺口[-][520f0f]和[-][ff0000]L[-][520f0f]好像哦！\n让我们把[-][ff0000]HOLD[-][520f0f]中[-][ff0000]L[-][520f0f]再[-][ff0000]取出来。[-]";
 				TeachObj.SetAnimBgCloseOpen(3);
@@ -696,7 +696,7 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "25");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_HangNum)
+			else if(GlobalGameDate.TeachingStep == 60)
 			{
 				GlobalGameDate.TeachingStep = 65;
 				isTeachPause = true;
@@ -728,7 +728,7 @@ public partial class GameRunControler : MonoBehaviour
 			}
 
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_Beizeng && GlobalGameDate.TeachingSaveStep == 85)
+		else if(GlobalGameDate.GameLevel == 11 && GlobalGameDate.TeachingSaveStep == 85)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -743,10 +743,10 @@ public partial class GameRunControler : MonoBehaviour
 				GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "46");
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.AnimBg.gameObject.SetActive(false);
 				TeachObj.Anim.gameObject.SetActive(false);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, -520), 3000f);
@@ -754,7 +754,7 @@ public partial class GameRunControler : MonoBehaviour
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_Start123 && GlobalGameDate.TeachingSaveStep == 100)
+		else if(GlobalGameDate.GameLevel == 14 && GlobalGameDate.TeachingSaveStep == 100)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -768,17 +768,17 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, 240), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.AnimBg.gameObject.SetActive(false);
 				TeachObj.Anim.gameObject.SetActive(false);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, -520), 3000f);
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_OverTime && GlobalGameDate.TeachingSaveStep == 110)
+		else if(GlobalGameDate.GameLevel == 18 && GlobalGameDate.TeachingSaveStep == 110)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -792,17 +792,17 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, 240), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.AnimBg.gameObject.SetActive(false);
 				TeachObj.Anim.gameObject.SetActive(false);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, -520), 3000f);
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim && GlobalGameDate.TeachingSaveStep == 130)
+		else if(GlobalGameDate.GameLevel == 24 && GlobalGameDate.TeachingSaveStep == 130)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -816,17 +816,17 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, 240), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.AnimBg.gameObject.SetActive(false);
 				TeachObj.Anim.gameObject.SetActive(false);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, -520), 3000f);
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 && GlobalGameDate.TeachingSaveStep == 140)
+		else if(GlobalGameDate.GameLevel == 28 && GlobalGameDate.TeachingSaveStep == 140)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -840,17 +840,17 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, 240), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.AnimBg.gameObject.SetActive(false);
 				TeachObj.Anim.gameObject.SetActive(false);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, -520), 3000f);
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow && GlobalGameDate.TeachingSaveStep == 150)
+		else if(GlobalGameDate.GameLevel == 33 && GlobalGameDate.TeachingSaveStep == 150)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -864,17 +864,17 @@ public partial class GameRunControler : MonoBehaviour
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, 240), 3000f);
 				return;
 			}
-			else if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+			else if(GlobalGameDate.TeachingStep == 35)
 			{
 				isTeachPause = true;
-				GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+				GlobalGameDate.TeachingStep = 40;
 				TeachObj.AnimBg.gameObject.SetActive(false);
 				TeachObj.Anim.gameObject.SetActive(false);
 				TeachObj.SetMoveUISprite(CTools.getVector3(0, 700), CTools.getVector3(0, -700), 3000f, CTools.getVector3(0, 500), CTools.getVector3(0, -520), 3000f);
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_JiguangAnim && GlobalGameDate.TeachingSaveStep == 125)
+		else if(GlobalGameDate.GameLevel == 23 && GlobalGameDate.TeachingSaveStep == 125)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -891,7 +891,7 @@ public partial class GameRunControler : MonoBehaviour
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_PaySkill_Add25Step && GlobalGameDate.TeachingSaveStep == 145)
+		else if(GlobalGameDate.GameLevel == 31 && GlobalGameDate.TeachingSaveStep == 145)
 		{
 			if(GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 			{
@@ -909,7 +909,7 @@ public partial class GameRunControler : MonoBehaviour
 				return;
 			}
 		}
-		else if(GlobalGameDate.GameLevel == LoadObjName_AssistEffect_Xuyuan && GlobalGameDate.TeachingSaveStep == 155 && GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
+		else if(GlobalGameDate.GameLevel == 38 && GlobalGameDate.TeachingSaveStep == 155 && GlobalGameDate.TeachingStep == 0 && mPlayType == 0)
 		{
 			isTeachPause = true;
 			GlobalGameDate.IsInTeaching = true;
@@ -951,8 +951,8 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					StartTimeShowParameter = (2f - StartTimeShowTime) * ((float)gameManager.GameOverParameter - (float)gameManager.mGameTime) / 2f;
 					int hourS = (int)StartTimeShowParameter;
-					int num = hourS / LoadObjName_HangNum;
-					int yushu = hourS % LoadObjName_HangNum;
+					int num = hourS / 60;
+					int yushu = hourS % 60;
 					OverTime.HpNumber = (int.Parse(CTools.getNumString(num.ToString(), 1) + CTools.getNumString(yushu.ToString(), 2)));
 					OverTime.SetLength = 3;
 					OverTime.Init();
@@ -992,8 +992,8 @@ public partial class GameRunControler : MonoBehaviour
 			{
 				StartTimeShowParameter = (2f - StartTimeShowTime) * ((float)gameManager.GameOverParameter - (float)gameManager.mGameTime) / 2f;
 				int hourS = (int)StartTimeShowParameter;
-				int num = hourS / LoadObjName_HangNum;
-				int yushu = hourS % LoadObjName_HangNum;
+				int num = hourS / 60;
+				int yushu = hourS % 60;
 				OverTime.HpNumber = (int.Parse(CTools.getNumString(num.ToString(), 1) + CTools.getNumString(yushu.ToString(), 2)));
 				OverTime.SetLength = 3;
 				OverTime.Init();
@@ -1189,7 +1189,7 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					num = Court.COURT_HEIGHT - heightIndex;
 					int[] eliminated = mCourt.eliminateRows(Court.COURT_HEIGHT - heightIndex, 1, this, true);
-					CreatRomoveAnim(eliminated[2] - LoadObjName_Mubiao_Fuwen3);
+					CreatRomoveAnim(eliminated[2] - 46);
 					if(BlockType_Jiabei > 0)
 					{
 						int lineScore = countScore(1, 1, BlockType_Jiabei * 2);
@@ -1344,7 +1344,7 @@ public partial class GameRunControler : MonoBehaviour
 					{
 						int i = mCourt.CheckCrazyModeMaxHeight();
 						int jjk = mCourt.CheckCourtMaxHeight();
-						if(i < 6 && jjk < LoadObjName_OverTime)
+						if(i < 6 && jjk < 18)
 						{
 							mCourt.SetCrazyMode(Block, PaintParent, 6 - i, 800f, randnull, this);
 						}
@@ -1369,7 +1369,7 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					int i = mCourt.CheckCrazyModeMaxHeight();
 					int jjk = mCourt.CheckCourtMaxHeight();
-					if(i < 6 && jjk < LoadObjName_Fuhuo)
+					if(i < 6 && jjk < 12)
 					{
 						mCourt.SetCrazyMode(Block, PaintParent, 6 - i, 800f, -1, this);
 					}
@@ -1480,7 +1480,7 @@ public partial class GameRunControler : MonoBehaviour
 						{
 							int i = mCourt.CheckCrazyModeMaxHeight();
 							int jjk = mCourt.CheckCourtMaxHeight();
-							if(i < 6 && jjk < LoadObjName_OverTime)
+							if(i < 6 && jjk < 18)
 							{
 								mPlayType = 2;
 							}
@@ -1537,7 +1537,7 @@ public partial class GameRunControler : MonoBehaviour
 					{
 						int score = countScore(romove[0], 1, BlockType_Jiabei * 2);
 						BlockType_Jiabei = 0;
-						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + LoadObjName_JiguangAnim, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
+						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + 23, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
 					}
 					else
 					{
@@ -1546,7 +1546,7 @@ public partial class GameRunControler : MonoBehaviour
 						{
 							score += score * (ComboFontIndex - 1) / 2;
 						}
-						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + LoadObjName_JiguangAnim, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
+						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + 23, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
 					}
 					if(InitDaoju()) return;
 				}
@@ -1559,7 +1559,7 @@ public partial class GameRunControler : MonoBehaviour
 						{
 							int i = mCourt.CheckCrazyModeMaxHeight();
 							int jjk = mCourt.CheckCourtMaxHeight();
-							if(i < 6 && jjk < LoadObjName_Fuhuo)
+							if(i < 6 && jjk < 12)
 							{
 								mPlayType = 2;
 								mCourt.SetCrazyMode(Block, PaintParent, 6 - i, 800f, randnull, this);
@@ -1578,7 +1578,7 @@ public partial class GameRunControler : MonoBehaviour
 						}
 						else if(mIsGameOver == 10 && !gameGui.gameMusicContronler.GetSpecialSoundPlay(0))
 						{
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_TimeOut);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_ShowTimeOverNext);
 							mCourt.ClearAllLink();
 							mIsGameOver = 8;
 						}
@@ -1586,25 +1586,25 @@ public partial class GameRunControler : MonoBehaviour
 						{
 							if(GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3 )
 							{
-								if(ComboFontIndex >= LoadObjName_PaySkill_Add25Step)
+								if(ComboFontIndex >= 31)
 								{
-									gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Add25Step);
+									gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo5);
 								}
-								else if(ComboFontIndex >= LoadObjName_Block_RomoveAnim)
+								else if(ComboFontIndex >= 21)
 								{
-									gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Add25Time);
+									gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo4);
 								}
-								else if(ComboFontIndex >= LoadObjName_Beizeng)
+								else if(ComboFontIndex >= 11)
 								{
-									gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Particle_Xuebeng);
+									gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo3);
 								}
 								else if(ComboFontIndex >= 6)
 								{
-									gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Particle_Sanshu1);
+									gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo2);
 								}
 								else if(ComboFontIndex >= 3)
 								{
-									gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Fenli);
+									gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo1);
 								}
 								if((int)MaxComboFontIndex < ComboFontIndex)
 								{
@@ -1684,7 +1684,7 @@ public partial class GameRunControler : MonoBehaviour
 					{
 						int i = mCourt.CheckCrazyModeMaxHeight();
 						int jjk = mCourt.CheckCourtMaxHeight();
-						if(i < 6 && jjk < LoadObjName_Fuhuo)
+						if(i < 6 && jjk < 12)
 						{
 							mPlayType = 2;
 							mCourt.SetCrazyMode(Block, PaintParent, 6 - i, 800f, -1, this);
@@ -1708,7 +1708,7 @@ public partial class GameRunControler : MonoBehaviour
 						{
 							if(PaySkillIndex == 3)
 							{
-								for(int i2 = 0;i2<Court.COURT_HEIGHT - LoadObjName_GameOverDieObj - 1;i2++)
+								for(int i2 = 0;i2<Court.COURT_HEIGHT - 20 - 1;i2++)
 								{
 									mCourt.eliminateRowsOver(i2, 1, this);
 								}
@@ -1716,7 +1716,7 @@ public partial class GameRunControler : MonoBehaviour
 							else if(PaySkillOver)
 							{
 								PaySkillOver = false;
-								for(int i2 = 0;i2<Court.COURT_HEIGHT - LoadObjName_GameOverDieObj + 4;i2++)
+								for(int i2 = 0;i2<Court.COURT_HEIGHT - 20 + 4;i2++)
 								{
 									mCourt.eliminateRowsOver(i2, 1, this);
 								}
@@ -1724,7 +1724,7 @@ public partial class GameRunControler : MonoBehaviour
 							else if( (bool)GlobalGameDate.GameUsePetCanHelp)
 							{
 								GlobalGameDate.GameUsePetCanHelp = false;
-								for(int i2 = 0;i2<Court.COURT_HEIGHT - LoadObjName_GameOverDieObj + 4;i2++)
+								for(int i2 = 0;i2<Court.COURT_HEIGHT - 20 + 4;i2++)
 								{
 									mCourt.eliminateRowsOver(i2, 1, this);
 								}
@@ -1735,11 +1735,11 @@ public partial class GameRunControler : MonoBehaviour
 								{
 									GameTeachData.IsGameRun = 4;
 									Debug.Log("m_TeachInvincible");
-									AddTimeOrStepNoShow(LoadObjName_XuyuanBaoAnim);
+									AddTimeOrStepNoShow(25);
 								}
 								else
 								{
-									AddTimeOrStepNoShow(LoadObjName_XuyuanBaoAnim);
+									AddTimeOrStepNoShow(25);
 								}
 							}
 							else
@@ -1766,25 +1766,25 @@ public partial class GameRunControler : MonoBehaviour
 						}
 						if(GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3)
 						{
-							if(ComboFontIndex >= LoadObjName_PaySkill_Add25Step)
+							if(ComboFontIndex >= 31)
 							{
-								gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Add25Step);
+								gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo5);
 							}
-							else if(ComboFontIndex >= LoadObjName_Block_RomoveAnim)
+							else if(ComboFontIndex >= 21)
 							{
-								gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Add25Time);
+								gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo4);
 							}
-							else if(ComboFontIndex >= LoadObjName_Beizeng)
+							else if(ComboFontIndex >= 11)
 							{
-								gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Particle_Xuebeng);
+								gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo3);
 							}
 							else if(ComboFontIndex >= 6)
 							{
-								gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Particle_Sanshu1);
+								gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo2);
 							}
 							else if(ComboFontIndex >= 3)
 							{
-								gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Fenli);
+								gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo1);
 							}
 							if((int)MaxComboFontIndex < ComboFontIndex)
 							{
@@ -1848,7 +1848,7 @@ public partial class GameRunControler : MonoBehaviour
 								return;
 							}
 						}
-						else if(GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == LoadObjName_InitLevelClasses &&  GlobalGameDate.TeachingStep == 0)
+						else if(GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == 35 &&  GlobalGameDate.TeachingStep == 0)
 						{
 							GlobalGameDate.TeachingStep = 80;
 							isTeachPause = true;
@@ -1901,31 +1901,31 @@ public partial class GameRunControler : MonoBehaviour
 						
 						if(GlobalGameDate.GameLevel == 1 && GlobalGameDate.TeachingSaveStep == 0)
 						{
-							if(GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj)
+							if(GlobalGameDate.TeachingStep == 20)
 							{
 								rotate_right();
 								rotate_right();
 								rotate_right();
-								GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+								GlobalGameDate.TeachingStep = 35;
 							}
 						}
 						else if(GlobalGameDate.GameLevel == 2 && GlobalGameDate.TeachingSaveStep == 5)
 						{
-							if(GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+							if(GlobalGameDate.TeachingStep == 25)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+								GlobalGameDate.TeachingStep = 50;
 							}
 						}
 						else if(GlobalGameDate.GameLevel == -1 && GlobalGameDate.TeachingSaveStep == -1)
 						{
 							if(GlobalGameDate.TeachingStep == 10)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_ShowTime;
+								GlobalGameDate.TeachingStep = 15;
 								return;
 							}
-							else if(GlobalGameDate.TeachingStep == LoadObjName_XuyuanBaoAnim)
+							else if(GlobalGameDate.TeachingStep == 25)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_PaySkill_Add25Time;
+								GlobalGameDate.TeachingStep = 30;
 								return;
 							}
 							else if(GlobalGameDate.TeachingStep == 90)
@@ -1950,63 +1950,63 @@ public partial class GameRunControler : MonoBehaviour
 						}
 						else if(GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6)
 						{
-							if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2)
+							if(GlobalGameDate.TeachingStep == 45)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+								GlobalGameDate.TeachingStep = 50;
 							}
 						}
-						else if(GlobalGameDate.GameLevel == LoadObjName_Beizeng && GlobalGameDate.TeachingSaveStep == 85 
-						        || GlobalGameDate.GameLevel == LoadObjName_Start123 && GlobalGameDate.TeachingSaveStep == 100 
-						        || GlobalGameDate.GameLevel == LoadObjName_OverTime && GlobalGameDate.TeachingSaveStep == 110 
-						        || GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim && GlobalGameDate.TeachingSaveStep == 130
-						        || GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 && GlobalGameDate.TeachingSaveStep == 140
-						        || GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow && GlobalGameDate.TeachingSaveStep == 150)
+						else if(GlobalGameDate.GameLevel == 11 && GlobalGameDate.TeachingSaveStep == 85 
+						        || GlobalGameDate.GameLevel == 14 && GlobalGameDate.TeachingSaveStep == 100 
+						        || GlobalGameDate.GameLevel == 18 && GlobalGameDate.TeachingSaveStep == 110 
+						        || GlobalGameDate.GameLevel == 24 && GlobalGameDate.TeachingSaveStep == 130
+						        || GlobalGameDate.GameLevel == 28 && GlobalGameDate.TeachingSaveStep == 140
+						        || GlobalGameDate.GameLevel == 33 && GlobalGameDate.TeachingSaveStep == 150)
 						{
-							if(GlobalGameDate.TeachingStep == LoadObjName_PaySkill_Add25Time)
+							if(GlobalGameDate.TeachingStep == 30)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_InitLevelClasses;
+								GlobalGameDate.TeachingStep = 35;
 								return;
 							}
 						}
-						else if(GlobalGameDate.GameLevel == LoadObjName_TimeOut && GlobalGameDate.TeachingSaveStep == 95
-						        || GlobalGameDate.GameLevel == LoadObjName_Fuhuo && GlobalGameDate.TeachingSaveStep == 105
+						else if(GlobalGameDate.GameLevel == 13 && GlobalGameDate.TeachingSaveStep == 95
+						        || GlobalGameDate.GameLevel == 12 && GlobalGameDate.TeachingSaveStep == 105
 						        || GlobalGameDate.GameLevel == 8 && GlobalGameDate.TeachingSaveStep == 120
 						        || GlobalGameDate.GameLevel == 6 && GlobalGameDate.TeachingSaveStep == 135)
 						{
-							if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_Fuwen2)
+							if(GlobalGameDate.TeachingStep == 45)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_Mubiao_NClear;
+								GlobalGameDate.TeachingStep = 50;
 								return;
 							}
 						}
 						else if(GlobalGameDate.GameLevel == 4 && GlobalGameDate.TeachingSaveStep == 8)
 						{
-							if(GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses)
+							if(GlobalGameDate.TeachingStep == 35)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+								GlobalGameDate.TeachingStep = 40;
 								return;
 							}
-							else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_ClearHeightTishi3)
+							else if(GlobalGameDate.TeachingStep == 55)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_HangNum;
+								GlobalGameDate.TeachingStep = 60;
 								return;
 							}
 						}
-						else if(GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == LoadObjName_InitLevelClasses)
+						else if(GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == 35)
 						{
-							if(GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+							if(GlobalGameDate.TeachingStep == 40)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_Spin_Remove;
+								GlobalGameDate.TeachingStep = 41;
 								return;
 							}
-							else if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_NClear)
+							else if(GlobalGameDate.TeachingStep == 50)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Block;
+								GlobalGameDate.TeachingStep = 51;
 								return;
 							}
-							else if(GlobalGameDate.TeachingStep == LoadObjName_HangNum)
+							else if(GlobalGameDate.TeachingStep == 60)
 							{
-								GlobalGameDate.TeachingStep = LoadObjName_ComboJiangli1;
+								GlobalGameDate.TeachingStep = 61;
 								return;
 							}
 						}
@@ -2055,7 +2055,7 @@ public partial class GameRunControler : MonoBehaviour
 			if(isCheckT_Spine > 1)
 			{
 				T_SpineCount ++;
-				GameObject spine = CreatObj(myResourcesManager.GetObj(LoadObjName[LoadObjName_AssistEffect_Spin_Remove]), mCurrentTile.getOffsetX() * Court.BLOCK_WIDTH + LoadObjName_JiguangAnim, -mCurrentTile.getOffsetY() * Court.BLOCK_HEIGHT, 0, PaintParent);
+				GameObject spine = CreatObj(myResourcesManager.GetObj(LoadObjName[LoadObjName_AssistEffect_Spin_Remove]), mCurrentTile.getOffsetX() * Court.BLOCK_WIDTH + 23, -mCurrentTile.getOffsetY() * Court.BLOCK_HEIGHT, 0, PaintParent);
 				UIAnimationButton anim = spine.GetComponent<UIAnimationButton>();
 				if(T_SpineCount > 4)
 				{
@@ -2067,7 +2067,7 @@ public partial class GameRunControler : MonoBehaviour
 				}
 				if(GlobalGameDate.GameMode != 3)
 				{
-					CreatNormalScore(ScoreLength.gameObject.transform, mCurrentTile.getOffsetX() * Court.BLOCK_WIDTH + LoadObjName_JiguangAnim, -mCurrentTile.getOffsetY() * Court.BLOCK_HEIGHT, 200);
+					CreatNormalScore(ScoreLength.gameObject.transform, mCurrentTile.getOffsetX() * Court.BLOCK_WIDTH + 23, -mCurrentTile.getOffsetY() * Court.BLOCK_HEIGHT, 200);
 				}
 			}
 			else
@@ -2119,19 +2119,19 @@ public partial class GameRunControler : MonoBehaviour
 
 						switch (ComboFontIndex - 1) {
 						case 2:
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Fenli);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo1);
 							break;
 						case 5:
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Particle_Sanshu1);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo2);
 							break;
 						case 10:
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Particle_Xuebeng);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo3);
 							break;
 						case 20:
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Add25Time);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo4);
 							break;
 						case 30:
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_PaySkill_Add25Step);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_Combo5);
 							break;
 						default:
 							break;
@@ -2217,7 +2217,7 @@ public partial class GameRunControler : MonoBehaviour
 					{
 						int score = countScore(romove[0], 0, BlockType_Jiabei * 2);
 						BlockType_Jiabei = 0;
-						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + LoadObjName_JiguangAnim, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
+						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + 23, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
 					}
 					else 
 					{
@@ -2226,7 +2226,7 @@ public partial class GameRunControler : MonoBehaviour
 						{
 							score += score * (ComboFontIndex - 1) / 2;
 						}
-						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + LoadObjName_JiguangAnim, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
+						CreatNormalScore(ScoreLength.gameObject.transform, BlockRomovePos[romove[4]].X * Court.BLOCK_WIDTH + 23, -BlockRomovePos[romove[4]].Y * Court.BLOCK_HEIGHT, score);
 					}
 				}
 				if(isCheckT_Spine > 1)
@@ -2247,16 +2247,16 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					switch (mPlaySoundID) {
 					case 1:
-						gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Block_RomoveAnim);
+						gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_BlockDown);
 						break;
 					case 2:
 						if(GlobalGameDate.Game_Operation == 1)
 						{
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Anim_TimeWarn);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_ModeFastDown);
 						}
 						else
 						{
-							gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_NClear_RomoveAnim);
+							gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_BlockFastDown);
 						}
 						break;
 					default:
@@ -2357,9 +2357,9 @@ public partial class GameRunControler : MonoBehaviour
 				}
 				if(GlobalGameDate.GameLevel == -1 && GlobalGameDate.TeachingSaveStep == -1)
 				{
-					if(GlobalGameDate.TeachingStep == LoadObjName_Mubiao_ClearHeightTishi3)
+					if(GlobalGameDate.TeachingStep == 55)
 					{
-						GlobalGameDate.TeachingStep = LoadObjName_HangNum;
+						GlobalGameDate.TeachingStep = 60;
 						return;
 					}
 				}

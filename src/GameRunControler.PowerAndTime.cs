@@ -551,7 +551,7 @@ public partial class GameRunControler : MonoBehaviour
             if ((int)GlobalGameDate.GameUsePet == 2 || (int)GlobalGameDate.GameUsePet == 4 || (int)GlobalGameDate.GameUsePet == 6)
             {
                 int temp = (int)gameManager.mGameTime;
-                int num = temp % GameRunControler.LoadObjName_PaySkill_Add25Time;
+                int num = temp % 30;
                 if (num != 0)
                 {
                     GlobalGameDate.GameUsePetReleaseSkill = false;

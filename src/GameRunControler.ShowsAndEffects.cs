@@ -62,11 +62,11 @@ public partial class GameRunControler : MonoBehaviour
     }
     private void StartTimeOK(GameObject CObject)
     {
-        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_OverTime);
+        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_StartGameTimeOver);
         StartTimeShow = 1;
         int EndNum = 0;
-        int B = EndNum / LoadObjName_HangNum;
-        int S = EndNum % LoadObjName_HangNum;
+        int B = EndNum / 60;
+        int S = EndNum % 60;
         StartTime.HpNumber = int.Parse(CTools.getNumString(B.ToString(), 1) + CTools.getNumString(S.ToString(), 2));
         StartTime.SetLength = 3;
         StartTime.Init();
@@ -74,7 +74,7 @@ public partial class GameRunControler : MonoBehaviour
     }
     private void OverTimeOK(GameObject CObject)
     {
-        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_OverTime);
+        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_StartGameTimeOver);
         mIsGameOver = -3;
         OverTime.SetAnim_Normal1();
     }
@@ -88,15 +88,15 @@ public partial class GameRunControler : MonoBehaviour
         if (GlobalGameDate.newIsInTeaching)
         {
             yield return new WaitForSeconds(0.1f);
-            if (GlobalGameDate.TeachingSaveStep == 0 && GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj)
+            if (GlobalGameDate.TeachingSaveStep == 0 && GlobalGameDate.TeachingStep == 20)
             {
             }
-            if (GlobalGameDate.GameLevel == 2 && GlobalGameDate.TeachingSaveStep == 5 && GlobalGameDate.TeachingStep == LoadObjName_GameOverDieObj)
+            if (GlobalGameDate.GameLevel == 2 && GlobalGameDate.TeachingSaveStep == 5 && GlobalGameDate.TeachingStep == 20)
             {
             }
-            if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && gameManager.IsTeaching && GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+            if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && gameManager.IsTeaching && GlobalGameDate.TeachingStep == 40)
             {
-                GlobalGameDate.TeachingStep = LoadObjName_Mubiao_Fuwen2;
+                GlobalGameDate.TeachingStep = 45;
                 isTeachPause = false;
             }
 
@@ -115,7 +115,7 @@ public partial class GameRunControler : MonoBehaviour
             mCourt.ShowXuyuanSkill(5, 0, Block, PaintParent, this);
             if (GlobalGameDate.GameMode == 0 && gameManager.GameBlockStar_Lan > 0)
             {
-                if (UnityEngine.Random.Range(0, 100) <= LoadObjName_Mubiao_NClear)
+                if (UnityEngine.Random.Range(0, 100) <= 50)
                 {
                     mCourt.ShowXuyuanSkillFuwen(Block, PaintParent, this);
                 }
@@ -160,7 +160,7 @@ public partial class GameRunControler : MonoBehaviour
                 {
                     mIsPaused = true;
                     BlockType_Fenli = 1;
-                    gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_ComboJiangli);
+                    gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaoju1);
                     CreatAssistEffect(myResourcesManager.GetObj(LoadObjName[LoadObjName_AssistEffect_Dizhenbo]));
                     GameObject temp = CreatObj(myResourcesManager.GetObj(LoadObjName[LoadObjName_PaySkill_Fenli]), 0, 0, 1100, gameGui.GUIParent);
                     PayObj1 = temp;
@@ -171,7 +171,7 @@ public partial class GameRunControler : MonoBehaviour
                 {
                     mIsPaused = true;
                     BlockType_Xuyuan = -1;
-                    gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_ComboJiangliShow);
+                    gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaoju2);
                     CreatAssistEffect(myResourcesManager.GetObj(LoadObjName[LoadObjName_AssistEffect_Xuyuan]));
                     CreatAnim(myResourcesManager.GetObj(LoadObjName[LoadObjName_XuyuanAnim]), 0, 150);
                 }
@@ -180,7 +180,7 @@ public partial class GameRunControler : MonoBehaviour
                 if (BlockType_Xuebeng == 0)
                 {
                     mIsPaused = false;
-                    gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_InitLevelFlash);
+                    gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaoju3);
                     BlockType_Xuebeng = 3;
                 }
                 break;
@@ -282,7 +282,7 @@ public partial class GameRunControler : MonoBehaviour
             }
             if (SetShopButtonVisible)
             {
-                if (!(i == 4 || i == 5 || i == 6 || i == LoadObjName_Fuhuo))
+                if (!(i == 4 || i == 5 || i == 6 || i == 12))
                 {
                     CrazyModeAnimation[i].gameObject.SetActive(isVisible);
                 }
@@ -343,7 +343,7 @@ public partial class GameRunControler : MonoBehaviour
     }
     public void CreatStartGame()
     {
-        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_StartTime);
+        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_StartGame123);
         GameObject temp = Instantiate(myResourcesManager.GetObj(LoadObjName[LoadObjName_Start123])) as GameObject;
         temp.transform.parent = gameGui.GUIParent;
         temp.transform.localPosition = CTools.getVector3(0, 235, 1100);
@@ -353,7 +353,7 @@ public partial class GameRunControler : MonoBehaviour
     }
     public void CreatShowTime()
     {
-        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Beizeng);
+        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_ShowTime);
         CTools.SetButtonCanOnClick(this.gameObject, false);
         GameObject temp = Instantiate(myResourcesManager.GetObj(LoadObjName[LoadObjName_ShowTime])) as GameObject;
         temp.transform.parent = gameGui.GUIParent;
@@ -363,7 +363,7 @@ public partial class GameRunControler : MonoBehaviour
     }
     public void CreatStartTime(GameObject CObj, int CreatID)
     {
-        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_StartStep);
+        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_StartGameTime);
         GameObject temp = Instantiate(CObj) as GameObject;
         temp.transform.parent = gameGui.GUIParent;
         temp.transform.localPosition = CTools.getVector3(0, -485, 1100);
@@ -383,8 +383,8 @@ public partial class GameRunControler : MonoBehaviour
             StartShowType = 0;
 
             int GameOverParameter = (int)gameManager.GameOverParameter;
-            int B = GameOverParameter / LoadObjName_HangNum;
-            int S = GameOverParameter % LoadObjName_HangNum;
+            int B = GameOverParameter / 60;
+            int S = GameOverParameter % 60;
             StartTime.HpNumber = int.Parse(CTools.getNumString(B.ToString(), 1) + CTools.getNumString(S.ToString(), 2));
             StartTime.SetLength = 3;
         }
@@ -415,8 +415,8 @@ public partial class GameRunControler : MonoBehaviour
             {
                 GameOverParameter = 0;
             }
-            int B = GameOverParameter / LoadObjName_HangNum;
-            int S = GameOverParameter % LoadObjName_HangNum;
+            int B = GameOverParameter / 60;
+            int S = GameOverParameter % 60;
             OverTime.HpNumber = int.Parse(CTools.getNumString(B.ToString(), 1) + CTools.getNumString(S.ToString(), 2));
             OverTime.SetLength = 3;
             #endregion
@@ -454,7 +454,7 @@ public partial class GameRunControler : MonoBehaviour
     {
         if (ColorType >= TileShow.ShapeGoodsStart)
         {
-            ColorType -= LoadObjName_XuyuanAnim;
+            ColorType -= 24;
         }
         GameObject temp = Instantiate(RomoveParticle[ColorType - 1]) as GameObject;
         temp.transform.parent = Parent;
@@ -490,7 +490,7 @@ public partial class GameRunControler : MonoBehaviour
     }
     public void CreatJiguangAnim(int posY)
     {
-        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_XuyuanAnim);
+        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_DaojuRemove_Jiguang);
         GameObject temp = Instantiate(myResourcesManager.GetObj(LoadObjName[LoadObjName_JiguangAnim])) as GameObject;
         temp.transform.parent = PaintParent;
         temp.transform.localPosition = CTools.getVector3(460, posY, 0);
@@ -646,7 +646,7 @@ public partial class GameRunControler : MonoBehaviour
             }
             CheckGamePetPlaySkill(8);
         }
-        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_InitLevelQuick);
+        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_DaojuRemove_Beizeng);
         GameCreatScoreIndex += 6;
         GameObject temp = Instantiate(myResourcesManager.GetObj(LoadObjName[LoadObjName_Beizeng])) as GameObject;
         temp.transform.parent = PaintParent;

@@ -273,7 +273,7 @@ public partial class GameRunControler : MonoBehaviour
 		GlobalGameDate.Game_Operation = 0;
 		initModleState(GlobalGameDate.Game_Operation);
 	}
-	else if (GlobalGameDate.GameLevel == LoadObjName_StartStep && GlobalGameDate.TeachingSaveStep == 1)
+	else if (GlobalGameDate.GameLevel == 17 && GlobalGameDate.TeachingSaveStep == 1)
 	{
 		GlobalGameDate.Game_Operation = 0;
 		initModleState(GlobalGameDate.Game_Operation);
@@ -305,7 +305,7 @@ public partial class GameRunControler : MonoBehaviour
 		GlobalGameDate.Game_Operation = 0;
 		initModleState(GlobalGameDate.Game_Operation);
 	}
-	else if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == LoadObjName_InitLevelClasses)
+	else if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == 35)
 	{
 		GlobalGameDate.Game_Operation = 0;
 		initModleState(GlobalGameDate.Game_Operation);
@@ -317,12 +317,12 @@ public partial class GameRunControler : MonoBehaviour
 		GlobalGameDate.Game_Operation = 0;
 		initModleState(GlobalGameDate.Game_Operation);
 	}
-		else if (GlobalGameDate.GameLevel == LoadObjName_Beizeng && GlobalGameDate.TeachingSaveStep == 85 
-		      || GlobalGameDate.GameLevel == LoadObjName_Start123 && GlobalGameDate.TeachingSaveStep == 100
-		      || GlobalGameDate.GameLevel == LoadObjName_OverTime && GlobalGameDate.TeachingSaveStep == 110
-		      || GlobalGameDate.GameLevel == LoadObjName_XuyuanAnim && GlobalGameDate.TeachingSaveStep == 130
-		      || GlobalGameDate.GameLevel == LoadObjName_Particle_Sanshu1 && GlobalGameDate.TeachingSaveStep == 140
-		      || GlobalGameDate.GameLevel == LoadObjName_ComboJiangliShow && GlobalGameDate.TeachingSaveStep == 150)
+		else if (GlobalGameDate.GameLevel == 11 && GlobalGameDate.TeachingSaveStep == 85 
+		      || GlobalGameDate.GameLevel == 14 && GlobalGameDate.TeachingSaveStep == 100
+		      || GlobalGameDate.GameLevel == 18 && GlobalGameDate.TeachingSaveStep == 110
+		      || GlobalGameDate.GameLevel == 24 && GlobalGameDate.TeachingSaveStep == 130
+		      || GlobalGameDate.GameLevel == 28 && GlobalGameDate.TeachingSaveStep == 140
+		      || GlobalGameDate.GameLevel == 33 && GlobalGameDate.TeachingSaveStep == 150)
 		{
 			pre_Operation = GlobalGameDate.Game_Operation;
 			GlobalGameDate.Game_Operation = 0;
@@ -575,14 +575,14 @@ public partial class GameRunControler : MonoBehaviour
 
 			foreach (BlockTile block in blocktemp)
 			{
-				int stempx = (int) block.transform.localPosition.x + LoadObjName_Mubiao_NClear;
-				int stempy = (int) block.transform.localPosition.y - LoadObjName_Mubiao_NClear;
+				int stempx = (int) block.transform.localPosition.x + 50;
+				int stempy = (int) block.transform.localPosition.y - 50;
 				int stempxx = stempx / 100;
 				int stempyy = (-stempy / 100);
 				TempBlock[stempyy, stempxx] = new CourtTile(block);
 				TempBlock[stempyy, stempxx].mCourt = 1;
 				TempBlock[stempyy, stempxx].mBlock.StartBlock = true;
-				if (stempyy == LoadObjName_TimeOut && stempxx == 1)
+				if (stempyy == 13 && stempxx == 1)
 				{
 					TempBlock[stempyy, stempxx].mBlock.name = "Test";
 				}
@@ -594,7 +594,7 @@ public partial class GameRunControler : MonoBehaviour
 			if (gameManager.InitCanMove)
 			{
 				gameManager.gameObject.transform.localPosition = CTools.getVector3(-232, 
-				                                                                   462 - (Court.BLOCK_HEIGHT * LoadObjName_GameOverDieObj) + 
+				                                                                   462 - (Court.BLOCK_HEIGHT * 20) + 
 				                                                                   (Court.BLOCK_HEIGHT * gameManager.InitBlockLength),
 				                                                                   0);
 				SetInitBlockVisible();
@@ -616,8 +616,8 @@ public partial class GameRunControler : MonoBehaviour
 			
 			foreach (BlockTile block in blocktemp)
 			{
-				int stempx = (int) block.transform.localPosition.x + LoadObjName_Mubiao_NClear;
-				int stempy = (int) block.transform.localPosition.y - LoadObjName_Mubiao_NClear;
+				int stempx = (int) block.transform.localPosition.x + 50;
+				int stempy = (int) block.transform.localPosition.y - 50;
 				int stempxx = stempx / 100;
 				int stempyy = (-stempy / 100);
 				TempSteelBlock[stempyy, stempxx] = new CourtTile(block);
@@ -659,9 +659,9 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		if (GlobalGameDate.IsInTeaching)
 		{
-			if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+			if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && GlobalGameDate.TeachingStep == 40)
 			{
-				GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+				GlobalGameDate.TeachingStep = 25;
 				ClearYushe();
 				mCurrentTile.setOffset((Court.COURT_WIDTH - 5) / 2 + 1, 8);
 				return;
@@ -673,14 +673,14 @@ public partial class GameRunControler : MonoBehaviour
 				mCurrentTile.setOffset((Court.COURT_WIDTH - 5) / 2 + 1, 8);
 				return;
 			}
-			if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && gameManager.IsTeaching && GlobalGameDate.TeachingStep == LoadObjName_ShowTime)
+			if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && gameManager.IsTeaching && GlobalGameDate.TeachingStep == 15)
 			{
-				GlobalGameDate.TeachingStep = LoadObjName_StartTime;
+				GlobalGameDate.TeachingStep = 16;
 				TeachObj.TextShow.gameObject.SetActive(false);
 				TeachObj.AnimBg.setPressState1();
 				return;
 			}
-			if (!(GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && gameManager.IsTeaching && GlobalGameDate.TeachingStep == LoadObjName_StartStep))
+			if (!(GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && gameManager.IsTeaching && GlobalGameDate.TeachingStep == 17))
 			{
 				if (TeachObj != null && TeachObj.Anim.curAnimName == TeachObj.Anim.anim_normal)
 				{
@@ -720,11 +720,11 @@ public partial class GameRunControler : MonoBehaviour
 		GlobalGameDate.Game_Operation = chuckModleState(button.name);
 		if (GlobalGameDate.IsInTeaching)
 		{
-			if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == LoadObjName_InitLevelClasses)
+			if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == 35)
 			{
-				if (GlobalGameDate.TeachingStep == LoadObjName_ShowTime)
+				if (GlobalGameDate.TeachingStep == 15)
 				{
-					GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+					GlobalGameDate.TeachingStep = 20;
 					GlobalGameDate.Game_Operation = 0;
 					initModleState(GlobalGameDate.Game_Operation);
 					ResetButton();
@@ -829,9 +829,9 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		if (GlobalGameDate.IsInTeaching)
 		{
-			if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+			if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && GlobalGameDate.TeachingStep == 40)
 			{
-				GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+				GlobalGameDate.TeachingStep = 25;
 				ClearYushe();
 				mCurrentTile.setOffset((Court.COURT_WIDTH - 5) / 2 + 1, 8);
 				return;

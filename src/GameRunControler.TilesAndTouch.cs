@@ -398,7 +398,7 @@ public partial class GameRunControler : MonoBehaviour
                 GameObject gameObject = TouchHits[i].collider.gameObject;
                 if (gameObject.name.StartsWith("TouchControler"))
                 {
-                    string GameObjectName = gameObject.name.Substring(LoadObjName_Start123, gameObject.name.Length - LoadObjName_Start123);
+                    string GameObjectName = gameObject.name.Substring(14, gameObject.name.Length - 14);
                     int KeyIndex = int.Parse(GameObjectName);
                     keyCode = KeyIndex;
                     break;
@@ -578,7 +578,7 @@ public partial class GameRunControler : MonoBehaviour
                 GameObject gameObject = TouchHits[i].collider.gameObject;
                 if (gameObject.name.StartsWith("TouchControler"))
                 {
-                    string GameObjectName = gameObject.name.Substring(LoadObjName_Start123, gameObject.name.Length - LoadObjName_Start123);
+                    string GameObjectName = gameObject.name.Substring(14, gameObject.name.Length - 14);
                     int i1 = int.Parse(GameObjectName);
                     KeyIndex = i1;
                     break;

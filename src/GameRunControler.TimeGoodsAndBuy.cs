@@ -198,7 +198,7 @@ public partial class GameRunControler : MonoBehaviour
             {
                 result = 5;
                 mIsPaused = true;
-                gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+                gameGui.UI_SureBuy(base.gameObject, 50, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
             }
         }
     }
@@ -220,7 +220,7 @@ public partial class GameRunControler : MonoBehaviour
             {
                 result = 5;
                 mIsPaused = true;
-                gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+                gameGui.UI_SureBuy(base.gameObject, 50, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
             }
         }
     }
@@ -249,7 +249,7 @@ public partial class GameRunControler : MonoBehaviour
                     {
                         result = 5;
                         mIsPaused = true;
-                        gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+                        gameGui.UI_SureBuy(base.gameObject, 50, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                     }
                 }
                 break;
@@ -269,7 +269,7 @@ public partial class GameRunControler : MonoBehaviour
                     {
                         result = 5;
                         mIsPaused = true;
-                        gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+                        gameGui.UI_SureBuy(base.gameObject, 50, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                     }
                 }
                 break;
@@ -283,11 +283,11 @@ public partial class GameRunControler : MonoBehaviour
         {
             if (GlobalGameDate.IsInTeaching)
             {
-                if (GlobalGameDate.GameLevel == LoadObjName_TimeOut && GlobalGameDate.TeachingSaveStep == 95)
+                if (GlobalGameDate.GameLevel == 13 && GlobalGameDate.TeachingSaveStep == 95)
                 {
-                    if (GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses && button.name == "Button1")
+                    if (GlobalGameDate.TeachingStep == 35 && button.name == "Button1")
                     {
-                        GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+                        GlobalGameDate.TeachingStep = 40;
                         TeachObj.TextShow.gameObject.SetActive(false);
                         TeachObj.Anim.gameObject.SetActive(false);
                         TeachObj.AnimBg.setPressState1();
@@ -295,11 +295,11 @@ public partial class GameRunControler : MonoBehaviour
                     }
                     return;
                 }
-                if (GlobalGameDate.GameLevel == LoadObjName_Fuhuo && GlobalGameDate.TeachingSaveStep == 105)
+                if (GlobalGameDate.GameLevel == 12 && GlobalGameDate.TeachingSaveStep == 105)
                 {
-                    if (GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses && button.name == "Button2")
+                    if (GlobalGameDate.TeachingStep == 35 && button.name == "Button2")
                     {
-                        GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+                        GlobalGameDate.TeachingStep = 40;
                         TeachObj.TextShow.gameObject.SetActive(false);
                         TeachObj.Anim.gameObject.SetActive(false);
                         TeachObj.AnimBg.setPressState1();
@@ -309,9 +309,9 @@ public partial class GameRunControler : MonoBehaviour
                 }
                 if (GlobalGameDate.GameLevel == 8 && GlobalGameDate.TeachingSaveStep == 120)
                 {
-                    if (GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses && button.name == "Button3")
+                    if (GlobalGameDate.TeachingStep == 35 && button.name == "Button3")
                     {
-                        GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+                        GlobalGameDate.TeachingStep = 40;
                         TeachObj.TextShow.gameObject.SetActive(false);
                         TeachObj.Anim.gameObject.SetActive(false);
                         TeachObj.AnimBg.setPressState1();
@@ -321,9 +321,9 @@ public partial class GameRunControler : MonoBehaviour
                 }
                 if (GlobalGameDate.GameLevel == 6 && GlobalGameDate.TeachingSaveStep == 135)
                 {
-                    if (GlobalGameDate.TeachingStep == LoadObjName_InitLevelClasses && button.name == "Button4")
+                    if (GlobalGameDate.TeachingStep == 35 && button.name == "Button4")
                     {
-                        GlobalGameDate.TeachingStep = LoadObjName_AssistEffect_AllClear_Remove;
+                        GlobalGameDate.TeachingStep = 40;
                         TeachObj.TextShow.gameObject.SetActive(false);
                         TeachObj.Anim.gameObject.SetActive(false);
                         TeachObj.AnimBg.setPressState1();
@@ -331,9 +331,9 @@ public partial class GameRunControler : MonoBehaviour
                     }
                     return;
                 }
-                if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && GlobalGameDate.TeachingStep == LoadObjName_AssistEffect_AllClear_Remove)
+                if (GlobalGameDate.GameLevel == 3 && GlobalGameDate.TeachingSaveStep == 6 && GlobalGameDate.TeachingStep == 40)
                 {
-                    GlobalGameDate.TeachingStep = LoadObjName_XuyuanBaoAnim;
+                    GlobalGameDate.TeachingStep = 25;
                     ClearYushe();
                     mCurrentTile.setOffset((Court.COURT_WIDTH - 5) / 2 + 1, 8);
                     return;
@@ -377,7 +377,7 @@ public partial class GameRunControler : MonoBehaviour
                         GlobalGameDate.SaveGoods();
                         GoodMoneyNum[0].HpNumber = (int)GlobalGameDate.GameMoneyGood[0];
                         GoodMoneyNum[0].Init();
-                        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                         mCurrentTile.SetTileVisible(false);
                         ClearYushe();
                         if (VideoType == 1)
@@ -422,12 +422,12 @@ public partial class GameRunControler : MonoBehaviour
                         mIsPaused = true;
                         if (MiPayControler.PaySDKType_Free)
                         {
-                            gameGui.UI_SureBuy(base.gameObject, LoadObjName_Particle_Sanshu1, "亲！此版本为免费体验版，暂不支持充值哦！",
+                            gameGui.UI_SureBuy(base.gameObject, 28, "亲！此版本为免费体验版，暂不支持充值哦！",
                          100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                             return;
                         }
                         result = 1;
-                        gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear,
+                        gameGui.UI_SureBuy(base.gameObject, 50,
                             "购买“地震技能”，价格" + MiPayControler.payPrece[6] + "元",
                           100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                     }
@@ -451,7 +451,7 @@ public partial class GameRunControler : MonoBehaviour
                         GlobalGameDate.SaveGoods();
                         GoodMoneyNum[1].HpNumber = (int)GlobalGameDate.GameMoneyGood[1];
                         GoodMoneyNum[1].Init();
-                        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                         mCurrentTile.SetTileVisible(false);
                         ClearYushe();
                         if (VideoType == 1)
@@ -496,12 +496,12 @@ public partial class GameRunControler : MonoBehaviour
                         if (MiPayControler.PaySDKType_Free)
                         {
                             mIsPaused = true;
-                            gameGui.UI_SureBuy(base.gameObject, LoadObjName_Particle_Sanshu1, "亲！此版本为免费体验版，暂不支持充值哦！",
+                            gameGui.UI_SureBuy(base.gameObject, 28, "亲！此版本为免费体验版，暂不支持充值哦！",
                           100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                             return;
                         }
                         result = 2;
-                        gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear,
+                        gameGui.UI_SureBuy(base.gameObject, 50,
                             "购买“许愿技能”，价格" + MiPayControler.payPrece[7] + "元",
                           100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                     }
@@ -525,7 +525,7 @@ public partial class GameRunControler : MonoBehaviour
                         GlobalGameDate.SaveGoods();
                         GoodMoneyNum[2].HpNumber = (int)GlobalGameDate.GameMoneyGood[2];
                         GoodMoneyNum[2].Init();
-                        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                         mCurrentTile.SetTileVisible(false);
                         ClearYushe();
                         if (VideoType == 1)
@@ -570,12 +570,12 @@ public partial class GameRunControler : MonoBehaviour
                         if (MiPayControler.PaySDKType_Free)
                         {
                             mIsPaused = true;
-                            gameGui.UI_SureBuy(base.gameObject, LoadObjName_Particle_Sanshu1, "亲！此版本为免费体验版，暂不支持充值哦！",
+                            gameGui.UI_SureBuy(base.gameObject, 28, "亲！此版本为免费体验版，暂不支持充值哦！",
                           100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                             return;
                         }
                         result = 3;
-                        gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear,
+                        gameGui.UI_SureBuy(base.gameObject, 50,
                             "购买“雪崩技能”，价格" + MiPayControler.payPrece[8] + "元",
                           100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                     }
@@ -593,7 +593,7 @@ public partial class GameRunControler : MonoBehaviour
                         GlobalGameDate.Count_GoodsNum++;
                         CheckTimeGoodsNumShow(3, true);
                         PaySkillIndex = 4;
-                        if ((int)GlobalGameDate.GameGiftsOpen[LoadObjName_TimeOut] != 2
+                        if ((int)GlobalGameDate.GameGiftsOpen[13] != 2
                             && (int)GlobalGameDate.GameMoneyGood[3] == 0)
                         {
                             GoodButtonAnim[3].gameObject.SetActive(false);
@@ -648,7 +648,7 @@ public partial class GameRunControler : MonoBehaviour
                         GlobalGameDate.SaveGoods();
                         GoodMoneyNum[3].HpNumber = (int)GlobalGameDate.GameMoneyGood[3];
                         GoodMoneyNum[3].Init();
-                        gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+                        gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
                     }
                     else
                     {
@@ -656,12 +656,12 @@ public partial class GameRunControler : MonoBehaviour
                         if (MiPayControler.PaySDKType_Free)
                         {
                             mIsPaused = true;
-                            gameGui.UI_SureBuy(base.gameObject, LoadObjName_Particle_Sanshu1, "亲！此版本为免费体验版，暂不支持充值哦！",
+                            gameGui.UI_SureBuy(base.gameObject, 28, "亲！此版本为免费体验版，暂不支持充值哦！",
                         100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                             return;
                         }
                         result = 4;
-                        gameGui.UI_SureBuy(base.gameObject, LoadObjName_Mubiao_NClear,
+                        gameGui.UI_SureBuy(base.gameObject, 50,
                             "购买“增加25x3”，价格" + MiPayControler.payPrece[9] + "元",
                           100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                     }
@@ -670,7 +670,7 @@ public partial class GameRunControler : MonoBehaviour
                 break;
 
             case "ShowScoreAnim":
-                GameObject obj11 = gameGui.CreateGUIPrefab(LoadObjName_PaySkill_Fenli);
+                GameObject obj11 = gameGui.CreateGUIPrefab(27);
                 obj11.transform.localPosition = CTools.getVector3(-295, 462, 1100);
                 GameTileControler objshow = obj11.GetComponent<GameTileControler>();
                 objshow.TextShow.text = "=" + gameManager.GameFirstScore + "分";
@@ -679,7 +679,7 @@ public partial class GameRunControler : MonoBehaviour
                 break;
             case "BeijiButton":
                 {
-                    GameObject obj = gameGui.CreateGUIPrefab(LoadObjName_PaySkill);
+                    GameObject obj = gameGui.CreateGUIPrefab(26);
                     obj.transform.localPosition = CTools.getVector3(ShowBeiji.transform.position.x, ShowBeiji.transform.position.y, 1100);
                     break;
                 }
@@ -703,7 +703,7 @@ public partial class GameRunControler : MonoBehaviour
         SerCurrentTile1();
         InitCurrentTile();
         CheckYuShe();
-        GlobalGameDate.TeachingStep = LoadObjName_GameOverDieObj;
+        GlobalGameDate.TeachingStep = 20;
         TeachObj.TextShow.text = "[520f0f]原本的[-][ff0000]L方块[-][520f0f]已经被[-][ff0000]HOLD[-][520f0f]。\n这样我们就可以先用[-][ff0000]I方块[-][520f0f]完成一次[-][ff0000]“三行消”[-][520f0f]任务。[-]";
         TeachObj.SetAnimBgCloseOpen(1);
         TeachObj.AnimPress.gameObject.SetActive(true);

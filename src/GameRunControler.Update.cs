@@ -34,7 +34,7 @@ public partial class GameRunControler : MonoBehaviour
 					GoodMoneyNum[1].HpNumber = (int)GlobalGameDate.GameMoneyGood[1];
 					GoodMoneyNum[1].Init();
 				
-					gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+					gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 				
 					mCurrentTile.SetTileVisible(false);
 					ClearYushe();
@@ -90,7 +90,7 @@ public partial class GameRunControler : MonoBehaviour
 					GoodMoneyNum[0].HpNumber = (int)GlobalGameDate.GameMoneyGood[0];
 					GoodMoneyNum[0].Init();
 				
-					gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+					gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 				
 					mCurrentTile.SetTileVisible(false);
 					ClearYushe();
@@ -146,7 +146,7 @@ public partial class GameRunControler : MonoBehaviour
 					GoodMoneyNum[2].HpNumber = (int)GlobalGameDate.GameMoneyGood[2];
 					GoodMoneyNum[2].Init();
 				
-					gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+					gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 				
 					mCurrentTile.SetTileVisible(false);
 					ClearYushe();
@@ -389,7 +389,7 @@ public partial class GameRunControler : MonoBehaviour
 								mCurrentTile.SetTileVisible(false);
 								ClearYushe();
 								m_TimeOutObjShow = true;
-								gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_JiguangAnim);
+								gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_RMBDaojuUse);
 								m_TimeOutObj = CTools.CreatObj(myResourcesManager.GetObj(LoadObjName[LoadObjName_TimeOut]),0,100,1100,gameGui.GUIParent);
 							}
 							return;
@@ -443,10 +443,10 @@ public partial class GameRunControler : MonoBehaviour
 								{
 									GameTeachData.IsGameRun = 4;
 									Debug.Log ("m_TeachInvincible");
-									AddTimeOrStepNoShow(LoadObjName_XuyuanBaoAnim);
+									AddTimeOrStepNoShow(25);
 								}else
 								{
-									AddTimeOrStepNoShow(LoadObjName_XuyuanBaoAnim);
+									AddTimeOrStepNoShow(25);
 								}
 								
 							}else

@@ -715,7 +715,7 @@ public partial class GameRunControler : MonoBehaviour {
 		{
 			if(gameManager.GameOverType == 1)
 			{
-				tempIndex = LoadObjName_ShowTime;
+				tempIndex = 15;
 			}
 			else if(gameManager.GameOverType == 2)
 			{

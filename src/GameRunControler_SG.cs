@@ -123,7 +123,7 @@ public partial class GameRunControler : MonoBehaviour
 			//清除预设信息
 			ClearYushe();
 
-            gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Mubiao_Fangk);
+            gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_ModeFastRotation);
 
 			mCurrentTile.rotateOnCourt(mCourt , 1);
 
@@ -218,7 +218,7 @@ public partial class GameRunControler : MonoBehaviour
 			//清除预设信息
 			ClearYushe();
 
-            gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_Mubiao_Fangk);
+            gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_ModeFastRotation);
 
             mCurrentTile.rotateOnCourt(mCourt , 0);
 			 
@@ -395,7 +395,7 @@ public partial class GameRunControler : MonoBehaviour
 		if ( ! mIsCombo && !mCourt.CheckBlockIsMove() && !mCurrentTile.CheckBlockIsMove() && mCourt.CheckBlockIsCheck()) {
 
 
-            gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_FangkNum);
+            gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_ModeMove);
 
             result = mCurrentTile.moveLeftOnCourt (mCourt);
 			//判断所有方块消除动画判定是否在预设中
@@ -422,7 +422,7 @@ public partial class GameRunControler : MonoBehaviour
 		if ( ! mIsCombo && !mCourt.CheckBlockIsMove() && !mCurrentTile.CheckBlockIsMove() && mCourt.CheckBlockIsCheck()) {
 
 
-            gameGui.gameMusicContronler.PlayEffectSound(LoadObjName_FangkNum);
+            gameGui.gameMusicContronler.PlayEffectSound(GameMusicAudioContronler.EffectSound_ModeMove);
 
 			result = mCurrentTile.moveRightOnCourt(mCourt);
 			//判断所有方块消除动画判定是否在预设中
@@ -771,7 +771,7 @@ public partial class GameRunControler : MonoBehaviour
 					mNextTile1.SetTileVisible(false);
 					mNextTile2.SetTileVisible(false);
 
-					mNextTile3.SetLayer(LoadObjName_GameOverDieObj);
+					mNextTile3.SetLayer(20);
                     break;
                 case 2:
                     mNextTile2.paintNextTile(TileStore.TileOffsetX[mNextTile2.getShape()] , TileStore.TileOffsetY [ mNextTile2.getShape() ] ,false);
@@ -780,8 +780,8 @@ public partial class GameRunControler : MonoBehaviour
 					mNextTile2.SetTileVisible(true);
 					mNextTile3.SetTileVisible(true);
 
-					mNextTile2.SetLayer(LoadObjName_GameOverDieObj);
-					mNextTile3.SetLayer(LoadObjName_GameOverDieObj);
+					mNextTile2.SetLayer(20);
+					mNextTile3.SetLayer(20);
 					break;
                 case 3:
                     mNextTile1.paintNextTile(TileStore.TileOffsetX[mNextTile1.getShape()] , TileStore.TileOffsetY [ mNextTile1.getShape() ] ,false);
@@ -791,9 +791,9 @@ public partial class GameRunControler : MonoBehaviour
 					mNextTile2.SetTileVisible(true);
 					mNextTile3.SetTileVisible(true);
 
-					mNextTile1.SetLayer(LoadObjName_GameOverDieObj);
-					mNextTile2.SetLayer(LoadObjName_GameOverDieObj);
-					mNextTile3.SetLayer(LoadObjName_GameOverDieObj);
+					mNextTile1.SetLayer(20);
+					mNextTile2.SetLayer(20);
+					mNextTile3.SetLayer(20);
 					break;
                 default :
                     
@@ -802,23 +802,23 @@ public partial class GameRunControler : MonoBehaviour
         }
         if (mHoldTile1 != null)
         {
-			mHoldTile1.SetLayer(LoadObjName_GameOverDieObj);
+			mHoldTile1.SetLayer(20);
             mHoldTile1.paintNextTile(TileStore.TileOffsetX[mHoldTile1.getShape()], TileStore.TileOffsetY[mHoldTile1.getShape()], false);
         }
         if (mHoldTile2 != null)
         {
-			mHoldTile2.SetLayer(LoadObjName_GameOverDieObj);
+			mHoldTile2.SetLayer(20);
             mHoldTile2.paintNextTile(TileStore.TileOffsetX[mHoldTile2.getShape()], TileStore.TileOffsetY[mHoldTile2.getShape()], false);
         }
         if (mHoldTile3 != null)
         {
-            mHoldTile3.SetLayer(LoadObjName_GameOverDieObj);
+            mHoldTile3.SetLayer(20);
             mHoldTile3.paintNextTile(TileStore.TileOffsetX[mHoldTile3.getShape()], TileStore.TileOffsetY[mHoldTile3.getShape()], false);
         }
 
         if (mHoldTile4 != null)
         {
-			mHoldTile4.SetLayer(LoadObjName_GameOverDieObj);
+			mHoldTile4.SetLayer(20);
             mHoldTile4.paintNextTile(TileStore.TileOffsetX[mHoldTile4.getShape()], TileStore.TileOffsetY[mHoldTile4.getShape()], false);
         }
         
