@@ -101,7 +101,7 @@ public class GameShowTopData : MonoBehaviour
 			}
 		}
 		// 精力回复
-		if ((int)GlobalGameDate.GameEnergy < GlobalGameDate.TeachingSaveStep_Friend)
+		if ((int)GlobalGameDate.GameEnergy < 40)
 		{
 			GlobalGameDate.GameEnergyCoolingTime -= dt;
 			if (GlobalGameDate.GameEnergyCoolingTime <= 0)
@@ -131,12 +131,12 @@ public class GameShowTopData : MonoBehaviour
 		}
 		if (JingliNum != null)
 		{
-			JingliNum.text = (int)GlobalGameDate.GameUnlimitedEnergy == 1 ? "∞" : GlobalGameDate.GameEnergy + "/" + GlobalGameDate.TeachingSaveStep_Friend;
+			JingliNum.text = (int)GlobalGameDate.GameUnlimitedEnergy == 1 ? "∞" : GlobalGameDate.GameEnergy + "/" + 40;
 		}
 		if (JingliTime != null)
 		{
 			float Time = (int)GlobalGameDate.GameUnlimitedEnergy == 1 ? (float)GlobalGameDate.GameUnlimitedEnergyNow : (float)GlobalGameDate.GameEnergyCoolingTime;
-			bool isShow = (int)GlobalGameDate.GameUnlimitedEnergy == 1 || (int)GlobalGameDate.GameEnergy < GlobalGameDate.TeachingSaveStep_Friend;
+			bool isShow = (int)GlobalGameDate.GameUnlimitedEnergy == 1 || (int)GlobalGameDate.GameEnergy < 40;
 			JingliTime.text = isShow ? CTools.getNumString(((int)Time / 60).ToString(), 2) + ":" + CTools.getNumString(((int)Time % 60).ToString(), 2) : string.Empty;
 		}
 	}

@@ -188,7 +188,7 @@ public partial class GlobalGameDate
     public static ObscuredInt Game_Gold = 0;                //银币
     public static ObscuredInt Game_Crystal = 0;             //金币
     public static ObscuredInt Game_Diamond = 0;             //宝石
-    public static ObscuredInt GameEnergy = TeachingSaveStep_Friend;       //体力
+    public static ObscuredInt GameEnergy = 40;       //体力
     public static ObscuredFloat GameEnergyCoolingTime = GameEnergyConstCoolingTime;   //体力回复倒计时
     public static ObscuredInt[] GameEnergyTime = new ObscuredInt[6];      //存档时间 年月日时分秒
     public static int[] ReadGameEnergyTime = new int[6];

@@ -576,7 +576,7 @@ public partial class GlobalGameDate
     {
         if (Level == 1)
         {
-            return TeachingSaveStep_Flash1;
+            return 20;
         }
         return Level * Level + 260;
     }
@@ -588,7 +588,7 @@ public partial class GlobalGameDate
         }
         else if (Level == 2)
         {
-            return TeachingSaveStep_Flash1 + GetCountExp(Level - 1);
+            return 20 + GetCountExp(Level - 1);
         }
         return (Level - 1) * (Level - 1) + 260 + GetCountExp(Level - 1);
     }

@@ -9,7 +9,7 @@ public partial class GlobalGameDate
     public static void ResetObscuredCrypKey()
     {
         CodeStage.AntiCheat.ObscuredTypes.ObscuredInt.SetNewCryptoKey(UnityEngine.Random.Range(111111, 888888));
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredBool.SetNewCryptoKey((byte)UnityEngine.Random.Range(TeachingSaveStep_Friend3, 255));
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredBool.SetNewCryptoKey((byte)UnityEngine.Random.Range(55, 255));
         CodeStage.AntiCheat.ObscuredTypes.ObscuredString.SetNewCryptoKey(UnityEngine.Random.Range(1111, 8888).ToString());
     }
     /// <summary>
@@ -542,12 +542,12 @@ public partial class GlobalGameDate
             //剩余倒计时
             int LastTimeTime = addEnergytime % GameEnergyConstCoolingTime;
             //现在体力还差多少
-            int minEnergy = TeachingSaveStep_Friend - (int)GameEnergy;
+            int minEnergy = 40 - (int)GameEnergy;
             // 离线体力增加
             if (AddenergyNum >= minEnergy)
             {
                 //直接补满体力
-                GameEnergy = TeachingSaveStep_Friend;
+                GameEnergy = 40;
                 //重置倒计时
                 GameEnergyCoolingTime = 240f;
             }
@@ -576,10 +576,10 @@ public partial class GlobalGameDate
             // 剩余时间
             int QYSJ = result % GameEnergyConstCoolingTime;
             // 还差多少体力
-            int CountEnergy = TeachingSaveStep_Friend - (int)GameEnergy;
+            int CountEnergy = 40 - (int)GameEnergy;
             if (HasAddEnergy >= CountEnergy)
             {
-                GameEnergy = TeachingSaveStep_Friend;
+                GameEnergy = 40;
                 GameEnergyCoolingTime = 240f;
                 SaveEnergyTime();
                 SaveGold();
