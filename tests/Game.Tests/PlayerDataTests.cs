@@ -23,7 +23,7 @@ public class PlayerDataTests
 		friend.PlayerScoreFlash = 999;
 		Server_Player.MyFriendList.Add(friend);
 		GlobalGameDate.SaveDate();
-		// issue 9: the week flush written with ObscuredPrefsX must be read back the same way
+		// the week flush written with ObscuredPrefsX must be read back the same way
 		GlobalGameDate.SaveCurryWeekFlushHandle(1);
 
 		TestEnv.Restart();
