@@ -65,11 +65,6 @@ public class GameChallengePass : MonoBehaviour {
 		InitStart();
 	}
 
-	static string EscapeSql(string value)
-	{
-		return value==null ? null : value.Replace("'","''");
-	}
-
 	public void InitStart()
 	{
 		isClose=0;
@@ -85,9 +80,7 @@ public class GameChallengePass : MonoBehaviour {
 		}
 		
 		// 保存数据
-		string   saveSQL="update pro set Count_Score = "+ GlobalGameDate.Count_Score/10000+",Count_Line = "+GlobalGameDate.Count_Line+",Count_Combo = "+GlobalGameDate.Count_Combo+
-						",GameTime = " + (int)GlobalGameDate.Count_GameTime+",sliver = "+GlobalGameDate.Count_Silver+",coins = "+GlobalGameDate.Count_Gold+",demond = "+GlobalGameDate.Count_Diamond+",winCount = "+GlobalGameDate.Count_ChallengeWins+" where UserID ='"+EscapeSql((string)GlobalGameDate.PlayerID)+"'";
-		StartCoroutine(Server_Player.UpdateGameDate(saveSQL));
+		StartCoroutine(Server_Player.UpdateGameDate());
 		
 		if(gameGui!=null)
 		{

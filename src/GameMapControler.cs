@@ -602,16 +602,7 @@ public class GameMapControler : MonoBehaviour {
 		{
 			UpdateJewelButton();
 		}
-		string sqlStr = "update pro set Count_Score = " + GlobalGameDate.Count_Score / 10000
-			+ ",Count_Line = " + GlobalGameDate.Count_Line
-			+ ",Count_Combo = " + GlobalGameDate.Count_Combo
-			+ ",GameTime = " + (int)GlobalGameDate.Count_GameTime
-			+ ",sliver = " + GlobalGameDate.Count_Silver
-			+ ",coins = " + GlobalGameDate.Count_Gold
-			+ ",demond = " + GlobalGameDate.Count_Diamond
-			+ ",winCount = " + GlobalGameDate.Count_ChallengeWins
-			+ " where UserID ='" + ((string)GlobalGameDate.PlayerID ?? "").Replace("'", "''") + "'";
-		StartCoroutine(Server_Player.UpdateGameDate(sqlStr));
+		StartCoroutine(Server_Player.UpdateGameDate());
 	}
 	
 	private int GetGameLevelLockIsOpen ()

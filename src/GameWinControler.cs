@@ -152,8 +152,7 @@ public class GameWinControler
             }
         }
         //刷新通关统计------------------------#424#------------------------
-        string cmdStr = "update pro set Count_Score = " + GlobalGameDate.Count_Score / 10000 + ",Count_Line = " + GlobalGameDate.Count_Line + ",Count_Combo = " + GlobalGameDate.Count_Combo + ",GameTime = " + (int)GlobalGameDate.Count_GameTime + ",sliver = " + GlobalGameDate.Count_Silver + ",coins = " + GlobalGameDate.Count_Gold + ",demond = " + GlobalGameDate.Count_Diamond + ",winCount = " + GlobalGameDate.Count_ChallengeWins + " where UserID ='" + (((string)GlobalGameDate.PlayerID) ?? "").Replace("'", "''") + "'";
-        StartCoroutine(Server_Player.UpdateGameDate(cmdStr));
+        StartCoroutine(Server_Player.UpdateGameDate());
     }
 
     public void SetReviveObj(bool isShow)

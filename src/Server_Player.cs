@@ -377,7 +377,7 @@ public class Server_Player {
 	}
 
 
-	public static IEnumerator UpdateGameDate(string sql){
+	public static IEnumerator UpdateGameDate(){
 		Debug.Log ("更新属性Test");
 		
 		
@@ -389,7 +389,15 @@ public class Server_Player {
 			yield return 0;
 		}
 		WWWForm form = new WWWForm();
-		form.AddField("sql",sql);
+		form.AddField("UserID", (string)GlobalGameDate.PlayerID);
+		form.AddField("Count_Score", (GlobalGameDate.Count_Score / 10000).ToString());
+		form.AddField("Count_Line", GlobalGameDate.Count_Line);
+		form.AddField("Count_Combo", GlobalGameDate.Count_Combo);
+		form.AddField("GameTime", (int)GlobalGameDate.Count_GameTime);
+		form.AddField("sliver", GlobalGameDate.Count_Silver);
+		form.AddField("coins", GlobalGameDate.Count_Gold);
+		form.AddField("demond", GlobalGameDate.Count_Diamond);
+		form.AddField("winCount", GlobalGameDate.Count_ChallengeWins);
 
 		
 		WWW www = new WWW(IPaddtress + url_UpdatePro, form);

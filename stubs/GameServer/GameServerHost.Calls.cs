@@ -122,7 +122,7 @@ public partial class GameServerHost
 			case "MyTetrisCopy/sendMail.jsp": return SendMail(f);
 			case "MyTetrisCopy/noticeList.jsp": return NoticeList(f);
 			case "MyTetrisCopy/getPro.jsp": return GetPro(f);
-			case "MyTetrisCopy/updatePro.jsp": return UpdatePro(Get(f, "sql"));
+			case "MyTetrisCopy/updatePro.jsp": return UpdatePro(f);
 			case "MyTetrisCopy/updateAllPro.jsp": Row(Get(f, "TableName"), Get(f, "TableId"))[Get(f, "TablePro")] = Get(f, "TableScore"); return "1";
 			case "MyTetrisCopy/TopList.jsp": return TopList(f);
 			case "MyTetrisCopy/getRank.jsp": return Json(new[] { new { Rank = Rank(User(f), Mode(f)) }, new { Rank = Rank(Other(Get(f, "UserName")), Mode(f)) } });
@@ -390,18 +390,12 @@ public partial class GameServerHost
 		return Json(o);
 	}
 
-	// "update TABLE set A = 1,B = 'x' where KEY ='ID'"
-	string UpdatePro(string sql)
+	// the player's (UserID) game statistics into the pro table, one column each
+	string UpdatePro(NameValueCollection f)
 	{
-		var m = Regex.Match(sql, @"^\s*update\s+(\w+)\s+set\s+(.+?)\s+where\s+\w+\s*=\s*'((?:[^']|'')*)'\s*;?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-		if (!m.Success)
-			throw new Fail(400, "sql not understood: " + sql);
-		var row = Row(m.Groups[1].Value, m.Groups[3].Value.Replace("''", "'"));
-		foreach (Match set in Regex.Matches(m.Groups[2].Value, @"(\w+)\s*=\s*('(?:[^']|'')*'|[^,]+)"))
-		{
-			string v = set.Groups[2].Value.Trim();
-			row[set.Groups[1].Value] = v.StartsWith("'") ? v.Substring(1, v.Length - 2).Replace("''", "'") : v;
-		}
+		var row = Row("pro", Get(f, "UserID"));
+		foreach (string k in new[] { "Count_Score", "Count_Line", "Count_Combo", "GameTime", "sliver", "coins", "demond", "winCount" })
+			row[k] = Int(f, k).ToString();
 		return "1";
 	}
 

@@ -52,6 +52,9 @@ public class FlashTutorialTests : WithServer
 		Assert.True(run.gameManager.mGameScore > 0);
 		Assert.Equal((int)run.gameManager.mGameScore, pass.NumberShow_Score[0].GetNum());
 		Assert.Equal((int)run.gameManager.mGameScore, (int)GlobalGameDate.PlayerScore_Flash);
+		// the game's statistics go to the server as values
+		Assert.Equal("{\"Count_Line\":\"" + GlobalGameDate.Count_Line + "\"}", Post("getPro.jsp", "UserID=" + GlobalGameDate.PlayerID + "&Count=1&Key1=Count_Line"));
+		Assert.True(GlobalGameDate.Count_Line > 0);
 		Assert.Equal(GameFlashRankControler.scoreLevelName1[0], pass.CurLevelBg1.spriteName);
 		Assert.Equal("最高分达到1万分|(已达成)|角色等级达到3级|(还差2级)", Labels("GameFlashRankReward"));
 		Click("GameFlashRankReward", "ExitButton", 5);
