@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
+using CodeStage.AntiCheat.Storage;
 using UnityEngine;
 
 public partial class GlobalGameDate
@@ -155,7 +156,8 @@ public partial class GlobalGameDate
     /// </summary>
     public static void SavePlayer()
     {
-        PlayerPrefsX.SetChineseStringArray(SavePlayerStringName, new string[] { PlayerID, PlayerName, PlayerPassWord, PlayerSignature });
+        PlayerPrefsX.SetChineseStringArray(SavePlayerStringName, new string[] { PlayerID, PlayerName, PlayerSignature });
+        ObscuredPrefs.SetString(SavePlayerPassWordName, PlayerPassWord);
         ObscuredPrefsX.SetInt(SavePlayerHeadName, PlayerHead);
         ObscuredPrefsX.SetInt(SavePlayerGenderName, PlayerGender);
         ObscuredPrefsX.SetIntArray(SaveRankTimeName, new ObscuredInt[] { GameFriendRankTime, GameNetWorkRankTime });
@@ -165,13 +167,13 @@ public partial class GlobalGameDate
         if (PlayerPrefsX.HasKey(SavePlayerStringName))
         {
             string[] db = PlayerPrefsX.GetChineseStringArray(SavePlayerStringName);
-            if (db.Length >= 4)
+            if (db.Length >= 3)
             {
                 PlayerID = db[0];
                 PlayerName = db[1];
-                PlayerPassWord = db[2];
-                PlayerSignature = db[3];
+                PlayerSignature = db[2];
             }
+            PlayerPassWord = ObscuredPrefs.GetString(SavePlayerPassWordName);
         }
         if (ObscuredPrefsX.HasKey(SavePlayerHeadName))
         {

@@ -117,6 +117,7 @@ public partial class GlobalGameDate
     public const string SaveUnlimitedEnergyNowName = "SaveUnlimitedEnergyNowName";
     public const string SaveRunFreeMoneyGoodName = "SaveRunFreeMoneyGoodName";
     public const string SavePlayerStringName = "SavePlayerStringName";
+    public const string SavePlayerPassWordName = "SavePlayerPassWordName";
     public const string SavePlayerHeadName = "SavePlayerHeadName";
     public const string SavePlayerGenderName = "SavePlayerGenderName";
     public const string SaveRankTimeName = "SaveRankTimeName";

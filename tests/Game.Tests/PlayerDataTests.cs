@@ -15,6 +15,7 @@ public class PlayerDataTests
 		GlobalGameDate.GamePets[2] = 1;
 		GlobalGameDate.GamePetsSkillEquip[4] = true;
 		GlobalGameDate.PlayerName = "测试,名";
+		GlobalGameDate.PlayerPassWord = "218610";
 		GlobalGameDate.OpenLevelLockFriendId[0] = "42";
 		GlobalGameDate.Count_Score = 123456789012;
 		GlobalGameDate.Count_GameTime = 12.5;
@@ -25,6 +26,8 @@ public class PlayerDataTests
 		GlobalGameDate.SaveDate();
 		// the week flush written with ObscuredPrefsX must be read back the same way
 		GlobalGameDate.SaveCurryWeekFlushHandle(1);
+		// the password is not kept in plain text
+		Assert.DoesNotContain("218610", PlayerPrefs.GetString(GlobalGameDate.SavePlayerStringName));
 
 		TestEnv.Restart();
 		Assert.Equal(0, (int)GlobalGameDate.Game_Gold);
@@ -35,6 +38,7 @@ public class PlayerDataTests
 		Assert.True(GlobalGameDate.GamePetsSkillEquip[4]);
 		Assert.False(GlobalGameDate.GamePetsSkillEquip[3]);
 		Assert.Equal("测试,名", (string)GlobalGameDate.PlayerName);
+		Assert.Equal("218610", (string)GlobalGameDate.PlayerPassWord);
 		Assert.Equal("42", GlobalGameDate.OpenLevelLockFriendId[0]);
 		Assert.Equal(123456789012, GlobalGameDate.Count_Score);
 		Assert.Equal(12.5, GlobalGameDate.Count_GameTime);
