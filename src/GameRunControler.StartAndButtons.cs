@@ -717,7 +717,6 @@ public partial class GameRunControler : MonoBehaviour
 	/// <param name="button">按钮名称</param>
 	private void Button_NewChangeMode(GameObject button)
 	{
-		GlobalGameDate.Game_Operation = chuckModleState(button.name);
 		if (GlobalGameDate.IsInTeaching)
 		{
 			if (GlobalGameDate.GameMode == 1 && GlobalGameDate.TeachingSaveStepForMainMenu == 35)
@@ -758,6 +757,7 @@ public partial class GameRunControler : MonoBehaviour
 		}
 
 		#region 设置模式
+		GlobalGameDate.Game_Operation = chuckModleState(button.name);
 		initModleState(GlobalGameDate.Game_Operation);
 		ResetButton();
 		

@@ -39,7 +39,10 @@ public class PlayLevelTests
 		Assert.Null(GameObject.Find("GameLoadGameRun"));
 		Assert.Equal(30, GameObject.Find("StartStep(Clone)").GetComponent<NumberShow>().HpNumber);
 		Assert.Empty(Blocks(run));
-		EngineHost.RunFrames(150);
+		// the mode switch is refused before the game runs, and the mode stays
+		Click("Button_Key", 2);
+		Assert.Equal(0, GlobalGameDate.Game_Operation);
+		EngineHost.RunFrames(148);
 		Assert.Null(GameObject.Find("stone321(Clone)"));
 		Assert.Equal(4, Blocks(run).Length);
 		Assert.Equal(4, run.NextParent.Sum(p => p.GetComponentsInChildren<BlockTile>().Length));
