@@ -48,13 +48,13 @@ public class MyLoadAssetBundle
         else
         {
             VersionId = int.Parse(www_version.text);
-            WWW bundle = WWW.LoadFromCacheOrDownload(path, VersionId);
-            yield return bundle;
-            GameObject Cobj = GameObject.Instantiate(bundle.assetBundle.mainAsset) as GameObject;
-            yield return Cobj;
-            Cobj.transform.localPosition = CTools.getVector3(0, 0, 1100);
-            GameMainMenuControler main = Cobj.GetComponent<GameMainMenuControler>();
-            bundle.assetBundle.Unload(false);
         }
+        WWW bundle = WWW.LoadFromCacheOrDownload(path, VersionId);
+        yield return bundle;
+        GameObject Cobj = GameObject.Instantiate(bundle.assetBundle.mainAsset) as GameObject;
+        yield return Cobj;
+        Cobj.transform.localPosition = CTools.getVector3(0, 0, 1100);
+        GameMainMenuControler main = Cobj.GetComponent<GameMainMenuControler>();
+        bundle.assetBundle.Unload(false);
     }
 }
